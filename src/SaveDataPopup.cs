@@ -1,0 +1,70 @@
+using UnityEngine;
+using DormeBex;
+using TorsaZa;
+
+/// <summary>
+/// Confirmation before a cloud save. The base popup fields are assigned here explicitly, and the
+/// prefab needs a child named "BackgroundPanel".
+/// </summary>
+public class SaveDataPopup : PopupBase
+{
+	public UILabel TextLabel;
+	public UILabel OkLabel;
+	public UILabel CancelLabel;
+
+	protected override void InitializePopup ()
+	{
+		m_MeObject = gameObject;
+		m_TweenPosition = GetComponentInChildren<TweenPosition> ();
+		m_TweenRotation = GetComponentInChildren<TweenRotation> ();
+		m_TweenScale = GetComponentInChildren<TweenScale> ();
+		m_TweenAlpha = GetComponentInChildren<TweenAlpha> ();
+		m_Panel = GetComponent<UIPanel> ();
+		BackgroundObject = transform.FindChild ("BackgroundPanel").gameObject;
+
+		SetAppearAnimationType (DefineEnum.PopupAnimationType.Scale2);
+
+		TextLabel.text = DrateLio.TextManager.instance.GetText ("Popup_DataSaveText");
+		DrateLio.TextManager.instance.SetFont (TextLabel);
+
+		OkLabel.text = DrateLio.TextManager.instance.GetText ("Common_Okay");
+		DrateLio.TextManager.instance.SetFont (OkLabel);
+
+		CancelLabel.text = DrateLio.TextManager.instance.GetText ("Common_Close");
+		DrateLio.TextManager.instance.SetFont (CancelLabel);
+	}
+
+	protected override void StartPopup ()
+	{
+
+	}
+
+	protected override void EnablePopup ()
+	{
+	
+	}
+
+	protected override void DisablePopup ()
+	{
+
+	}
+
+	protected override void UpdatePopup ()
+	{
+		
+	}
+
+	protected override void LateUpdatePopup ()
+	{
+
+	}
+
+	/// <summary>
+	/// Only starts the save request; this popup stays open, and closing it is left to the Cancel
+	/// button or the back key.
+	/// </summary>
+	public void SaveClick ()
+	{
+		SocialManager.instance.ActionNewGameSaveRequest ();
+	}
+}
