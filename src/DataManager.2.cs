@@ -568,7 +568,7 @@ public partial class DataManager : MonoBehaviour {
 
     //아이템 매칭
     public void EquipmentInitialize() {
-        for (int i = 0; i < ((int)DefineEnum.EquipmentType.Max); i++) {
+        for (int i = 0; i < ((int)DefineEnum.EquipmentType.MAX); i++) {
             switch ((DefineEnum.EquipmentType)i) {
                 case DefineEnum.EquipmentType.Weapon: {
                         EquipmentManager.GetInstance().EquipmentChangeEx((DefineEnum.EquipmentType)i, "weapon" + (m_vEquipStorage[(DefineEnum.EquipmentType)i] + 1));
@@ -645,7 +645,7 @@ public partial class DataManager : MonoBehaviour {
 
     public int GetHighEquipmentLevel() {
         int nHighLv = 0;
-        for (int i = 0; i < (int)DefineEnum.EquipmentType.Max; i++) {
+        for (int i = 0; i < (int)DefineEnum.EquipmentType.MAX; i++) {
             if(nHighLv < m_vEquipStorage[(DefineEnum.EquipmentType)i]) {
                 nHighLv = m_vEquipStorage[(DefineEnum.EquipmentType)i];
             }

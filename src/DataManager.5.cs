@@ -227,7 +227,7 @@ public partial class DataManager : MonoBehaviour
 			}
 		}
 		ListManager.GetInstance().UpgradeAllCell(type == FairyType.Attaker ? 
-			ListViewType.Fairy_Attaker : ListViewType.Fairy_Healer);
+			ListViewType.FairyAttacker : ListViewType.FairyHealer);
 		SaveDataFile();
 	}
 
@@ -504,7 +504,7 @@ public partial class DataManager : MonoBehaviour
         for (int i = 0; i < GM.SkillButtonObject.Length; ++i)
         {
             if (GM.SkillButtonObject[i].isActiveAndEnabled && !m_vHeroSkillData[i].bSkillUseFlag 
-                && m_vHeroSkillData[i].bSkillUnlockStateFlag && vSkillUsedInfo[i].eNowUsedState == SkillUsedState.NotUse)
+                && m_vHeroSkillData[i].bSkillUnlockStateFlag && vSkillUsedInfo[i].eNowUsedState == SkillUseDataSaveState.NotUse)
             {
                 return true;
             }
@@ -581,7 +581,7 @@ public partial class DataManager : MonoBehaviour
 			{
 				WaveData vWaveData_Backup = new WaveData();
 				vWaveData_Backup = vWaveData[i];
-                if (vWaveData_Backup.eStrongType != StrongMonsterType.Not)
+                if (vWaveData_Backup.eStrongType != MonsterStrongType.Not)
 				{
 					// vMonsterStat is indexed in blocks of 170 entries per total level.
 					return vMonsterStat [(m_nTotalLevel - 1) * 170 + vWaveData_Backup.nMonsterIndex];

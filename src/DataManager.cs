@@ -784,7 +784,7 @@ public partial class DataManager : MonoBehaviour
 		nHeroDefLevel = new HDModel.SecValueInt32(5f);
 		m_nHeroDefLevel = 0;
 		nHeroCriticalLevel = new HDModel.SecValueInt32(5f);
-		m_nHeroDefLevel = 0;
+		m_nHeroCriticalLevel = 0;
 		nHeroRecoveryLevel = new HDModel.SecValueInt32(5f);
 		m_nHeroRecoveryLevel = 0;
 		nGold = new HDModel.SecValueInt64(5f);

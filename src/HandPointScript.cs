@@ -16,6 +16,6 @@ public class HandPointScript : MonoBehaviour {
     public void PlayPressEffect()
     {
         EffectManager.instance.PlayEffect(DefineEnum.EffectType.KeyPress, position.localPosition);
-        JallaRo.SoundManager.instance.PlaySound(JallaRo.eSound.SFX_Button_Press, false, 0.6f, 1f);
+        HDSound.SoundManager.instance.PlaySound(HDSound.eSound.SFX_Button_Press, false, 0.6f, 1f);
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using DormeBex;
-using TorsaZa;
+using HDSocial;
 
 /// <summary>
 /// Settings popup. Its toggles write the flags held by DataManager directly, and each toggle shows
@@ -187,25 +187,25 @@ public class PreferencesPopup : PopupBase
 			// code leaves the prefab's text unchanged.
 			switch (DataManager.instance.m_eCountryCode)
 			{
-			case DefineEnum.BrabeRa.US:
+			case DefineEnum.HDCountryCode.US:
 				LanguageLabel.text = "English";
 				break;
-			case DefineEnum.BrabeRa.ES:
+			case DefineEnum.HDCountryCode.ES:
 				LanguageLabel.text = "Español";
 				break;
-			case DefineEnum.BrabeRa.FR:
+			case DefineEnum.HDCountryCode.FR:
 				LanguageLabel.text = "Français";
 				break;
-			case DefineEnum.BrabeRa.JP:
+			case DefineEnum.HDCountryCode.JP:
 				LanguageLabel.text = "日本語";
 				break;
-			case DefineEnum.BrabeRa.KR:
+			case DefineEnum.HDCountryCode.KR:
 				LanguageLabel.text = "한국어";
 				break;
-			case DefineEnum.BrabeRa.CN:
+			case DefineEnum.HDCountryCode.CN:
 				LanguageLabel.text = "简体中文";
 				break;
-			case DefineEnum.BrabeRa.TW:
+			case DefineEnum.HDCountryCode.TW:
 				LanguageLabel.text = "繁體中文";
 				break;
 			default:
@@ -251,9 +251,9 @@ public class PreferencesPopup : PopupBase
 			BGMSprite.gameObject.GetComponent<UIButton> ().normalSprite = "ui_setting_6";
 			// Waves 0 through 498 play GameBGM and wave 499 onward plays GameBGM2.
 			if (DataManager.instance.m_nNowWave < 499) {
-				JallaRo.SoundManager.instance.PlayBGM (JallaRo.eSound.GameBGM);
+				HDSound.SoundManager.instance.PlayBGM (HDSound.eSound.GameBGM);
 			} else {
-				JallaRo.SoundManager.instance.PlayBGM (JallaRo.eSound.GameBGM2);
+				HDSound.SoundManager.instance.PlayBGM (HDSound.eSound.GameBGM2);
 			}
 		} else {
 			BGMOnSprite.SetActive (false);
@@ -262,7 +262,7 @@ public class PreferencesPopup : PopupBase
 			BGMOffSprite.SetActive (true);
 			BGMSprite.spriteName = "ui_setting_5";
 			BGMSprite.gameObject.GetComponent<UIButton> ().normalSprite = "ui_setting_5";
-			JallaRo.SoundManager.instance.StopBGM ();
+			HDSound.SoundManager.instance.StopBGM ();
 		}
 	}
 
@@ -285,7 +285,7 @@ public class PreferencesPopup : PopupBase
 			SoundOnLabel.SetActive (false);
 			SoundSprite.spriteName = "ui_setting_5";
 			SoundSprite.gameObject.GetComponent<UIButton> ().normalSprite = "ui_setting_5";
-			JallaRo.SoundManager.instance.PlaySoundAllStop ();
+			HDSound.SoundManager.instance.PlaySoundAllStop ();
 		}
 	}
 

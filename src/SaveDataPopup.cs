@@ -1,6 +1,6 @@
 using UnityEngine;
 using DormeBex;
-using TorsaZa;
+using HDSocial;
 
 /// <summary>
 /// Confirmation before a cloud save. The base popup fields are assigned here explicitly, and the
