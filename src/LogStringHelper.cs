@@ -282,7 +282,7 @@ public class LogStringHelper
 				return "skill";
 
 			case LogValues.SKILL_UPGRADE_FREEZE:
-				return "skil";
+				return "skill";
 
 			case LogValues.SKILL_UPGRADE_GOLD:
 				return "skill";

@@ -1,0 +1,4 @@
+public class AchievementCellData
+{
+	public bool m_bRefreshFlag;
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using DormeBex;
+
+/// <summary>
+/// Lists what a coupon granted. With ResetFlag set (a wave reward) closing it quits the game, so the
+/// player restarts at the new wave as Coupon_RebootText says.
+/// </summary>
+public class CouponTextPopup : PopupBase
+{
+	public UILabel TextLabel;
+	public UILabel OkLabel;
+	public bool ResetFlag;
+
+	protected override void InitializePopup()
+	{
+		m_MeObject = gameObject;
+		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
+		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
+		DrateLio.TextManager.instance.SetFont(TextLabel);
+		DrateLio.TextManager.instance.SetFont(OkLabel);
+	}
+
+	protected override void StartPopup() { }
+	protected override void EnablePopup() { }
+	protected override void DisablePopup() { }
+	protected override void UpdatePopup() { }
+	protected override void LateUpdatePopup() { }
+
+	public override void ClosePopup()
+	{
+		if (ResetFlag)
+			Application.Quit();
+		base.ClosePopup();
+	}
+}

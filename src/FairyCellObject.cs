@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FairyCellObject : MonoBehaviour
+{
+	public void CellUpdate() { }
+}
