@@ -5,5 +5,4 @@ public partial class DataManager : MonoBehaviour
 	public void SaveDataFile() { }
 	void FinalReadDataFile() { }
 	byte[] DecryptFile(byte[] data) { return data; }
-	void FairyTipTimeReset(DefineEnum.FairyTipType type) { }
 }

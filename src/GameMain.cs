@@ -1,7 +1,13 @@
 using UnityEngine;
 using System.Collections;
+using DormeBex;
 
-public class GameMain : MonoBehaviour
+/// <summary>
+/// Main scene controller. Start hands the scene's objects to DataManager, reads the tables and the save,
+/// runs the initialisers and starts the wave; Update spawns the wave's monsters on their times and moves
+/// on when the wave is won, lost or changed.
+/// </summary>
+public partial class GameMain : MonoBehaviour
 {
 	public GameObject AttackerFairy;
 	public GameObject HealerFairy;
@@ -27,10 +33,114 @@ public class GameMain : MonoBehaviour
 	public bool SwordNoToMonsterFlag;
 	public Transform camTransform;
 
-	public void AccSpeedBuff(bool flag) { }
-	public void AutoAttackBuff(bool flag) { }
-	public void AutoHealBuff(bool flag) { }
-	public void ClickHideTab() { }
-	public void PlayRewardNextProcess() { }
-	public IEnumerator StartAchievementPop(string comment) { yield break; }
+	// Scene objects handed to DataManager, which outlives the scene.
+	public Transform CoinParent;
+	public UILabel[] CountUILabel = new UILabel[3];
+	public GameObject[] NewButtonObject = new GameObject[5];
+
+	const float WinCeremonyTime = 2f;
+
+	private DataManager DM;
+	private float m_fWaveTime;
+	private float m_fCeremonyTime;
+
+	void Start()
+	{
+		DM = DataManager.instance;
+		DM.GM = this;
+		DM.CountUILabel = CountUILabel;
+		DM.NewButtonObject = NewButtonObject;
+		DM.CoinParent = CoinParent;
+
+		PopupManager.instance.PopupReset();
+		PopupManager.instance.PopupSetting();
+
+		DM.LocalDataRead();
+		ResourceManager.GetInstance().Initialize();
+		DM.ReadDataFile();
+
+		HeroObject hero = CharacterParent.GetComponentInChildren<HeroObject>();
+		DM.HeroManager.Clear();
+		DM.HeroManager.Add(hero);
+		EquipmentManager.GetInstance().HeroEquipmentInitailize(hero.GetComponent<SkeletonAnimation>());
+
+		DM.AchievementInitialize();
+		DM.Storyinitialize();
+		DM.SetSkillInitialize();
+		DM.FairyAbilityInitialize();
+		DM.PlayRewardInitialize();
+		DM.BuffItemActiveInitialize();
+		DM.EquipmentInitialize();
+		DM.GameHeroDataInit();
+		DM.GameUICountLabelInit();
+
+		StartWave();
+	}
+
+	/// <summary>
+	/// Resets the wave's data for m_nNowWave and lets its monsters come.
+	/// </summary>
+	void StartWave()
+	{
+		DM.GameResetDataInit();
+		DM.SetGameResult(DefineEnum.GameResultType.NONE);
+		DM.GameUICountLabelInit();
+		m_fWaveTime = 0f;
+		DM.m_eGameState = DefineEnum.GameState.PLAY;
+	}
+
+	void Update()
+	{
+		switch (DM.m_eGameState)
+		{
+		case DefineEnum.GameState.PLAY:
+			m_fWaveTime += Time.deltaTime * DM.GameSpeed;
+			while (DM.m_nMonsterCreatedIndex < DM.vGameWaveData.Count && DM.vGameWaveData[DM.m_nMonsterCreatedIndex].fCreateTime <= m_fWaveTime)
+			{
+				CreateMonster(DM.vGameWaveData[DM.m_nMonsterCreatedIndex], DM.m_nMonsterCreatedIndex);
+				DM.m_nMonsterCreatedIndex++;
+			}
+			if (DM.HeroManager[0].Stat.CharacterState == DefineEnum.CharacterState.DIE)
+			{
+				// A lost wave is fought again with the hero healed.
+				DM.UpAddAchievementCount(DefineEnum.AchievementConditionType.Death);
+				DM.GameHeroDataInit();
+				StartWave();
+			}
+			break;
+		case DefineEnum.GameState.WINCEREMONY:
+			m_fCeremonyTime += Time.deltaTime;
+			if (m_fCeremonyTime >= WinCeremonyTime)
+			{
+				m_fCeremonyTime = 0f;
+				NextWave();
+			}
+			break;
+		case DefineEnum.GameState.END:
+			// GoGameWave moved to another wave.
+			DM.GameHeroDataInit();
+			StartWave();
+			break;
+		}
+	}
+
+	void NextWave()
+	{
+		DM.m_nNowWave++;
+		if (DM.m_nNowWave > DM.m_nLastPlayWave)
+			DM.m_nLastPlayWave = DM.m_nNowWave;
+		DM.UpAddAchievementCount(DefineEnum.AchievementConditionType.WaveClear);
+		DM.Storyinitialize();
+		DM.GameHeroDataInit();
+		StartWave();
+		DM.SaveDataFile();
+	}
+
+	void CreateMonster(DefineStruct.WaveData data, int number)
+	{
+		DefineStruct.MonsterStat stat = DM.vMonsterStat[(DM.m_nTotalLevel - 1) * 170 + data.nMonsterIndex];
+		GameObject monster = Instantiate(ResourceManager.GetInstance().GetMonsterObject(stat.strPrefabName), Vector3.zero, transform.rotation) as GameObject;
+		monster.transform.parent = CharacterParent.transform;
+		monster.GetComponent<MonsterObject>().Init(data, number);
+	}
 }

@@ -12,6 +12,15 @@ public class MonsterObject : MonoBehaviour
 	public UILabel GaugeLabel;
 	public UILabel AttackLabel;
 
+	/// <summary>
+	/// Sets up a monster just spawned for a wave entry and enters it in DataManager.MonsterManager.
+	/// </summary>
+	public void Init(DefineStruct.WaveData data, int createNumber)
+	{
+		UnitCreateNumber = createNumber;
+		DataManager.instance.MonsterManager.Add(this);
+	}
+
 	public void DamageMonster(float damage, bool isCritical, bool oneShot) { }
 	public void MissileDamageMonster(float damage, bool isCritical, bool bonusMissile) { }
 	public void AllAttackDamageMonster(float damage) { }

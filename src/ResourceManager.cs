@@ -25,4 +25,26 @@ public class ResourceManager
 	public GameObject NGUICoinObject;
 	public GameObject BonusObject;
 	public List<MonsterResource> MonsterObjectList = new List<MonsterResource>();
+	private Dictionary<string, GameObject> MonsterObjectByName = new Dictionary<string, GameObject>();
+
+	/// <summary>
+	/// Loads the views the game spawns; the monster views are those the Monster table names.
+	/// </summary>
+	public void Initialize()
+	{
+		foreach (DefineStruct.MonsterStat stat in DataManager.instance.vMonsterStat)
+		{
+			if (MonsterObjectByName.ContainsKey(stat.strPrefabName))
+				continue;
+			MonsterResource res = new MonsterResource();
+			res.MonsterObject = Resources.Load(stat.strPrefabName);
+			MonsterObjectList.Add(res);
+			MonsterObjectByName.Add(stat.strPrefabName, res.MonsterObject as GameObject);
+		}
+	}
+
+	public GameObject GetMonsterObject(string prefabName)
+	{
+		return MonsterObjectByName[prefabName];
+	}
 }

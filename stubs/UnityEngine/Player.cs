@@ -58,8 +58,8 @@ namespace UnityEngine
 
 		static void MarkLive(GameObject go)
 		{
+			if (!go.m_Live) Register(go);
 			go.m_Live = true;
-			Register(go);
 			foreach (Transform t in go.transform.m_Children) MarkLive(t.gameObject);
 		}
 

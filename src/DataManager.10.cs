@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class DataManager : MonoBehaviour
+{
+	void FairyTipTimeReset(DefineEnum.FairyTipType type) { }
+}

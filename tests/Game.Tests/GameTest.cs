@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// Each test starts from an empty player, fresh game singletons, a fresh phone folder and a fixed random
+/// seed. The server URL points at a closed local port (no network) until a test starts the server stand-in.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	protected GameServer.Server Server;
+
+	protected GameTest() : this(SystemLanguage.English) { }
+
+	protected GameTest(SystemLanguage language)
+	{
+		Player.Reset();
+		foreach (Type type in typeof(DataManager).Assembly.GetTypes())
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.FieldType == type && !f.IsInitOnly && !f.IsLiteral)
+					f.SetValue(null, null);
+		UnityEngine.Purchasing.FakeStore.PayPurchases = false;
+		UnityEngine.Random.InitState(1);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Host.Setup(Folder, language, "http://127.0.0.1:9/");
+	}
+
+	protected void StartServer()
+	{
+		Server = new GameServer.Server(0);
+		Server.Start();
+		HDNetwork.NetworkManager.instance.DefaultURL = Server.Url;
+	}
+
+	protected static void LoadScene(string name)
+	{
+		SceneManager.LoadSceneAsync(name);
+		Player.Step();
+	}
+
+	// The Main scene after its first frame: GameMain.Start has run.
+	protected static DataManager StartMain()
+	{
+		LoadScene("Main");
+		return DataManager.instance;
+	}
+
+	protected static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	public virtual void Dispose()
+	{
+		if (Server != null)
+			Server.Stop();
+		Assert.Empty(Player.Exceptions);
+		Player.Reset();
+		Directory.Delete(Folder, true);
+	}
+}
