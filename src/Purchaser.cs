@@ -313,7 +313,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
                     m_StoreController.ConfirmPendingPurchase(trans.product);
 
-                    var req = string.Format("http://203.0.113.10/iap/android/consume/?purchaseToken={0}&deviceId={1}", 
+                    var req = string.Format(HDNetwork.NetworkManager.instance.DefaultURL + "iap/android/consume/?purchaseToken={0}&deviceId={1}", 
                         WWW.EscapeURL(token), 
                         WWW.EscapeURL(getUUID()));
                     Consume(req);
@@ -413,7 +413,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 
             IAPProduct product2 = IAPProductDesc.GetProductByPurchaseID(product.definition.id);
             string marketProductId = (new IAPAndroidDesc()).GetMarketID(product2);
-            var req = string.Format("http://203.0.113.10/iap/android/validation/?packageName={0}&productId={1}&purchaseToken={2}&deviceId={3}&validationCode={4}", 
+            var req = string.Format(HDNetwork.NetworkManager.instance.DefaultURL + "iap/android/validation/?packageName={0}&productId={1}&purchaseToken={2}&deviceId={3}&validationCode={4}", 
                 WWW.EscapeURL(packageName), 
                 WWW.EscapeURL(marketProductId), 
                 WWW.EscapeURL(purchaseToken), 

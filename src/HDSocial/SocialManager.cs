@@ -24,13 +24,65 @@ namespace HDSocial
 			}
 		}
 
+		const string SaveName = "GameSave";
+
 		public bool m_bLoginFlag;
+		// Set by DataManager after the automatic upload that follows a load.
 		public bool ShadowSaveFlag;
 
-		public void Login(DefineEnum.SocialType type) { }
-		public void ShowLeaderboard(DefineEnum.SocialType type) { }
-		public void ShowAchievement(DefineEnum.SocialType type) { }
-		public void ActionNewGameSaveRequest() { }
-		public void GooglePlayDataLoad() { }
+		void Awake()
+		{
+			SA_Singleton<GooglePlaySavedGamesManager>.Instance.ActionGameSaveLoaded += OnGameSaveLoaded;
+		}
+
+		public void Login(DefineEnum.SocialType type)
+		{
+			SA_Singleton<GooglePlayConnection>.Instance.Connect();
+			m_bLoginFlag = SA_Singleton<GooglePlayConnection>.Instance.IsConnected;
+		}
+
+		public void ShowLeaderboard(DefineEnum.SocialType type)
+		{
+			SA_Singleton<GooglePlayManager>.Instance.ShowLeaderBoardsUI();
+		}
+
+		public void ShowAchievement(DefineEnum.SocialType type)
+		{
+			SA_Singleton<GooglePlayManager>.Instance.ShowAchievementsUI();
+		}
+
+		// Uploads the current state in the layout the CSD cloud reader reads. Without a local save (a new install) nothing is
+		// uploaded: ReadDataFile asks for an upload after every load, which would replace the cloud save with a new game.
+		public void ActionNewGameSaveRequest()
+		{
+			if (!Util.instance.ExistsFileDataToDataPath("SuperSaveData.Data"))
+				return;
+			SA_Singleton<GooglePlaySavedGamesManager>.Instance.CreateNewSnapshot(SaveName, DataManager.instance.GetSaveData(true));
+		}
+
+		public void GooglePlayDataLoad()
+		{
+			SA_Singleton<GooglePlaySavedGamesManager>.Instance.LoadSnapshot(SaveName);
+		}
+
+		// Restores the cloud save, runs the initialisers that derive state from it, restarts the wave in the Main scene and saves locally.
+		void OnGameSaveLoaded(byte[] data)
+		{
+			if (data == null)
+				return;
+
+			DataManager dm = DataManager.instance;
+			dm.ReadGoogleSaveDataFile(DefineEnum.GoogleCloudDataType.CSD, data);
+			dm.AchievementInitialize();
+			dm.SetSkillInitialize();
+			dm.PlayRewardInitialize();
+			if (dm.GM != null)
+			{
+				dm.FairyAbilityInitialize();
+				dm.EquipmentInitialize();
+				dm.GoGameWave(dm.m_nNowWave);
+			}
+			dm.SaveDataFile();
+		}
 	}
 }

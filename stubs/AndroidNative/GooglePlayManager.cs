@@ -1,4 +1,4 @@
-// Stands in for Stan's Android Native GooglePlayManager: unlocked achievements are recorded and printed.
+// Stands in for Stan's Android Native GooglePlayManager: unlocked achievements are recorded and printed; the leaderboard and achievement screens are printed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,5 +10,15 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		UnlockedAchievements.Add(achievementId);
 		Debug.Log("[GooglePlay] achievement unlocked " + achievementId);
+	}
+
+	public void ShowLeaderBoardsUI() { ShowUI("leaderboards"); }
+
+	public void ShowAchievementsUI() { ShowUI("achievements"); }
+
+	void ShowUI(string ui)
+	{
+		if (GooglePlayConnection.Instance.IsConnected) Debug.Log("[GooglePlay] " + ui + " shown");
+		else Debug.Log("[GooglePlay] " + ui + " not shown: not signed in");
 	}
 }
