@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Program
 {
-	const string Help = "commands: wait SECONDS | tap OBJECT METHOD | press OBJECT | release OBJECT | back | show OBJECT | quit";
+	const string Help = "commands: wait SECONDS | tap OBJECT METHOD | press OBJECT | release OBJECT | type OBJECT TEXT | back | show OBJECT | quit";
 
 	public static void Main(string[] args)
 	{
@@ -57,6 +57,9 @@ public static class Program
 		case "release":
 			Find(word[1]).SendMessage("OnPress", word[0] == "press");
 			Player.Step();
+			break;
+		case "type":
+			Find(word[1]).GetComponent<UIInput>().value = string.Join(" ", word, 2, word.Length - 2);
 			break;
 		case "back":
 			Player.PressKey(KeyCode.Escape);

@@ -73,6 +73,14 @@ public class UIToggle : UIWidgetContainer
 	public void Set(bool state, bool notify = true) { m_Value = state; }
 }
 
+// A text field: value holds what the player typed.
+public class UIInput : MonoBehaviour
+{
+	string m_Value = "";
+
+	public string value { get { return m_Value; } set { m_Value = value; } }
+}
+
 public class UIPanel : UIRect
 {
 	public int startingRenderQueue = 3000;

@@ -1,0 +1,29 @@
+using UnityEngine;
+using DormeBex;
+
+// Tells the player a newer version is out (text in the view); OK opens the store page the server named.
+public class AppUpdatePopup : PopupBase
+{
+	public UILabel TextLabel;
+	public UILabel OkLabel;
+
+	protected override void InitializePopup()
+	{
+		m_MeObject = gameObject;
+		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
+		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
+		DrateLio.TextManager.instance.SetFont(TextLabel);
+		DrateLio.TextManager.instance.SetFont(OkLabel);
+	}
+
+	protected override void StartPopup() { }
+	protected override void EnablePopup() { }
+	protected override void DisablePopup() { }
+	protected override void UpdatePopup() { }
+	protected override void LateUpdatePopup() { }
+
+	public void OkButtonClick()
+	{
+		Application.OpenURL(DataManager.instance.marketURL);
+	}
+}

@@ -1,0 +1,38 @@
+using DormeBex;
+
+// The coupon code field; OK sends the code to the server (Web_Coupon shows the result). Cancel closes it (ClosePopup).
+public class CouponPopup : PopupBase
+{
+	public UIInput CouponInput;
+	public UILabel TitleLabel;
+	public UILabel OkLabel;
+	public UILabel CancelLabel;
+
+	protected override void InitializePopup()
+	{
+		m_MeObject = gameObject;
+		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
+		TitleLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_CouponText");
+		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
+		CancelLabel.text = DrateLio.TextManager.instance.GetText("Common_Close");
+		DrateLio.TextManager.instance.SetFont(TitleLabel);
+		DrateLio.TextManager.instance.SetFont(OkLabel);
+		DrateLio.TextManager.instance.SetFont(CancelLabel);
+	}
+
+	protected override void StartPopup() { }
+	protected override void EnablePopup() { }
+	protected override void DisablePopup() { }
+	protected override void UpdatePopup() { }
+	protected override void LateUpdatePopup() { }
+
+	public void OkButtonClick()
+	{
+		if (string.IsNullOrEmpty(CouponInput.value))
+			return;
+		Indicator.instance.SetIndicator(true);
+		Web_Coupon coupon = new Web_Coupon(null);
+		coupon.couponText = CouponInput.value;
+		HDNetwork.NetworkManager.instance.Web_Request(coupon);
+	}
+}
