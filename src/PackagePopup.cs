@@ -177,6 +177,7 @@ public class PackagePopup : DormeBex.PopupBase
         HDStore.StoreManager.instance.m_bNowBuyFlag = true;
         Indicator.instance.SetIndicator(true);
         BuyTime = Time.realtimeSinceStartup;
+        buyFlag = true;
         HDStore.StoreManager.instance.SetPurchaseDelegate();
         if (4 == PackageInfo.nPackageIndex)
         {

@@ -49,6 +49,18 @@ public abstract class GameTest : IDisposable
 		return DataManager.instance;
 	}
 
+	// The open popup (or other active object) of that type.
+	protected static T Open<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	// A popup's appear or disappear animation and the background fade are over.
+	protected static void Settle()
+	{
+		Player.RunSeconds(0.3f);
+	}
+
 	protected static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();

@@ -15,4 +15,89 @@ public class NetworkTests : GameTest
 		Assert.Equal(token, Server.PushTokens[SystemInfo.deviceUniqueIdentifier]);
 		Assert.True(DataManager.instance.bSignFlag);
 	}
+
+	[Fact]
+	public void J02_TitleVersionCheckWithTheServer()
+	{
+		StartServer();
+		LoadScene("Title");
+		Player.Run(3);
+		Assert.True(GameObject.Find("ButtonSprite").activeSelf);
+		Assert.Contains("POST sign/sign", Server.Requests);
+
+		Server.LatestVersion = "9.9.9";
+		LoadScene("Title");
+		Player.Run(3);
+		Settle();
+		Assert.Null(GameObject.Find("ButtonSprite"));
+		Assert.Equal(GameServer.Server.MarketURL, DataManager.instance.marketURL);
+		Open<AppUpdatePopup>().OkButtonClick();
+		Assert.Contains(GameServer.Server.MarketURL, Application.OpenedURLs);
+	}
+
+	[Fact]
+	public void J22_CouponFromPreferencesIsRedeemed()
+	{
+		StartServer();
+		DataManager dm = StartMain();
+		Find<GameMain>("GameMain").PreferencesButtonClick();
+		Settle();
+		Open<PreferencesPopup>().CouponButtonClick();
+		Settle();
+		Open<CouponPopup>().OkButtonClick();
+		Assert.Null(Open<CouponTextPopup>());
+		Find<UIInput>("CouponInput").value = "WELCOME";
+		Open<CouponPopup>().OkButtonClick();
+		Player.Run(2);
+		Assert.Equal(10000, dm.m_nGold);
+		Assert.Equal(50, dm.m_nMagicStone);
+		Assert.False(Indicator.instance.m_bIndicatorFlag);
+		string text = Open<CouponTextPopup>().TextLabel.text;
+		Assert.Contains("10000", text);
+		Assert.Contains("50", text);
+	}
+
+	// Every reward field, the wave reward's reset, an unknown code and no network.
+	[Fact]
+	public void CouponRepliesGrantOrExplain()
+	{
+		StartServer();
+		DataManager dm = StartMain();
+		Redeem("SUPPORT");
+		for (int i = 0; i < 4; i++)
+			Assert.Equal(5, dm.GetDroptItemCount(i));
+		for (int i = 0; i < 5; i++)
+			Assert.True(dm.m_vStoreBuffData[i].bUseFlag);
+		Assert.False(Open<CouponTextPopup>().ResetFlag);
+		PopupManager().CloseAllPopup();
+		Settle();
+
+		Redeem("JUMP50");
+		Assert.Equal(50, dm.m_nNowWave);
+		Assert.Equal(50, dm.m_nLastPlayWave);
+		Assert.True(Open<CouponTextPopup>().ResetFlag);
+		Open<CouponTextPopup>().ClosePopup();
+		Assert.True(Application.QuitRequested);
+		Settle();
+
+		Redeem("NOSUCHCODE");
+		Assert.Equal(DrateLio.TextManager.instance.GetText("Coupon_NotCouponText"), Open<TextPopup>().TextLabel.text);
+		Assert.Contains("coupon/" + LogStringHelper.Get(LogEventItem.COUPON_FAILED) + "/NOSUCHCODE/0", LogManager.GetInstance().LogData.ToString());
+		PopupManager().CloseAllPopup();
+		Settle();
+
+		HDNetwork.NetworkManager.instance.DefaultURL = "http://127.0.0.1:9/";
+		Redeem("WELCOME");
+		Assert.Equal(DrateLio.TextManager.instance.GetText("Common_NetworkError"), Open<TextPopup>().TextLabel.text);
+	}
+
+	static DormeBex.PopupManager PopupManager() { return DormeBex.PopupManager.instance; }
+
+	static void Redeem(string code)
+	{
+		Web_Coupon coupon = new Web_Coupon(null);
+		coupon.couponText = code;
+		HDNetwork.NetworkManager.instance.Web_Request(coupon);
+		Player.Run(2);
+	}
 }

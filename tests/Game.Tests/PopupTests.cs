@@ -9,16 +9,11 @@ public class PopupTests : GameTest
 {
 	static PopupManager PM { get { return PopupManager.instance; } }
 
-	static T Open<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
 	static void Back()
 	{
 		Player.PressKey(KeyCode.Escape);
 		Player.Step();
 	}
-
-	// A popup's appear or disappear animation and the background fade are over.
-	static void Settle() { Player.RunSeconds(0.3f); }
 
 	[Fact]
 	public void J04_BackKeyClosesTopPopupOrAsksToQuit()

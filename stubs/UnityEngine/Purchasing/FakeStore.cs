@@ -38,7 +38,9 @@ namespace UnityEngine.Purchasing
 
 		internal void Initialize()
 		{
-			if (m_Products.m_Products.Count == 0) m_Listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+			// Without a network the store can't be reached.
+			if (Application.internetReachability == NetworkReachability.NotReachable) m_Listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
+			else if (m_Products.m_Products.Count == 0) m_Listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
 			else m_Listener.OnInitialized(this, this);
 		}
 

@@ -14,7 +14,7 @@ namespace UnityEngine.Purchasing
 	public enum ProductType { Consumable, NonConsumable, Subscription }
 	public enum PurchaseProcessingResult { Complete, Pending }
 	public enum PurchaseFailureReason { PaymentDeclined }
-	public enum InitializationFailureReason { NoProductsAvailable }
+	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable }
 
 	public class ProductDefinition
 	{
