@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -39,6 +40,7 @@ public static class Scenes
 	static void MainScene()
 	{
 		PopupObjects();
+		View.Spawn("Purchaser", "Purchaser");
 
 		string text = @"GameMain
 CharacterParent:
@@ -60,6 +62,17 @@ WaveLabel: UILabel
 		// Ground boxes under the road, one a lane; coins and items land on them.
 		for (int i = 0; i < 4; i++)
 			text += "CharacterParent/Ground" + i + ": BoxCollider2D size=2,0.05 pos=0," + (0.3f + 0.03f * i).ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";
+		// The tab lists (hidden with the tabs by GameMain.ClickHideTab), one label a cell (a stat or skill cell taps to upgrade), and the achievement banner.
+		string[] tabs = { "Character", "Skill", "Equipment" };
+		int[] rows = { 6, 10, 4 };
+		for (int t = 0; t < 3; t++)
+			for (int i = 0; i < rows[t]; i++)
+				text += "TabObject/" + tabs[t] + "List/" + tabs[t] + i + ": UILabel CellBase m_eTabType=" + tabs[t] + " m_nIndex=" + i + "\n";
+		for (int i = 0; i < 16; i++)
+			text += "TabObject/AchievementList/Achievement" + i + ": UILabel AchievementCellData m_eType=" + i + "\n";
+		for (int i = 0; i < 12; i++)
+			text += "TabObject/" + (i < 6 ? "AttackerFairyList/AttackerFairy" : "HealerFairyList/HealerFairy") + i % 6 + ": UILabel FairyCellObject m_eFairyType=" + (i < 6 ? "Attaker" : "Healer") + " m_nIndex=" + i % 6 + "\n";
+		text += "AchievementPopLabel: UILabel active=false\n";
 
 		GameObject root = View.Build("GameMain", text);
 		GameMain gm = root.GetComponent<GameMain>();
@@ -77,11 +90,30 @@ WaveLabel: UILabel
 		for (int i = 0; i < 4; i++)
 			gm.GroundCollider2D[i] = root.transform.Find("CharacterParent/Ground" + i).GetComponent<Collider2D>();
 		gm.CountUILabel = new UILabel[] { root.transform.Find("GoldLabel").GetComponent<UILabel>(), root.transform.Find("MagicStoneLabel").GetComponent<UILabel>(), root.transform.Find("WaveLabel").GetComponent<UILabel>() };
+		RegisterCells(root.transform.Find("TabObject"));
 		Player.BringLive(root);
 
 		// The hero stands at the left of the road (user position 150, 880).
 		GameObject hero = Object.Instantiate(Resources.Load("Prefab/Game/Hero"), Vector3.zero, Quaternion.identity) as GameObject;
 		hero.transform.parent = gm.CharacterParent.transform;
 		hero.transform.localPosition = new Vector3(-0.328f, 0.375f, 0);
+	}
+
+	// The cells ListManager refreshes: name[t] is the list of ListViewType t (FairyAttacker .. EquipmentItemRefresh), the achievements go under both achievement types.
+	static void RegisterCells(Transform tabs)
+	{
+		ListManager lists = ListManager.GetInstance();
+		string[] name = { "AttackerFairy", "HealerFairy", "Character", "Character", "Skill", "Skill", "Equipment", "Equipment" };
+		for (int t = 0; t < name.Length; t++)
+		{
+			Transform list = tabs.Find(name[t] + "List");
+			List<GameObject> cells = new List<GameObject>();
+			for (int i = 0; i < list.childCount; i++)
+				cells.Add(list.GetChild(i).gameObject);
+			lists.addList((DefineEnum.ListViewType)t, cells);
+		}
+		List<AchievementCellData> achievements = new List<AchievementCellData>(tabs.Find("AchievementList").GetComponentsInChildren<AchievementCellData>(true));
+		lists.addList(DefineEnum.ListViewType.AchievementRefresh, achievements);
+		lists.addList(DefineEnum.ListViewType.AchievementSolo, achievements);
 	}
 }

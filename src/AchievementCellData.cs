@@ -1,4 +1,20 @@
-public class AchievementCellData
+using UnityEngine;
+using DefineEnum;
+
+/// <summary>
+/// A row of the achievement list on its own label; a cell marked for refresh rewrites itself on its next frame shown.
+/// </summary>
+public class AchievementCellData : MonoBehaviour
 {
-	public bool m_bRefreshFlag;
+	public AchievementConditionType m_eType;
+	public bool m_bRefreshFlag = true;
+
+	void Update()
+	{
+		if (!m_bRefreshFlag)
+			return;
+		m_bRefreshFlag = false;
+		DefineStruct.AchievementInfo info = DataManager.instance.m_vAchievementData[m_eType];
+		GetComponent<UILabel>().text = DrateLio.TextManager.instance.GetText(info.strName) + " " + DataManager.instance.GetAchievementNowCount(m_eType) + "/" + info.nRewardConditionCountMax;
+	}
 }

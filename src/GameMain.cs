@@ -4,8 +4,8 @@ using DormeBex;
 
 /// <summary>
 /// Main scene controller. Start hands the scene's objects to DataManager, reads the tables and the save,
-/// runs the initialisers and starts the wave; Update spawns the wave's monsters on their times and moves
-/// on when the wave is won, lost or changed.
+/// runs the initialisers and starts the wave; Update counts play time, spawns the wave's monsters on their
+/// times and moves on when the wave is won, lost or changed.
 /// </summary>
 public partial class GameMain : MonoBehaviour
 {
@@ -91,6 +91,13 @@ public partial class GameMain : MonoBehaviour
 
 	void Update()
 	{
+		// Play time counts while the game runs (a paused game has no deltaTime).
+		int seconds = (int)DM.TotalPlayTime;
+		DM.TotalPlayTime += Time.deltaTime;
+		DM.PlayRewardTime += Time.deltaTime;
+		if ((int)DM.TotalPlayTime != seconds)
+			DM.UpAddAchievementCount(DefineEnum.AchievementConditionType.TotalPlayTime);
+
 		switch (DM.m_eGameState)
 		{
 		case DefineEnum.GameState.PLAY:

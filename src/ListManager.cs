@@ -52,6 +52,7 @@ public class ListManager
     {
         switch (type)
         {
+            case DefineEnum.ListViewType.AchievementSolo:
             case DefineEnum.ListViewType.AchievementRefresh:
                 if (AchieveDictionary.ContainsKey(type))
                 { AchieveDictionary.Remove(type); }
