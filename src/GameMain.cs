@@ -1,13 +1,14 @@
 using UnityEngine;
 using System.Collections;
 using DormeBex;
+using DefineEnum;
 
 /// <summary>
 /// Main scene controller. Start hands the scene's objects to DataManager, reads the tables and the save,
 /// runs the initialisers and starts the wave; Update counts play time, spawns the wave's monsters on their
 /// times and moves on when the wave is won, lost or changed.
 /// </summary>
-public partial class GameMain : MonoBehaviour
+public class GameMain : MonoBehaviour
 {
 	public GameObject AttackerFairy;
 	public GameObject HealerFairy;
@@ -38,7 +39,12 @@ public partial class GameMain : MonoBehaviour
 	public UILabel[] CountUILabel = new UILabel[3];
 	public GameObject[] NewButtonObject = new GameObject[5];
 
+	public GameObject TabObject;
+	public UILabel AchievementPopLabel;
+	public UILabel PlayRewardLabel;
+
 	const float WinCeremonyTime = 2f;
+	const float AchievementPopTime = 2f;
 
 	private DataManager DM;
 	private float m_fWaveTime;
@@ -91,6 +97,11 @@ public partial class GameMain : MonoBehaviour
 
 	void Update()
 	{
+		// The back key as on the title screen: nothing under the indicator, else the top popup closes, else ExitPopup.
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape) && !Indicator.instance.m_bIndicatorFlag
+			&& !PopupManager.instance.AndroidBackKeyPopupCheck())
+			PopupManager.instance.CreatePopup(DefineEnum.PopupType.ExitPopup);
+
 		// Play time counts while the game runs (a paused game has no deltaTime).
 		int seconds = (int)DM.TotalPlayTime;
 		DM.TotalPlayTime += Time.deltaTime;
@@ -149,5 +160,77 @@ public partial class GameMain : MonoBehaviour
 		GameObject monster = Instantiate(ResourceManager.GetInstance().GetMonsterObject(stat.strPrefabName), Vector3.zero, transform.rotation) as GameObject;
 		monster.transform.parent = CharacterParent.transform;
 		monster.GetComponent<MonsterObject>().Init(data, number);
+	}
+
+	public void PreferencesButtonClick()
+	{
+		PopupManager.instance.CreatePopup(DefineEnum.PopupType.PreferencesPopup);
+	}
+
+	// The first unbought package for the current wave, at most once an hour of play.
+	public void PackagePopupOpen()
+	{
+		if (!DM.GetPackagePopupActivePossible())
+			return;
+		int index = DM.GetPackageProduct(DM.m_nNowWave);
+		if (index < 0)
+			return;
+		DM.PackagePopupActiveTimeCycle = DM.TotalPlayTime;
+		GameObject popup = PopupManager.instance.CreatePopup(DefineEnum.PopupType.PackagePopup);
+		popup.GetComponent<PackagePopup>().PackageSetting(DM.vPackageProductData[index]);
+	}
+
+	public void ReviewPopupOpen()
+	{
+		if (!DM.bReviewPopupCompleteFlag)
+			PopupManager.instance.CreatePopup(DefineEnum.PopupType.ReviewPopup);
+	}
+
+	// Speed 2 while on; a paused game gets it when it resumes.
+	public void AccSpeedBuff(bool flag)
+	{
+		if (DM.m_bGamePause)
+			DM.GameSpeedBackup = flag ? 2f : 1f;
+		else
+			DM.GameSpeed = flag ? 2f : 1f;
+	}
+
+	// The buffs hold the fairy buttons down; a fairy with the automatic ability keeps its button held.
+	public void AutoAttackBuff(bool flag)
+	{
+		AttackButton.SendMessage("OnPress", flag || DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AutoHeal) != 0);
+	}
+
+	public void AutoHealBuff(bool flag)
+	{
+		DM.m_bHealButtonFlag = flag || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.AutoHeal) != 0 || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.Revival) != 0;
+		if (DM.m_bHealButtonFlag && !DM.m_bAttackButtonFlag)
+			DM.m_eGameTouchState = GameTouchState.Heal;
+		else if (!DM.m_bHealButtonFlag && DM.m_eGameTouchState == GameTouchState.Heal)
+			DM.m_eGameTouchState = DM.m_bAttackButtonFlag ? GameTouchState.Attack : GameTouchState.None;
+	}
+
+	public void ClickHideTab()
+	{
+		DM.m_bHideFlag = !DM.m_bHideFlag;
+		TabObject.SetActive(!DM.m_bHideFlag);
+	}
+
+	// Shows the reward that comes next, or nothing once all are taken.
+	public void PlayRewardNextProcess()
+	{
+		PlayRewardLabel.gameObject.SetActive(!DM.PlayRewardAllCompleteFlag);
+		if (!DM.PlayRewardAllCompleteFlag)
+			PlayRewardLabel.text = DM.NowPlayRewardData().eRewardType + " x" + DM.NowPlayRewardData().nRewardCount;
+	}
+
+	public IEnumerator StartAchievementPop(string comment)
+	{
+		DM.AchievementPopFlag = true;
+		AchievementPopLabel.text = comment;
+		AchievementPopLabel.gameObject.SetActive(true);
+		yield return new WaitForSeconds(AchievementPopTime);
+		AchievementPopLabel.gameObject.SetActive(false);
+		DM.AchievementPopFlag = false;
 	}
 }
