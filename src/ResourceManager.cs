@@ -32,6 +32,14 @@ public class ResourceManager
 	/// </summary>
 	public void Initialize()
 	{
+		GameItem1Object = Resources.Load("Prefab/Game/Item1") as GameObject;
+		GameItem2Object = Resources.Load("Prefab/Game/Item2") as GameObject;
+		GameItem3Object = Resources.Load("Prefab/Game/Item3") as GameObject;
+		GameItem4Object = Resources.Load("Prefab/Game/Item4") as GameObject;
+		GameCoinObject = Resources.Load("Prefab/Game/Coin") as GameObject;
+		GameBonusCoinObject = Resources.Load("Prefab/Game/BonusCoin") as GameObject;
+		NGUICoinObject = Resources.Load("Prefab/Game/NGUICoin") as GameObject;
+		BonusObject = Resources.Load("Prefab/Game/BonusMissile") as GameObject;
 		foreach (DefineStruct.MonsterStat stat in DataManager.instance.vMonsterStat)
 		{
 			if (MonsterObjectByName.ContainsKey(stat.strPrefabName))

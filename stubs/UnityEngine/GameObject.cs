@@ -138,6 +138,8 @@ namespace UnityEngine
 			if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
 		}
 
+		static readonly MethodInfo s_Clone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			Object o = value as Object;
@@ -149,6 +151,9 @@ namespace UnityEngine
 				for (int i = 0; i < a.Length; i++) n.SetValue(Remap(a.GetValue(i), map), i);
 				return n;
 			}
+			// A plain serialized class of the game is copied too, as Unity copies it.
+			if (value != null && value.GetType().IsClass && !(value is Delegate) && value.GetType().Assembly != typeof(object).Assembly)
+				return s_Clone.Invoke(value, null);
 			IList l = value as IList;
 			if (l != null && value.GetType().IsGenericType)
 			{
