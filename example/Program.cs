@@ -40,6 +40,8 @@ public static class Program
 			}
 			ReportPopups(popups);
 		}
+		// Leaving the app, as a phone tells it.
+		Player.ApplicationPause(true);
 	}
 
 	static bool Act(string[] word)

@@ -142,6 +142,13 @@ public class GameMain : MonoBehaviour
 		}
 	}
 
+	// Leaving the app keeps what was earned since the last save.
+	void OnApplicationPause(bool pause)
+	{
+		if (pause)
+			DM.SaveDataFile();
+	}
+
 	void NextWave()
 	{
 		DM.m_nNowWave++;

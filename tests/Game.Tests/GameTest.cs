@@ -18,15 +18,22 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest(SystemLanguage language)
 	{
+		Restart(language);
+	}
+
+	// A new start of the app on the same phone folder.
+	protected void Restart(SystemLanguage language = SystemLanguage.English)
+	{
 		Player.Reset();
 		foreach (Type type in typeof(DataManager).Assembly.GetTypes())
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (f.FieldType == type && !f.IsInitOnly && !f.IsLiteral)
 					f.SetValue(null, null);
 		UnityEngine.Purchasing.FakeStore.PayPurchases = false;
+		UnityEngine.Purchasing.FakeStore.Confirmed.Clear();
 		UnityEngine.Random.InitState(1);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		Host.Setup(Folder, language, "http://127.0.0.1:9/");
+		Host.Setup(Folder, language, Server != null ? Server.Url : "http://127.0.0.1:9/");
 	}
 
 	protected void StartServer()

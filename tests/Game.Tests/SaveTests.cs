@@ -19,6 +19,7 @@ public class SaveTests
 	static DataManager Start(string dir, bool login = false, bool backup = false)
 	{
 		Player.Reset();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.persistentDataPath = Application.temporaryCachePath = dir;
 		DataManager dm = DataManager.instance;
 		dm.LocalDataRead();
@@ -95,6 +96,7 @@ public class SaveTests
 	{
 		string dir = NewFolder();
 		Player.Reset();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.persistentDataPath = Application.temporaryCachePath = dir;
 		DataManager dm = DataManager.instance;
 		dm.LocalDataRead();
@@ -129,7 +131,7 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void J24_CloudSaveRestoresOnANewInstall()
+	public void CloudSaveRestoresEverySectionOnANewInstall()
 	{
 		string dir = NewFolder();
 		DataManager dm = Start(dir);
@@ -161,5 +163,51 @@ public class SaveTests
 
 		// The local save now holds the cloud's state.
 		Assert.Equal(12345678901, Start(dir).m_nGold);
+	}
+}
+
+public class SceneSaveTests : GameTest
+{
+	[Fact]
+	public void J23_ClearedWaveGoldAndSettingsSurviveLeavingAndRestarting()
+	{
+		DataManager dm = StartMain();
+		Assert.True(Player.RunUntil(() => dm.m_nNowWave == 2, 3000));
+		Find<GameMain>("GameMain").PreferencesButtonClick();
+		Settle();
+		Open<PreferencesPopup>().BGMButtonClick();
+		long gold = dm.m_nGold;
+		Assert.True(gold > 0);
+		Player.ApplicationPause(true);
+
+		Restart();
+		dm = StartMain();
+		Assert.Equal(2, dm.m_nNowWave);
+		Assert.Equal(gold, dm.m_nGold);
+		Assert.False(dm.m_bBGMFlag);
+		Assert.Equal(dm.m_nGold.ToString("#,##0"), Find<UILabel>("GoldLabel").text);
+	}
+
+	[Fact]
+	public void J24_CloudSaveAndLoadFromPreferencesNeedLogin()
+	{
+		DataManager dm = StartMain();
+		dm.m_nGold = 4321;
+		dm.SaveDataFile();
+		Find<GameMain>("GameMain").PreferencesButtonClick();
+		Settle();
+		PreferencesPopup prefs = Open<PreferencesPopup>();
+		prefs.SaveDataClick();
+		Assert.Equal(DrateLio.TextManager.instance.GetText("LoginPleaseText"), Open<TextPopup>().TextLabel.text);
+		Open<TextPopup>().ClosePopup();
+		Settle();
+
+		prefs.GoogleLoginButtonClick();
+		prefs.SaveDataClick();
+		Settle();
+		Open<SaveDataPopup>().SaveClick();
+		dm.m_nGold = 1;
+		prefs.LoadDataClick();
+		Assert.Equal(4321, dm.m_nGold);
 	}
 }
