@@ -16,12 +16,6 @@ public class AppUpdatePopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(OkLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	public void OkButtonClick()
 	{
 		Application.OpenURL(DataManager.instance.marketURL);

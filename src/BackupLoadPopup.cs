@@ -18,12 +18,6 @@ public class BackupLoadPopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(CancelLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	// The save is read with the tables when the Main scene starts; the flag makes that read take the backup.
 	public void OkButtonClick()
 	{

@@ -20,12 +20,6 @@ public class CouponPopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(CancelLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	public void OkButtonClick()
 	{
 		if (string.IsNullOrEmpty(CouponInput.value))

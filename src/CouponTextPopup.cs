@@ -20,12 +20,6 @@ public class CouponTextPopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(OkLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	public override void ClosePopup()
 	{
 		if (ResetFlag)

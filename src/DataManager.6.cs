@@ -76,249 +76,7 @@ public partial class DataManager : MonoBehaviour {
 
 			try {
 
-				// default save vars
-				int nSaveVersion = Reader.ReadInt32();
-				m_bFirstPlayFlag = Reader.ReadBoolean();
-
-				m_nGold = Reader.ReadInt64();
-				m_nMagicStone = Reader.ReadInt32();
-
-				m_nAccMagicStone = Reader.ReadInt32();
-				m_nNowWave = Reader.ReadInt32();
-
-				m_nAccGold = Reader.ReadInt64();
-				m_nDeathAfterLiveCount = Reader.ReadInt32();
-				m_nTouchHealCount = Reader.ReadInt32();
-				m_nDeathCount = Reader.ReadInt32();
-				m_nSkillUseCount = Reader.ReadInt32();
-				m_nCharacterUpgradeCount = Reader.ReadInt32();
-				m_nSkillUpgradeCount = Reader.ReadInt32();
-
-				m_nMonsterKillCount = Reader.ReadInt32();
-				m_nGetItemCount = Reader.ReadInt32();
-				m_nTreasureBoxGetCount = Reader.ReadInt32();
-				m_nEquipmentUpgradeCount = Reader.ReadInt32();
-				m_nWatchAdCount = Reader.ReadInt32();
-				m_nMonsterKillScore = Reader.ReadInt32();
-				m_nLastPlayWave = Reader.ReadInt32();
-
-				m_nTotalLevel = Mathf.CeilToInt(m_nNowWave / 1000.0f);
-
-				m_nHeroAttLevel = Reader.ReadInt32();
-				m_nHeroSwordLevel = Reader.ReadInt32();
-				m_nHeroHpLevel = Reader.ReadInt32();
-				m_nHeroDefLevel = Reader.ReadInt32();
-				m_nHeroCriticalLevel = Reader.ReadInt32();
-				m_nHeroRecoveryLevel = Reader.ReadInt32();
-
-				TotalPlayTime = Reader.ReadInt32();
-
-				m_bBGMFlag = Reader.ReadBoolean();
-				m_bSoundFlag = Reader.ReadBoolean();
-				m_bPushNotificationFlag = Reader.ReadBoolean();
-
-				m_nFreeRevivalCount = Reader.ReadInt32();
-
-				int nEquipStorageDictionary = Reader.ReadInt32();
-				for(int i = 0; i < nEquipStorageDictionary; ++i)
-				{
-					m_vEquipStorage[(DefineEnum.EquipmentType)i] = Reader.ReadInt32();
-				}
-
-				// Achievement
-				m_nAchievementCompleteCount = Reader.ReadInt32();
-				int nAchievementDataCount = Reader.ReadInt32();
-				int Index;
-				int Order;
-				long RewardConditionCount;
-				long RewardConditionCountMax;
-				bool CompleteFlag;
-				for(int i = 0; i < nAchievementDataCount; ++i)
-				{
-					Index = Reader.ReadInt32();
-					Order = Reader.ReadInt32();
-					RewardConditionCount = Reader.ReadInt64();
-					RewardConditionCountMax = Reader.ReadInt64();
-					CompleteFlag = Reader.ReadBoolean();
-
-					for(int j = 0; j < m_vAchievementData.Count; ++j)
-					{
-						if(m_vAchievementData.Count > Index &&
-						   m_vAchievementData[(DefineEnum.AchievementConditionType)j] != null && m_vAchievementData[(DefineEnum.AchievementConditionType)j].nIndex == Index)
-						{
-							m_vAchievementData[(DefineEnum.AchievementConditionType)j].nOrder = Order;
-							m_vAchievementData[(DefineEnum.AchievementConditionType)j].nRewardConditionCount = RewardConditionCount;
-							m_vAchievementData[(DefineEnum.AchievementConditionType)j].nRewardConditionCountMax = RewardConditionCountMax;
-							m_vAchievementData[(DefineEnum.AchievementConditionType)j].bCompleteFlag = CompleteFlag;
-						}
-					}
-				}
-
-				Storyinitialize();	
-				int nStoryDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nStoryDataCount; ++i)
-				{
-					if(m_vStoryData.Count <= i)
-					{
-						Reader.ReadInt32();
-						Reader.ReadInt32();
-						Reader.ReadBoolean();
-						Reader.ReadBoolean();
-					}
-					else
-					{
-						m_vStoryData[i].nIndex = Reader.ReadInt32();
-						m_vStoryData[i].nWantedNowCount = Reader.ReadInt32();
-						m_vStoryData[i].bCompleteFlag = Reader.ReadBoolean();
-						m_vStoryData[i].bStoryScenePlayFlag = Reader.ReadBoolean();
-					}					
-				}
-
-				int nMonsterDeathCountData = Reader.ReadInt32();
-				for(int i = 0; i < nMonsterDeathCountData; ++i)
-				{
-					if(m_vMonsterDeathCountData.Count <= i)
-					{
-						Reader.ReadInt32();
-					}
-					else
-					{
-						m_vMonsterDeathCountData[i] = Reader.ReadInt32();
-					}					
-				}
-
-				int nHeroSkillDataCount= Reader.ReadInt32();
-				for(int i = 0; i < nHeroSkillDataCount; ++i)
-				{
-					if(m_vHeroSkillData.Count <= i)
-					{
-						Reader.ReadInt32();
-						Reader.ReadBoolean();
-					}
-					else
-					{
-						m_vHeroSkillData[i].nSkillLevel = Reader.ReadInt32();
-						m_vHeroSkillData[i].bSkillUnlockStateFlag = Reader.ReadBoolean();
-					}					
-				}
-
-				int nHeroItemDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nHeroItemDataCount; ++i)
-				{
-					if(m_vHeroItemData.Count <= i)
-					{
-						Reader.ReadInt32();
-					}
-					else
-					{
-						m_vHeroItemData[i].nItemCount = Reader.ReadInt32();
-					}					
-				}
-
-				int nStoreBuffDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nStoreBuffDataCount; ++i)
-				{
-					m_vStoreBuffData[i].fTime = Reader.ReadInt32()* 0.001f;
-					m_vStoreBuffData[i].bUseFlag = Reader.ReadBoolean();
-				}
-
-				// fairy
-				int nAttackerFairyInfoCount = Reader.ReadInt32();
-				for(int i = 0; i < nAttackerFairyInfoCount; ++i)
-				{
-					vAttackerFairyInfo[i].ePurchaseState = (DefineEnum.FairyState)Reader.ReadInt32();
-				}					
-
-				int nHealerFairyInfoCount = Reader.ReadInt32();
-				for(int i = 0; i < nHealerFairyInfoCount; ++i)
-				{
-					vHealerFairyInfo[i].ePurchaseState = (DefineEnum.FairyState)Reader.ReadInt32();
-				}
-
-				int nPlayRewardDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nPlayRewardDataCount; ++i)
-				{
-					if(i >= m_vPlayRewardData.Count)
-					{
-						Reader.ReadBoolean();
-						continue;
-					}
-
-					if(m_vPlayRewardData[i] == null)
-					{
-						Reader.ReadBoolean();
-						continue;
-					}
-
-					m_vPlayRewardData[i].bRewardCompleteFlag = Reader.ReadBoolean();
-
-				}
-				PlayRewardTime = Reader.ReadInt32();
-				nReviewPopupActiveCount = Reader.ReadInt32();
-				bReviewPopupCompleteFlag = Reader.ReadBoolean();
-
-				int nStoreBuffAddDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nStoreBuffAddDataCount; ++i)
-				{
-					m_vStoreBuffAddData[i] = Reader.ReadInt32();
-					m_vStoreBuffActiveFlag[i] = Reader.ReadBoolean();
-				}
-
-				for(int i = 0; i < 10; ++i)
-				{
-					vSkillUsedInfo[i].eNowUsedState = (DefineEnum.SkillUseDataSaveState)Reader.ReadInt32();
-					vSkillUsedInfo[i].nWaitTime = Reader.ReadInt32();
-
-				}
-
-				// Tutorial 진행사항 저장을 각각의 false 개별 저장으로 했있습니다.
-				for(int i = 0; i < m_bTutorialProgress.Length; ++i)
-				{
-					m_bTutorialProgress[i] = Reader.ReadBoolean();
-				}
-					
-				// Huddle Reward
-				int  nHudleRewardDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nHudleRewardDataCount; ++i)
-				{
-					vHudleRewardData[i].bCompleteFlag = Reader.ReadBoolean();
-				}
-
-				int nPackageProductInfoCount = Reader.ReadInt32();
-				for(int i = 0; i < nPackageProductInfoCount; ++i)
-				{
-					vPackageProductData[i].bPackageBuyFlag = Reader.ReadBoolean();
-				}
-					
-				// Google Play Achievement
-				int nGPAchievementInfoCount = Reader.ReadInt32();
-				for(int i = 0; i < nGPAchievementInfoCount; ++i)
-				{
-					vGPAchievementInfo[i].bCompleteFlag = Reader.ReadBoolean();
-				}
-
-				int _length = 0;
-				System.Text.Encoding _encoding = new System.Text.UTF8Encoding(true);
-				bool _isCouponDataMD5 = Reader.ReadBoolean();
-				if(_isCouponDataMD5== true)
-				{
-					_length = Reader.ReadInt32();
-					m_strCouponDataMD5 = _encoding.GetString(Reader.ReadBytes(_length));
-				}
-					
-				int nCouponUseDataCount = Reader.ReadInt32();
-				for(int i = 0; i < nCouponUseDataCount; ++i)
-				{
-					_length = Reader.ReadInt32();
-					vCouponUseData.Add(i, _encoding.GetString(Reader.ReadBytes(_length)));
-				}
-
-				//Ad Save
-				int nAdLimitTimeDate = Reader.ReadInt32 ();
-				for (int i = 0; i < nAdLimitTimeDate; ++i) 
-				{
-					AdLimitTimeDate [i] = new System.DateTime (Reader.ReadInt64());
-				}
+				ReadSaveData(Reader);
 
 
 			} catch(System.Exception e) {
@@ -345,6 +103,255 @@ public partial class DataManager : MonoBehaviour {
 			}
 
 
+		}
+	}
+
+
+	// The fields of a local save, in the order SaveDataFile writes them.
+	void ReadSaveData(BinaryReader Reader)
+	{
+		// default save vars
+		int nSaveVersion = Reader.ReadInt32();
+		m_bFirstPlayFlag = Reader.ReadBoolean();
+
+		m_nGold = Reader.ReadInt64();
+		m_nMagicStone = Reader.ReadInt32();
+
+		m_nAccMagicStone = Reader.ReadInt32();
+		m_nNowWave = Reader.ReadInt32();
+
+		m_nAccGold = Reader.ReadInt64();
+		m_nDeathAfterLiveCount = Reader.ReadInt32();
+		m_nTouchHealCount = Reader.ReadInt32();
+		m_nDeathCount = Reader.ReadInt32();
+		m_nSkillUseCount = Reader.ReadInt32();
+		m_nCharacterUpgradeCount = Reader.ReadInt32();
+		m_nSkillUpgradeCount = Reader.ReadInt32();
+
+		m_nMonsterKillCount = Reader.ReadInt32();
+		m_nGetItemCount = Reader.ReadInt32();
+		m_nTreasureBoxGetCount = Reader.ReadInt32();
+		m_nEquipmentUpgradeCount = Reader.ReadInt32();
+		m_nWatchAdCount = Reader.ReadInt32();
+		m_nMonsterKillScore = Reader.ReadInt32();
+		m_nLastPlayWave = Reader.ReadInt32();
+
+		m_nTotalLevel = Mathf.CeilToInt(m_nNowWave / 1000.0f);
+
+		m_nHeroAttLevel = Reader.ReadInt32();
+		m_nHeroSwordLevel = Reader.ReadInt32();
+		m_nHeroHpLevel = Reader.ReadInt32();
+		m_nHeroDefLevel = Reader.ReadInt32();
+		m_nHeroCriticalLevel = Reader.ReadInt32();
+		m_nHeroRecoveryLevel = Reader.ReadInt32();
+
+		TotalPlayTime = Reader.ReadInt32();
+
+		m_bBGMFlag = Reader.ReadBoolean();
+		m_bSoundFlag = Reader.ReadBoolean();
+		m_bPushNotificationFlag = Reader.ReadBoolean();
+
+		m_nFreeRevivalCount = Reader.ReadInt32();
+
+		int nEquipStorageDictionary = Reader.ReadInt32();
+		for(int i = 0; i < nEquipStorageDictionary; ++i)
+		{
+			m_vEquipStorage[(DefineEnum.EquipmentType)i] = Reader.ReadInt32();
+		}
+
+		// Achievement
+		m_nAchievementCompleteCount = Reader.ReadInt32();
+		int nAchievementDataCount = Reader.ReadInt32();
+		int Index;
+		int Order;
+		long RewardConditionCount;
+		long RewardConditionCountMax;
+		bool CompleteFlag;
+		for(int i = 0; i < nAchievementDataCount; ++i)
+		{
+			Index = Reader.ReadInt32();
+			Order = Reader.ReadInt32();
+			RewardConditionCount = Reader.ReadInt64();
+			RewardConditionCountMax = Reader.ReadInt64();
+			CompleteFlag = Reader.ReadBoolean();
+
+			for(int j = 0; j < m_vAchievementData.Count; ++j)
+			{
+				if(m_vAchievementData.Count > Index &&
+				   m_vAchievementData[(DefineEnum.AchievementConditionType)j] != null && m_vAchievementData[(DefineEnum.AchievementConditionType)j].nIndex == Index)
+				{
+					m_vAchievementData[(DefineEnum.AchievementConditionType)j].nOrder = Order;
+					m_vAchievementData[(DefineEnum.AchievementConditionType)j].nRewardConditionCount = RewardConditionCount;
+					m_vAchievementData[(DefineEnum.AchievementConditionType)j].nRewardConditionCountMax = RewardConditionCountMax;
+					m_vAchievementData[(DefineEnum.AchievementConditionType)j].bCompleteFlag = CompleteFlag;
+				}
+			}
+		}
+
+		Storyinitialize();	
+		int nStoryDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nStoryDataCount; ++i)
+		{
+			if(m_vStoryData.Count <= i)
+			{
+				Reader.ReadInt32();
+				Reader.ReadInt32();
+				Reader.ReadBoolean();
+				Reader.ReadBoolean();
+			}
+			else
+			{
+				m_vStoryData[i].nIndex = Reader.ReadInt32();
+				m_vStoryData[i].nWantedNowCount = Reader.ReadInt32();
+				m_vStoryData[i].bCompleteFlag = Reader.ReadBoolean();
+				m_vStoryData[i].bStoryScenePlayFlag = Reader.ReadBoolean();
+			}					
+		}
+
+		int nMonsterDeathCountData = Reader.ReadInt32();
+		for(int i = 0; i < nMonsterDeathCountData; ++i)
+		{
+			if(m_vMonsterDeathCountData.Count <= i)
+			{
+				Reader.ReadInt32();
+			}
+			else
+			{
+				m_vMonsterDeathCountData[i] = Reader.ReadInt32();
+			}					
+		}
+
+		int nHeroSkillDataCount= Reader.ReadInt32();
+		for(int i = 0; i < nHeroSkillDataCount; ++i)
+		{
+			if(m_vHeroSkillData.Count <= i)
+			{
+				Reader.ReadInt32();
+				Reader.ReadBoolean();
+			}
+			else
+			{
+				m_vHeroSkillData[i].nSkillLevel = Reader.ReadInt32();
+				m_vHeroSkillData[i].bSkillUnlockStateFlag = Reader.ReadBoolean();
+			}					
+		}
+
+		int nHeroItemDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nHeroItemDataCount; ++i)
+		{
+			if(m_vHeroItemData.Count <= i)
+			{
+				Reader.ReadInt32();
+			}
+			else
+			{
+				m_vHeroItemData[i].nItemCount = Reader.ReadInt32();
+			}					
+		}
+
+		int nStoreBuffDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nStoreBuffDataCount; ++i)
+		{
+			m_vStoreBuffData[i].fTime = Reader.ReadInt32()* 0.001f;
+			m_vStoreBuffData[i].bUseFlag = Reader.ReadBoolean();
+		}
+
+		// fairy
+		int nAttackerFairyInfoCount = Reader.ReadInt32();
+		for(int i = 0; i < nAttackerFairyInfoCount; ++i)
+		{
+			vAttackerFairyInfo[i].ePurchaseState = (DefineEnum.FairyState)Reader.ReadInt32();
+		}					
+
+		int nHealerFairyInfoCount = Reader.ReadInt32();
+		for(int i = 0; i < nHealerFairyInfoCount; ++i)
+		{
+			vHealerFairyInfo[i].ePurchaseState = (DefineEnum.FairyState)Reader.ReadInt32();
+		}
+
+		int nPlayRewardDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nPlayRewardDataCount; ++i)
+		{
+			if(i >= m_vPlayRewardData.Count)
+			{
+				Reader.ReadBoolean();
+				continue;
+			}
+
+			if(m_vPlayRewardData[i] == null)
+			{
+				Reader.ReadBoolean();
+				continue;
+			}
+
+			m_vPlayRewardData[i].bRewardCompleteFlag = Reader.ReadBoolean();
+
+		}
+		PlayRewardTime = Reader.ReadInt32();
+		nReviewPopupActiveCount = Reader.ReadInt32();
+		bReviewPopupCompleteFlag = Reader.ReadBoolean();
+
+		int nStoreBuffAddDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nStoreBuffAddDataCount; ++i)
+		{
+			m_vStoreBuffAddData[i] = Reader.ReadInt32();
+			m_vStoreBuffActiveFlag[i] = Reader.ReadBoolean();
+		}
+
+		for(int i = 0; i < 10; ++i)
+		{
+			vSkillUsedInfo[i].eNowUsedState = (DefineEnum.SkillUseDataSaveState)Reader.ReadInt32();
+			vSkillUsedInfo[i].nWaitTime = Reader.ReadInt32();
+
+		}
+
+		// Tutorial 진행사항 저장을 각각의 false 개별 저장으로 했있습니다.
+		for(int i = 0; i < m_bTutorialProgress.Length; ++i)
+		{
+			m_bTutorialProgress[i] = Reader.ReadBoolean();
+		}
+			
+		// Huddle Reward
+		int  nHudleRewardDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nHudleRewardDataCount; ++i)
+		{
+			vHudleRewardData[i].bCompleteFlag = Reader.ReadBoolean();
+		}
+
+		int nPackageProductInfoCount = Reader.ReadInt32();
+		for(int i = 0; i < nPackageProductInfoCount; ++i)
+		{
+			vPackageProductData[i].bPackageBuyFlag = Reader.ReadBoolean();
+		}
+			
+		// Google Play Achievement
+		int nGPAchievementInfoCount = Reader.ReadInt32();
+		for(int i = 0; i < nGPAchievementInfoCount; ++i)
+		{
+			vGPAchievementInfo[i].bCompleteFlag = Reader.ReadBoolean();
+		}
+
+		int _length = 0;
+		System.Text.Encoding _encoding = new System.Text.UTF8Encoding(true);
+		bool _isCouponDataMD5 = Reader.ReadBoolean();
+		if(_isCouponDataMD5== true)
+		{
+			_length = Reader.ReadInt32();
+			m_strCouponDataMD5 = _encoding.GetString(Reader.ReadBytes(_length));
+		}
+			
+		int nCouponUseDataCount = Reader.ReadInt32();
+		for(int i = 0; i < nCouponUseDataCount; ++i)
+		{
+			_length = Reader.ReadInt32();
+			vCouponUseData.Add(i, _encoding.GetString(Reader.ReadBytes(_length)));
+		}
+
+		//Ad Save
+		int nAdLimitTimeDate = Reader.ReadInt32 ();
+		for (int i = 0; i < nAdLimitTimeDate; ++i) 
+		{
+			AdLimitTimeDate [i] = new System.DateTime (Reader.ReadInt64());
 		}
 	}
 

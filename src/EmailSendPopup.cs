@@ -19,12 +19,6 @@ public class EmailSendPopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(CancelLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	public void OkButtonClick()
 	{
 		Application.OpenURL("mailto:support@example.com");

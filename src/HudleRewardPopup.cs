@@ -16,12 +16,6 @@ public class HudleRewardPopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(OkLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	// Materials go by AddDropItem's index (0 weapon, 1 armor, 2 shield, 3 helmet), as Web_Coupon grants them.
 	public void RewardSetting(List<DefineStruct.HudleRewardInfo> rewardInfo)
 	{

@@ -10,12 +10,6 @@ public class LanguagePopup : PopupBase
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	public void KoreanButtonClick() { SetLanguage(DefineEnum.HDCountryCode.KR); }
 	public void EnglishButtonClick() { SetLanguage(DefineEnum.HDCountryCode.US); }
 	public void SpanishButtonClick() { SetLanguage(DefineEnum.HDCountryCode.ES); }

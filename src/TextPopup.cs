@@ -17,12 +17,6 @@ public class TextPopup : PopupBase
 		DrateLio.TextManager.instance.SetFont(OkLabel);
 	}
 
-	protected override void StartPopup() { }
-	protected override void EnablePopup() { }
-	protected override void DisablePopup() { }
-	protected override void UpdatePopup() { }
-	protected override void LateUpdatePopup() { }
-
 	public void OkButtonClick()
 	{
 		ClosePopup();

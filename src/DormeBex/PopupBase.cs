@@ -31,11 +31,11 @@ namespace DormeBex
 		const float AnimationTime = 0.2f;
 
 		protected abstract void InitializePopup();
-		protected abstract void StartPopup();
-		protected abstract void EnablePopup();
-		protected abstract void DisablePopup();
-		protected abstract void UpdatePopup();
-		protected abstract void LateUpdatePopup();
+		protected virtual void StartPopup() { }
+		protected virtual void EnablePopup() { }
+		protected virtual void DisablePopup() { }
+		protected virtual void UpdatePopup() { }
+		protected virtual void LateUpdatePopup() { }
 
 		void Start() { StartPopup(); }
 		void OnEnable() { EnablePopup(); }
