@@ -5,9 +5,9 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android, LinuxPlayer }
-	public enum SystemLanguage { English, French, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional, German }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
+	public enum SystemLanguage { English, French, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional }
 	public enum KeyCode { None, Escape }
 
 	public static class Application
@@ -94,11 +94,8 @@ namespace UnityEngine
 			File.WriteAllLines(s_Path, lines);
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static int GetInt(string key, int defaultValue = 0) { string v; int r; return Values.TryGetValue(key, out v) && int.TryParse(v, out r) ? r : defaultValue; }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static string GetString(string key, string defaultValue = "") { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void Save() { }
 	}
 }

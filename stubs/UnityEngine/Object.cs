@@ -38,11 +38,6 @@ namespace UnityEngine
 			return copy.GetComponent(original.GetType());
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate(original, Vector3.zero, Quaternion.identity);
-		}
-
 		public static void Destroy(Object obj) { if (obj != null) Player.ScheduleDestroy(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
@@ -144,9 +139,5 @@ namespace UnityEngine
 		{
 			return StartCoroutine((IEnumerator)Call(methodName));
 		}
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_Coroutines) if (c.m_Root == routine) c.m_Done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines) c.m_Done = true; }
 	}
 }

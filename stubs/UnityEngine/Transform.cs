@@ -49,8 +49,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 eulerAngles { get { return m_Euler; } }
-
 		public void Rotate(Vector3 eulers)
 		{
 			m_Euler = new Vector3((m_Euler.x + eulers.x) % 360f, (m_Euler.y + eulers.y) % 360f, (m_Euler.z + eulers.z) % 360f);
