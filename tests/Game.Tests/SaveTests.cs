@@ -114,7 +114,7 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void J5_BackupEveryFifthSaveAndLoadedOnRequest()
+	public void BackupEveryFifthSaveAndLoadedOnRequest()
 	{
 		string dir = NewFolder();
 		DataManager dm = Start(dir);
