@@ -78,8 +78,8 @@ public class GameMain : MonoBehaviour
 		DM.BuffItemActiveInitialize();
 		DM.EquipmentInitialize();
 		DM.GameHeroDataInit();
-		DM.GameUICountLabelInit();
 
+		// StartWave also fills the counters (GameUICountLabelInit).
 		StartWave();
 	}
 
