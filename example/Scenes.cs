@@ -20,6 +20,8 @@ public static class Scenes
 		// The native plugin hands its results to the object named NativeManager.
 		Object.DontDestroyOnLoad(View.Spawn("NativeManager", "HDNative.NativeManager"));
 		View.Spawn("LogoManager", "LogoManager\nLogo: UISprite TweenAlpha from=0 to=1 TweenScale from=0.5,0.5,1 to=1,1,1 @LogoAlpha @LogoScale");
+		// The push token's sign-in can open a popup while the logo shows: the scene holds a PopupManager wired to its popup objects, as the inspector sets it.
+		View.Spawn("PopupManager", "DormeBex.PopupManager\nPopupParent: UIPanel\nTouchBlocking: UIWidget active=false @TouchBlockingObject\nPopupBackground: UISprite alpha=0 @Bakcground");
 	}
 
 	static void TitleScene()

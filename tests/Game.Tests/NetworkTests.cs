@@ -19,20 +19,23 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void J02_TitleVersionCheckWithTheServer()
 	{
+		// From the start: the push token's sign-in is answered while the logo shows.
 		StartServer();
-		LoadScene("Title");
-		Player.Run(3);
-		Assert.True(GameObject.Find("ButtonSprite").activeSelf);
-		Assert.Contains("POST sign/sign", Server.Requests);
-
 		Server.LatestVersion = "9.9.9";
-		LoadScene("Title");
+		LoadScene("Logo");
+		Assert.True(Player.RunUntil(() => UnityEngine.SceneManagement.SceneManager.activeSceneName == "Title", 200));
 		Player.Run(3);
 		Settle();
 		Assert.Null(GameObject.Find("ButtonSprite"));
 		Assert.Equal(GameServer.Server.MarketURL, DataManager.instance.marketURL);
 		Open<AppUpdatePopup>().OkButtonClick();
 		Assert.Contains(GameServer.Server.MarketURL, Application.OpenedURLs);
+
+		Server.LatestVersion = "1.0.0";
+		LoadScene("Title");
+		Player.Run(3);
+		Assert.True(GameObject.Find("ButtonSprite").activeSelf);
+		Assert.Contains("POST sign/sign", Server.Requests);
 	}
 
 	[Fact]
