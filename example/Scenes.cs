@@ -43,6 +43,8 @@ public static class Scenes
 	{
 		PopupObjects();
 		View.Spawn("Purchaser", "Purchaser");
+		// The hand pointer: its press effect plays at its position child.
+		View.Spawn("HandPoint", "HandPointScript\nposition:");
 
 		string text = @"GameMain
 CharacterParent:

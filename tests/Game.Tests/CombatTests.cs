@@ -385,8 +385,10 @@ public class CombatTests : GameTest
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
 		EffectManager effects = EffectManager.instance;
-		View.Spawn("HandPoint", "HandPointScript\nposition: pos=0.1,0.2").GetComponent<HandPointScript>().PlayPressEffect();
-		Assert.Equal(new Vector3(0.1f, 0.2f, 0), effects.transform.Find("KeyPress(Clone)").localPosition);
+		HandPointScript hand = Find<HandPointScript>("HandPoint");
+		hand.position.localPosition = new Vector3(0.1f, 0.2f, 0);
+		hand.PlayPressEffect();
+		Assert.Equal(hand.position.localPosition, effects.transform.Find("KeyPress(Clone)").localPosition);
 		Assert.Contains(HDSound.SoundManager.instance.GetComponentsInChildren<AudioSource>(), a => a.isPlaying && a.clip.name == "SFX_Button_Press");
 
 		effects.HudEffect(EffectType.HeroMissEffect, hero.transform, 0);
