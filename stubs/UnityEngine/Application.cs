@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
-	public enum SystemLanguage { English, French, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional }
+	public enum SystemLanguage { English, French, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional, German }
 	public enum KeyCode { None, Escape }
 
 	public static class Application
