@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Program
 {
-	const string Help = "commands: wait SECONDS | tap OBJECT METHOD | press OBJECT | release OBJECT | type OBJECT TEXT | back | show OBJECT | quit";
+	const string Help = "commands: wait SECONDS | tap OBJECT METHOD | press OBJECT | release OBJECT | type OBJECT TEXT | back | network on|off | show OBJECT | quit";
 
 	public static void Main(string[] args)
 	{
@@ -66,6 +66,10 @@ public static class Program
 		case "back":
 			Player.PressKey(KeyCode.Escape);
 			Player.Step();
+			break;
+		case "network":
+			// The phone's network: off makes Application.internetReachability NotReachable.
+			Application.internetReachability = word[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 			break;
 		case "show":
 			Show(Find(word[1]), "");
