@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -90,30 +89,11 @@ WaveLabel: UILabel
 		for (int i = 0; i < 4; i++)
 			gm.GroundCollider2D[i] = root.transform.Find("CharacterParent/Ground" + i).GetComponent<Collider2D>();
 		gm.CountUILabel = new UILabel[] { root.transform.Find("GoldLabel").GetComponent<UILabel>(), root.transform.Find("MagicStoneLabel").GetComponent<UILabel>(), root.transform.Find("WaveLabel").GetComponent<UILabel>() };
-		RegisterCells(root.transform.Find("TabObject"));
 		Player.BringLive(root);
 
 		// The hero stands at the left of the road (user position 150, 880).
 		GameObject hero = Object.Instantiate(Resources.Load("Prefab/Game/Hero"), Vector3.zero, Quaternion.identity) as GameObject;
 		hero.transform.parent = gm.CharacterParent.transform;
 		hero.transform.localPosition = new Vector3(-0.328f, 0.375f, 0);
-	}
-
-	// The cells ListManager refreshes: name[t] is the list of ListViewType t (FairyAttacker .. EquipmentItemRefresh), the achievements go under both achievement types.
-	static void RegisterCells(Transform tabs)
-	{
-		ListManager lists = ListManager.GetInstance();
-		string[] name = { "AttackerFairy", "HealerFairy", "Character", "Character", "Skill", "Skill", "Equipment", "Equipment" };
-		for (int t = 0; t < name.Length; t++)
-		{
-			Transform list = tabs.Find(name[t] + "List");
-			List<GameObject> cells = new List<GameObject>();
-			for (int i = 0; i < list.childCount; i++)
-				cells.Add(list.GetChild(i).gameObject);
-			lists.addList((DefineEnum.ListViewType)t, cells);
-		}
-		List<AchievementCellData> achievements = new List<AchievementCellData>(tabs.Find("AchievementList").GetComponentsInChildren<AchievementCellData>(true));
-		lists.addList(DefineEnum.ListViewType.AchievementRefresh, achievements);
-		lists.addList(DefineEnum.ListViewType.AchievementSolo, achievements);
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using DormeBex;
 using DefineEnum;
 
@@ -57,6 +58,7 @@ public class GameMain : MonoBehaviour
 		DM.CountUILabel = CountUILabel;
 		DM.NewButtonObject = NewButtonObject;
 		DM.CoinParent = CoinParent;
+		RegisterCells();
 
 		PopupManager.instance.PopupReset();
 		PopupManager.instance.PopupSetting();
@@ -81,6 +83,27 @@ public class GameMain : MonoBehaviour
 
 		// StartWave also fills the counters (GameUICountLabelInit).
 		StartWave();
+	}
+
+	// The tab lists' cells for ListManager's refreshes: each fairy's cells under its list, each tab's cells under
+	// its two refreshes (CharacterStatTab and CharacterStatTabGoldCheck, and so on), the achievements under both achievement types.
+	void RegisterCells()
+	{
+		List<GameObject>[] cells = new List<GameObject>[(int)ListViewType.AchievementRefresh];
+		for (int t = 0; t < cells.Length; t++)
+			cells[t] = new List<GameObject>();
+		foreach (FairyCellObject cell in TabObject.GetComponentsInChildren<FairyCellObject>(true))
+			cells[(int)ListViewType.FairyAttacker + (int)cell.m_eFairyType].Add(cell.gameObject);
+		foreach (CellBase cell in TabObject.GetComponentsInChildren<CellBase>(true))
+		{
+			cells[(int)ListViewType.CharacterStatTab + 2 * (int)cell.m_eTabType].Add(cell.gameObject);
+			cells[(int)ListViewType.CharacterStatTabGoldCheck + 2 * (int)cell.m_eTabType].Add(cell.gameObject);
+		}
+		for (int t = 0; t < cells.Length; t++)
+			ListManager.GetInstance().addList((ListViewType)t, cells[t]);
+		List<AchievementCellData> achievements = new List<AchievementCellData>(TabObject.GetComponentsInChildren<AchievementCellData>(true));
+		ListManager.GetInstance().addList(ListViewType.AchievementRefresh, achievements);
+		ListManager.GetInstance().addList(ListViewType.AchievementSolo, achievements);
 	}
 
 	/// <summary>
@@ -221,6 +244,29 @@ public class GameMain : MonoBehaviour
 	{
 		DM.m_bHideFlag = !DM.m_bHideFlag;
 		TabObject.SetActive(!DM.m_bHideFlag);
+	}
+
+	// The tab buttons (the store tab is PreferencesPopup.MagicStoneButtonClick): ListManager refreshes the active tab's
+	// cells only, so the chosen tab's cells are written anew as it shows.
+	public void CharacterTabClick()
+	{
+		ChangeTab(ActiveTabType.Character, ListViewType.CharacterStatTab);
+	}
+
+	public void SkillTabClick()
+	{
+		ChangeTab(ActiveTabType.Skill, ListViewType.SkillUnlockCheck);
+	}
+
+	public void EquipmentTabClick()
+	{
+		ChangeTab(ActiveTabType.Equipment, ListViewType.EquipmentItemRefresh);
+	}
+
+	void ChangeTab(ActiveTabType tab, ListViewType list)
+	{
+		DM.m_eActiveTabType = tab;
+		ListManager.GetInstance().UpgradeAllCell(list);
 	}
 
 	// Shows the reward that comes next, or nothing once all are taken.
