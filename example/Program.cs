@@ -87,11 +87,11 @@ public static class Program
 		return go;
 	}
 
-	// Prints the object's active children and the texts of their labels.
+	// Prints the object's active children and the texts of their labels (a dimmed label is marked).
 	static void Show(GameObject go, string indent)
 	{
 		UILabel label = go.GetComponent<UILabel>();
-		Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text.Replace("\n", " / ") : ""));
+		Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text.Replace("\n", " / ") : "") + (label != null && label.alpha < 1f ? " (dimmed)" : ""));
 		for (int i = 0; i < go.transform.childCount; i++)
 		{
 			GameObject child = go.transform.GetChild(i).gameObject;

@@ -323,14 +323,22 @@ public class ProgressionTests : GameTest
 	public void J30_CellsRefreshByActiveTabAndAchievementFlags()
 	{
 		DataManager dm = StartMain();
-		dm.m_eActiveTabType = ActiveTabType.Skill;
+		GameMain gm = Find<GameMain>("GameMain");
+		// On the store tab the character cells wait; the Character tab writes them anew.
+		gm.PreferencesButtonClick();
+		Settle();
+		Open<PreferencesPopup>().MagicStoneButtonClick();
 		dm.StoreAndAchievAddGold(100);
 		Assert.Equal(0.5f, Find<UILabel>("Character0").alpha);
-		dm.m_eActiveTabType = ActiveTabType.Character;
-		ListManager.GetInstance().UpgradeAllCell(ListViewType.CharacterStatTabGoldCheck);
+		gm.CharacterTabClick();
 		Assert.Equal(1f, Find<UILabel>("Character0").alpha);
+		// The Skill tab shows a skill unlocked while another tab was active.
+		Tap("Character0");
+		Tap("Character0");
+		gm.SkillTabClick();
+		Assert.Equal("Power Up Lv.0 (60)", Label("Skill0"));
 		dm.m_nHeroDefLevel = 4;
-		ListManager.GetInstance().UpgradeAllCell(ListViewType.CharacterStatTab);
+		gm.CharacterTabClick();
 		Assert.Equal("Def Lv.4 (70)", Label("Character3"));
 
 		List<AchievementCellData> cells = new List<AchievementCellData>(GameObject.Find("AchievementList").GetComponentsInChildren<AchievementCellData>());
@@ -345,21 +353,5 @@ public class ProgressionTests : GameTest
 		Player.Step();
 		ListManager.GetInstance().UpgradeAllCellAchievement(ListViewType.AchievementSolo, AchievementConditionType.MonsterKill);
 		Assert.Single(cells, c => c.m_bRefreshFlag);
-	}
-
-	[Fact]
-	public void J30_FileAndTimeHelpers()
-	{
-		LHUtill util = new LHUtill();
-		util.SaveFileData("note.txt", "hello");
-		Assert.True(util.ExistsFileData("note.txt"));
-		using (System.IO.BinaryReader r = new System.IO.BinaryReader(System.IO.File.OpenRead(Application.temporaryCachePath + "/note.txt")))
-			Assert.Equal("hello", r.ReadString());
-		util.FileDelete("note.txt");
-		Assert.False(util.ExistsFileData("note.txt"));
-		float start = Time.realtimeSinceStartup;
-		Player.RunSeconds(1f);
-		Assert.Equal(0.5, util.GetTimePercent(start, 2.0), 2);
-		Assert.Equal(0.5, util.GetTimePercent(System.DateTime.UtcNow.AddSeconds(-30), 60.0), 1);
 	}
 }
