@@ -64,7 +64,7 @@ public class Util : MonoBehaviour
 
 	public double GetTimePercent(DateTime startTime, float endTime)
 	{
-		return (DateTime.UtcNow - startTime).TotalSeconds / endTime;
+		return LHUtill.GetInstance().GetTimePercent(startTime, endTime);
 	}
 
 	/// <summary>
@@ -82,7 +82,7 @@ public class Util : MonoBehaviour
 
 	public bool ExistsFileData(string fileName)
 	{
-		return File.Exists(Application.temporaryCachePath + "/" + fileName);
+		return LHUtill.GetInstance().ExistsFileData(fileName);
 	}
 
 	public bool ExistsFileDataToDataPath(string fileName)
