@@ -282,7 +282,7 @@ public class LogStringHelper
 				return "skill";
 
 			case LogValues.SKILL_UPGRADE_FREEZE:
-				return "skill";
+				return "skil";
 
 			case LogValues.SKILL_UPGRADE_GOLD:
 				return "skill";

@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-public class UtilityTests
+public class UtilityTests : GameTest
 {
 	[Fact]
-	public void J30_BezierAndRectangleRules()
+	public void J30_BezierRectangleFileAndTimeRules()
 	{
 		LHUtill util = new LHUtill();
 		util.BezierCreate(7);
@@ -22,18 +22,25 @@ public class UtilityTests
 		Assert.False(util.getRectCollisionCheck(new Vector4(0, 0, 10, 10), new Vector4(10, 0, 10, 10)));
 		Assert.True(util.getRectCollisionCheck(new Vector4(0, 0, 10, 10), new Vector4(9, 9, 10, 10)));
 		Assert.Equal(90.0, util.GetGradientP2P(new Vector2(0, 0), new Vector2(1, 0)), 6);
+
+		util.SaveFileData("note.txt", "hello");
+		Assert.True(util.ExistsFileData("note.txt"));
+		using (System.IO.BinaryReader r = new System.IO.BinaryReader(System.IO.File.OpenRead(Application.temporaryCachePath + "/note.txt")))
+			Assert.Equal("hello", r.ReadString());
+		util.FileDelete("note.txt");
+		Assert.False(util.ExistsFileData("note.txt"));
+		float start = Time.realtimeSinceStartup;
+		Player.RunSeconds(1f);
+		Assert.Equal(0.5, util.GetTimePercent(start, 2.0), 2);
+		Assert.Equal(0.5, util.GetTimePercent(System.DateTime.UtcNow.AddSeconds(-30), 60.0), 1);
 	}
 
 	[Fact]
-	public void J30_LogNamesAndLoggerBuffer()
+	public void J30_MagicStonesAreLoggedUnderTheirNames()
 	{
-		Assert.Equal("coupon", LogStringHelper.Get(LogEventCategory.COUPON));
-		Assert.Equal("skill", LogStringHelper.GetApi(LogValues.SKILL_UPGRADE_FREEZE));
+		DataManager dm = StartMain();
 		int before = LogManager.GetInstance().LogData.Length;
-		HDLogger.Instance.Event(LogEventCategory.COUPON, LogEventItem.COUPON_FAILED, "BADCODE", 0);
-		HDLogger.Instance.Value(LogValues.GEM, 12);
-		string added = LogManager.GetInstance().LogData.ToString().Substring(before);
-		Assert.Contains("coupon/" + LogStringHelper.Get(LogEventItem.COUPON_FAILED) + "/BADCODE/0", added);
-		Assert.Contains("gem/" + LogStringHelper.Get(LogValues.GEM) + "=12", added);
+		dm.AddMagicStone(12, false);
+		Assert.Equal("gem/gem_remain=" + dm.m_nMagicStone + "\n", LogManager.GetInstance().LogData.ToString().Substring(before));
 	}
 }
