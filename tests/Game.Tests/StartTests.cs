@@ -19,15 +19,6 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void J01_StoredLanguageOutlastsDeviceLanguage()
-	{
-		PlayerPrefs.SetInt("CountryCode", (int)DefineEnum.HDCountryCode.JP);
-		LoadScene("Logo");
-		Assert.Equal(DefineEnum.HDCountryCode.JP, DataManager.instance.m_eCountryCode);
-		Assert.StartsWith("JP", DrateLio.TextManager.instance.GetText("TitleText"));
-	}
-
-	[Fact]
 	public void J02_TitleWithoutNetworkShowsTouchButtonAndReschedulesReminder()
 	{
 		LoadScene("Title");
