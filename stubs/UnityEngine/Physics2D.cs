@@ -6,11 +6,11 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1f;
 		public float gravityScale = 1f;
 		public bool isKinematic;
 
-		public void AddForce(Vector2 force) { velocity = velocity + force * (Time.fixedDeltaTime / mass); }
+		// Every body has Unity's default mass of 1.
+		public void AddForce(Vector2 force) { velocity = velocity + force * Time.fixedDeltaTime; }
 	}
 
 	public class Collider2D : Behaviour

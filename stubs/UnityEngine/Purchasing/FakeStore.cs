@@ -13,8 +13,6 @@ namespace UnityEngine.Purchasing
 	{
 		// Set by a test's own call to have purchases paid; otherwise every purchase is declined.
 		public static bool PayPurchases;
-		// Price per product id in the local currency (won for Korean, else dollars); others cost the default.
-		public static readonly Dictionary<string, decimal> Prices = new Dictionary<string, decimal>();
 		// Product ids whose purchases were confirmed (finished), in order.
 		public static readonly List<string> Confirmed = new List<string>();
 
@@ -29,8 +27,8 @@ namespace UnityEngine.Purchasing
 			bool korean = Application.systemLanguage == SystemLanguage.Korean;
 			foreach (ProductDefinition d in builder.m_Products)
 			{
-				decimal price;
-				if (!Prices.TryGetValue(d.id, out price)) price = korean ? 1100m : 0.99m;
+				// Every product costs the same, in won for Korean, else in dollars.
+				decimal price = korean ? 1100m : 0.99m;
 				string text = korean ? "₩" + Math.Round(price).ToString("#,0", CultureInfo.InvariantCulture) : "$" + price.ToString("0.00", CultureInfo.InvariantCulture);
 				m_Products.m_Products.Add(new Product { definition = d, availableToPurchase = true, metadata = new ProductMetadata { localizedPriceString = text } });
 			}
