@@ -167,7 +167,7 @@ LITERAL = {
     "Popup_Preferences_BGMText": "Music", "Popup_Preferences_CouponText": "Coupon", "Popup_Preferences_LoadDataText": "Load",
     "Popup_Preferences_NotiText": "Notifications", "Popup_Preferences_RankingText": "Ranking", "Popup_Preferences_ReviewText": "Review",
     "Popup_Preferences_SaveDataText": "Save", "Popup_Preferences_SoundText": "Sound", "Popup_Preferences_StoneText": "Magic stones",
-    "Popup_Preferences_Title": "Settings", "StoreCell_FailedText": "The purchase failed.", "TitleText": "Tower Hero",
+    "Popup_Preferences_Title": "Settings", "StoreCell_FailedText": "The purchase failed.", "TitleText": "Game Title",
     "buffButtonLabel_AutoFairyAttack": "Auto fairy attack", "buffButtonLabel_AutoFairyHeal": "Auto fairy heal",
     "LocalNotification_0": "Your hero is waiting.", "LocalNotification_1": "New monsters have appeared.",
     "LocalNotification_2": "Come back for your rewards."}
