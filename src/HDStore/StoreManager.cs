@@ -3,7 +3,7 @@ using UnityEngine;
 namespace HDStore
 {
 	/// <summary>
-	/// Routes Purchaser's results to the package popup that started the purchase.
+	/// Routes Purchaser's results to the package popup that started the purchase; the purchase ends here, so the indicator drops.
 	/// </summary>
 	public class StoreManager : MonoBehaviour
 	{
@@ -35,11 +35,13 @@ namespace HDStore
 			Purchaser.Instance.PurchaseResult = (product, succeed) =>
 			{
 				m_bNowBuyFlag = false;
+				Indicator.instance.SetIndicator(false);
 				popup.PurchaseDelegator(product, succeed);
 			};
 			Purchaser.Instance.PurchaseFailedResult = (product, reason) =>
 			{
 				m_bNowBuyFlag = false;
+				Indicator.instance.SetIndicator(false);
 				popup.PurchaseDelegator(product, false);
 			};
 		}

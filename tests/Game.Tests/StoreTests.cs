@@ -22,8 +22,6 @@ public class StoreTests : GameTest
 		popup.BuyPackage();
 		Player.Step();
 		Assert.Equal(DrateLio.TextManager.instance.GetText("StoreCell_FailedText"), Open<TextPopup>().TextLabel.text);
-		Assert.True(Indicator.instance.m_bIndicatorFlag);
-		Player.RunSeconds(5.1f);
 		Assert.False(Indicator.instance.m_bIndicatorFlag);
 		Assert.False(dm.vPackageProductData[0].bPackageBuyFlag);
 		Assert.Equal(0, dm.m_nMagicStone);
@@ -46,6 +44,7 @@ public class StoreTests : GameTest
 		Assert.Equal(new[] { "PACKAGE.BATTLESUPPORT.1" }, FakeStore.Confirmed);
 		Assert.Single(Server.ConsumedTokens);
 		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Indicator.instance.m_bIndicatorFlag);
 	}
 
 	// Korean players see the won prices of CommonHeader; without a store the dollar fallback shows.
