@@ -105,6 +105,13 @@ public class PackagePopup : DormeBex.PopupBase
         ClosePopup();
     }
 
+    // The back key closes the popup without ExitButton: closing it either way resumes the game.
+    public override void ClosePopup()
+    {
+        DataManager.instance.GamePause(false);
+        base.ClosePopup();
+    }
+
     public void PurchaseDelegator(Purchaser.IAPProduct product, bool succeed)
     {
         if (true == succeed)

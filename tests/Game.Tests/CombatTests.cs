@@ -366,6 +366,16 @@ public class CombatTests : GameTest
 		Player.Step();
 		Assert.True(m.transform.localPosition.x < x);
 
+		// The package offer pauses the game; closing it with the back key resumes it.
+		Find<GameMain>("GameMain").PackagePopupOpen();
+		Settle();
+		Assert.Equal(0f, Time.timeScale);
+		Player.PressKey(KeyCode.Escape);
+		Settle();
+		Assert.Null(Open<PackagePopup>());
+		Assert.Equal(2f, dm.GameSpeed);
+		Assert.Equal(1f, Time.timeScale);
+
 		// Pause alone holds them while the game runs.
 		m.Pause(true);
 		hero.Pause(true);
