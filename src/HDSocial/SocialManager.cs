@@ -65,7 +65,8 @@ namespace HDSocial
 			SA_Singleton<GooglePlaySavedGamesManager>.Instance.LoadSnapshot(SaveName);
 		}
 
-		// Restores the cloud save, runs the initialisers that derive state from it, restarts the wave in the Main scene and saves locally.
+		// Restores the cloud save, runs the initialisers that derive state from it, restarts the wave and refreshes the lists in the Main scene
+		// and saves locally.
 		void OnGameSaveLoaded(byte[] data)
 		{
 			if (data == null)
@@ -81,6 +82,13 @@ namespace HDSocial
 				dm.FairyAbilityInitialize();
 				dm.EquipmentInitialize();
 				dm.GoGameWave(dm.m_nNowWave);
+				ListManager lists = ListManager.GetInstance();
+				lists.UpgradeAllCell(DefineEnum.ListViewType.CharacterStatTab);
+				lists.UpgradeAllCell(DefineEnum.ListViewType.SkillUnlockCheck);
+				lists.UpgradeAllCell(DefineEnum.ListViewType.EquipmentItemRefresh);
+				lists.UpgradeAllCell(DefineEnum.ListViewType.FairyAttacker);
+				lists.UpgradeAllCell(DefineEnum.ListViewType.FairyHealer);
+				lists.UpgradeAllCellAchievement(DefineEnum.ListViewType.AchievementRefresh, DefineEnum.AchievementConditionType.MonsterKill);
 			}
 			dm.SaveDataFile();
 		}

@@ -1,4 +1,5 @@
-// Stands in for Stan's Android Native GooglePlaySavedGamesManager: a saved game is a file under persistentDataPath/SavedGames, reached only when signed in.
+// Stands in for Stan's Android Native GooglePlaySavedGamesManager: a saved game is a file in the account's folder under Folder,
+// outside the phone's data folder (the signed-in account is the machine user's), reached only when signed in.
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,7 +9,10 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 	// Answers LoadSnapshot: the saved bytes, or null (not signed in, or no such saved game).
 	public event Action<byte[]> ActionGameSaveLoaded;
 
-	static string PathOf(string name) { return Path.Combine(Application.persistentDataPath, "SavedGames", name); }
+	// The cloud: a new install signed in to the same account finds what another saved.
+	public static string Folder = Path.Combine(Path.GetTempPath(), "GooglePlaySavedGames");
+
+	static string PathOf(string name) { return Path.Combine(Folder, Environment.UserName, name); }
 
 	public bool CreateNewSnapshot(string name, byte[] data)
 	{

@@ -31,6 +31,7 @@ public abstract class GameTest : IDisposable
 					f.SetValue(null, null);
 		UnityEngine.Purchasing.FakeStore.PayPurchases = false;
 		UnityEngine.Purchasing.FakeStore.Confirmed.Clear();
+		GooglePlaySavedGamesManager.Folder = Path.Combine(Folder, "cloud"); // the account's saved games, beside the phone's folders
 		UnityEngine.Random.InitState(1);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Host.Setup(Folder, language, Server != null ? Server.Url : "http://127.0.0.1:9/");

@@ -193,10 +193,9 @@ public class SceneSaveTests : GameTest
 	{
 		DataManager dm = StartMain();
 		dm.m_nGold = 4321;
+		dm.m_nHeroAttLevel = 7;
 		dm.SaveDataFile();
-		Find<GameMain>("GameMain").PreferencesButtonClick();
-		Settle();
-		PreferencesPopup prefs = Open<PreferencesPopup>();
+		PreferencesPopup prefs = OpenPreferences();
 		prefs.SaveDataClick();
 		Assert.Equal(DrateLio.TextManager.instance.GetText("LoginPleaseText"), Open<TextPopup>().TextLabel.text);
 		Open<TextPopup>().ClosePopup();
@@ -209,5 +208,23 @@ public class SceneSaveTests : GameTest
 		dm.m_nGold = 1;
 		prefs.LoadDataClick();
 		Assert.Equal(4321, dm.m_nGold);
+
+		// A new install signed in to the same account loads it; the open list shows the loaded level at once.
+		Directory.Delete(Path.Combine(Folder, "files"), true);
+		Directory.Delete(Path.Combine(Folder, "cache"), true);
+		Restart();
+		dm = StartMain();
+		prefs = OpenPreferences();
+		prefs.GoogleLoginButtonClick();
+		prefs.LoadDataClick();
+		Assert.Equal(4321, dm.m_nGold);
+		Assert.StartsWith("Att Lv.7 ", Find<UILabel>("Character0").text);
+	}
+
+	static PreferencesPopup OpenPreferences()
+	{
+		Find<GameMain>("GameMain").PreferencesButtonClick();
+		Settle();
+		return Open<PreferencesPopup>();
 	}
 }
