@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// A dropped coin pops up, lands on its ground, and after a while flies to the gold counter, where its
-/// gold is added: monster gold (None) through AddGold with its bonuses, rewards as they are.
+/// gold is added: monster gold (None) through AddGold with its bonuses, rewards as they are; a stone coin adds magic stones.
 /// </summary>
 public class CoinObject : MonoBehaviour
 {
@@ -13,11 +13,13 @@ public class CoinObject : MonoBehaviour
 	const float LieTime = 1.5f, RewardLieTime = 0.2f, FlyTime = 0.5f;
 
 	private DefineEnum.CoinGetType m_eType;
+	private bool m_bMagicStone;
 	private float m_fLieTime;
 
-	public void Init(DefineEnum.CoinGetType type)
+	public void Init(DefineEnum.CoinGetType type, bool magicstone = false)
 	{
 		m_eType = type;
+		m_bMagicStone = magicstone;
 		m_fLieTime = type == DefineEnum.CoinGetType.None ? LieTime : RewardLieTime;
 		GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-0.3f, 0.3f), Random.Range(1f, 1.5f));
 		StartCoroutine(GetCoin());
@@ -44,7 +46,9 @@ public class CoinObject : MonoBehaviour
 			yield return null;
 		}
 
-		if (m_eType == DefineEnum.CoinGetType.None)
+		if (m_bMagicStone)
+			DM.AddMagicStone((int)m_fGold, false);
+		else if (m_eType == DefineEnum.CoinGetType.None)
 			DM.AddGold((int)m_fGold);
 		else
 			DM.StoreAndAchievAddGold((long)m_fGold);

@@ -1061,7 +1061,7 @@ public partial class DataManager : MonoBehaviour
 
     public void AchievementCreateMagicStone(int stone, GameObject parentObject)
     {
-        StartCoroutine(TimeGapCreateCoin(0.08f, stone, parentObject, false, DefineEnum.CoinGetType.Achievement));
+        StartCoroutine(TimeGapCreateCoin(0.08f, stone, parentObject, true, DefineEnum.CoinGetType.Achievement));
     }
 
     public void CreateCoin(int Gold, GameObject parentObject, DefineEnum.CoinGetType type)

@@ -99,7 +99,7 @@ public partial class DataManager : MonoBehaviour
             CoinObjects.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             CoinObjects.transform.parent = GM.NGUICoinParent;
             CoinObjects.transform.localScale = new Vector3(1.0f, 1.0f);
-            CoinTemp.Init(type);
+            CoinTemp.Init(type, magicstone);
             CoinTemp.m_fGold = GoldCreateCount == 0 ? gold : (float)gold / (float)GoldCreateCount;
             Backup -= (int)CoinTemp.m_fGold;
             for (int groundCount = 0; groundCount < GM.GroundCollider2D.Length; groundCount++)
@@ -118,7 +118,7 @@ public partial class DataManager : MonoBehaviour
             CoinObjects.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
             CoinObjects.transform.parent = GM.NGUICoinParent;
             CoinObjects.transform.localScale = new Vector3(1.0f, 1.0f);
-            CoinTemp.Init(type);
+            CoinTemp.Init(type, magicstone);
             CoinTemp.m_fGold = Backup;
             for (int groundCount = 0; groundCount < GM.GroundCollider2D.Length; groundCount++)
             {

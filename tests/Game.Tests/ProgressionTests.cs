@@ -143,8 +143,9 @@ public class ProgressionTests : GameTest
 
 		dm.m_nWatchAdCount = 1;
 		long gold = dm.m_nGold;
-		dm.GetCompleteAchievement(dm.gameObject, false);
-		// MonsterKill pays 100 gold, WatchAD 5 stones; each claim counts towards AchievementClear.
+		dm.GetCompleteAchievement(dm.gameObject);
+		Player.RunSeconds(2f);
+		// MonsterKill pays 100 gold, WatchAD 5 stones, as flying coins; each claim counts towards AchievementClear.
 		Assert.Equal(gold + 100, dm.m_nGold);
 		Assert.Equal(5, dm.m_nMagicStone);
 		Assert.Equal(2, dm.m_vAchievementData[AchievementConditionType.MonsterKill].nOrder);
