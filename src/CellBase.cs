@@ -4,7 +4,7 @@ using DrateLio;
 
 /// <summary>
 /// A row of the character, skill or equipment tab on its own label: UpdateData(1) writes it anew,
-/// UpdateData(0) only dims it while the next upgrade is out of reach. Tapping a stat or skill row buys its next level.
+/// UpdateData(0) only dims it while the next upgrade is out of reach. Tapping a row buys its next level.
 /// </summary>
 public class CellBase : MonoBehaviour
 {
@@ -68,6 +68,15 @@ public class CellBase : MonoBehaviour
 		{
 			DM.UseGold(DM.m_vHeroSkillData[m_nIndex].nSkillUpCost);
 			DM.SkillUpgrade(m_nIndex, DM.m_vHeroSkillData[m_nIndex].nSkillLevel + 1);
+		}
+		else if (m_eTabType == ActiveTabType.Equipment)
+		{
+			// The materials of index i upgrade the equipment type i, as EquipmentAutoUpgrade does for every type.
+			DM.UseItem(m_nIndex, DM.GetEquipToIndex(m_nIndex).nMaterialNeedCount);
+			DM.UpgradeEquip((EquipmentType)m_nIndex);
+			DM.UpAddAchievementCount(AchievementConditionType.BuyEquipment);
+			ListManager.GetInstance().UpgradeAllCell(ListViewType.EquipmentAll);
+			DM.GameHeroDataInit(true);
 		}
 		UpdateData(1);
 	}

@@ -42,6 +42,7 @@ public class GameMain : MonoBehaviour
 	public GameObject TabObject;
 	public UILabel AchievementPopLabel;
 	public UILabel PlayRewardLabel;
+	public UILabel WorldBossLabel;
 
 	const float WinCeremonyTime = 2f;
 	const float AchievementPopTime = 2f;
@@ -91,6 +92,8 @@ public class GameMain : MonoBehaviour
 		DM.GameResetDataInit();
 		DM.SetGameResult(DefineEnum.GameResultType.NONE);
 		DM.GameUICountLabelInit();
+		// The boss that waits at the end of these ten waves.
+		WorldBossLabel.text = DrateLio.TextManager.instance.GetText(DM.GetNowWorldBossInfo().strMonsterName);
 		m_fWaveTime = 0f;
 		DM.m_eGameState = DefineEnum.GameState.PLAY;
 	}
@@ -123,6 +126,7 @@ public class GameMain : MonoBehaviour
 				// A lost wave is fought again with the hero healed.
 				DM.UpAddAchievementCount(DefineEnum.AchievementConditionType.Death);
 				DM.GameHeroDataInit();
+				DM.UpAddAchievementCount(DefineEnum.AchievementConditionType.DeathAfterLive);
 				StartWave();
 			}
 			break;

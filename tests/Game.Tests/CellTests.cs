@@ -1,0 +1,73 @@
+using DefineEnum;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The equipment, fairy and achievement cells as a player taps them, and the world boss label of the wave.
+/// </summary>
+public class CellTests : GameTest
+{
+	static string Label(string name) { return Find<UILabel>(name).text; }
+
+	static void Tap(string cell) { GameObject.Find(cell).SendMessage("OnClick"); }
+
+	[Fact]
+	public void J15_EquipmentCellTapSpendsMaterialsOnOneLevel()
+	{
+		DataManager dm = StartMain();
+		float att = dm.HeroManager[0].Stat.Att;
+		dm.AddDropItem(0, 4);
+		Tap("Equipment0");
+		Assert.Equal(0, dm.m_vEquipStorage[EquipmentType.Weapon]);
+		dm.AddDropItem(0, 1);
+		Tap("Equipment0");
+		Assert.Equal(1, dm.m_vEquipStorage[EquipmentType.Weapon]);
+		Assert.Equal(0, dm.GetDroptItemCount(0));
+		Assert.Equal(1, dm.m_nEquipmentUpgradeCount);
+		Assert.True(dm.HeroManager[0].Stat.Att > att);
+		Assert.Equal("Weapon Grade 1 Lv.1 (0/7)", Label("Equipment0"));
+	}
+
+	[Fact]
+	public void J19_FairyCellTapBuysForStonesThenChooses()
+	{
+		DataManager dm = StartMain();
+		dm.AddMagicStone(99, false);
+		Tap("AttackerFairy1");
+		Assert.Equal(FairyState.Purchase, dm.vAttackerFairyInfo[1].ePurchaseState);
+		dm.AddMagicStone(101, false);
+		Tap("AttackerFairy1");
+		Assert.Equal(100, dm.m_nMagicStone);
+		Assert.Equal("Attacker Fairy 2 Use", Label("AttackerFairy1"));
+		Tap("AttackerFairy0");
+		Assert.Equal(100, dm.m_nMagicStone);
+		Assert.Equal("Attacker Fairy 1 Use", Label("AttackerFairy0"));
+		Assert.Equal("Attacker Fairy 2 Open", Label("AttackerFairy1"));
+	}
+
+	[Fact]
+	public void J16_FinishedAchievementCellTapClaimsItsReward()
+	{
+		DataManager dm = StartMain();
+		dm.m_nCharacterUpgradeCount = 4;
+		Tap("Achievement8");
+		Assert.Equal(1, dm.m_vAchievementData[AchievementConditionType.CharacterUpgrade].nOrder);
+		dm.UpAddAchievementCount(AchievementConditionType.CharacterUpgrade);
+		long gold = dm.m_nGold;
+		Tap("Achievement8");
+		Player.RunSeconds(2f);
+		// The 100 gold fly out of the cell as coins.
+		Assert.Equal(gold + 100, dm.m_nGold);
+		Assert.Equal("CharacterUpgrade 2 5/20", Label("Achievement8"));
+	}
+
+	[Fact]
+	public void J11_BossLabelShowsTheBossOfTheseTenWaves()
+	{
+		DataManager dm = StartMain();
+		Assert.Equal("Golem 11", Label("WorldBossLabel"));
+		dm.GoGameWave(21);
+		Player.Step();
+		Assert.Equal("Golem 12", Label("WorldBossLabel"));
+	}
+}
