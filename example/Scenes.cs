@@ -56,7 +56,7 @@ MagicStoneLabel: UILabel
 WaveLabel: UILabel
 ";
 		for (int i = 0; i < 5; i++)
-			text += "BuffAddPopup" + i + ": UISprite active=false\nBuffAddPopup" + i + "/Label: UILabel\nBuffButtonTimeLabel" + i + ": UILabel\nNewButton" + i + ": UISprite active=false\n";
+			text += "BuffAddPopup" + i + ": UISprite BuffAddButton m_eBuffType=" + i + " active=false\nBuffAddPopup" + i + "/Label: UILabel\nBuffButtonTimeLabel" + i + ": UILabel\nNewButton" + i + ": UISprite active=false\n";
 		for (int i = 0; i < 10; i++)
 			text += "SkillButton" + i + ": UISprite UIButton\n";
 		// Ground boxes under the road, one a lane; coins and items land on them.

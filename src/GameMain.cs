@@ -78,6 +78,7 @@ public class GameMain : MonoBehaviour
 		DM.BuffItemActiveInitialize();
 		DM.EquipmentInitialize();
 		DM.GameHeroDataInit();
+		PlayRewardNextProcess();
 
 		// StartWave also fills the counters (GameUICountLabelInit).
 		StartWave();
@@ -93,6 +94,12 @@ public class GameMain : MonoBehaviour
 		DM.GameUICountLabelInit();
 		m_fWaveTime = 0f;
 		DM.m_eGameState = DefineEnum.GameState.PLAY;
+
+		// A hurdle wave gives its reward; the first wave of a story may show its scenario.
+		DM.HudleReward();
+		int scenario = DM.GetShowStoryFlag();
+		if (scenario >= 0)
+			PopupManager.instance.CreatePopup(DefineEnum.PopupType.StoryPopup).GetComponent<StoryPopup>().ScenarioSetting(scenario);
 	}
 
 	void Update()
@@ -108,6 +115,9 @@ public class GameMain : MonoBehaviour
 		DM.PlayRewardTime += Time.deltaTime;
 		if ((int)DM.TotalPlayTime != seconds)
 			DM.UpAddAchievementCount(DefineEnum.AchievementConditionType.TotalPlayTime);
+		// The next play reward is offered once its play time is reached and no other popup is open.
+		if (!DM.PlayRewardAllCompleteFlag && DM.PlayRewardTime >= DM.NowPlayRewardData().nPlayTime && PopupManager.instance.PopupOpenCount() == 0)
+			PopupManager.instance.CreatePopup(DefineEnum.PopupType.PlayRewardPopup);
 
 		switch (DM.m_eGameState)
 		{
@@ -185,6 +195,11 @@ public class GameMain : MonoBehaviour
 		DM.PackagePopupActiveTimeCycle = DM.TotalPlayTime;
 		GameObject popup = PopupManager.instance.CreatePopup(DefineEnum.PopupType.PackagePopup);
 		popup.GetComponent<PackagePopup>().PackageSetting(DM.vPackageProductData[index]);
+	}
+
+	public void StoryButtonClick()
+	{
+		PopupManager.instance.CreatePopup(DefineEnum.PopupType.StoryPopup).GetComponent<StoryPopup>().StorySetting();
 	}
 
 	public void ReviewPopupOpen()

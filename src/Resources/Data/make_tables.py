@@ -170,7 +170,10 @@ LITERAL = {
     "Popup_Preferences_Title": "Settings", "StoreCell_FailedText": "The purchase failed.", "TitleText": "Tower Hero",
     "buffButtonLabel_AutoFairyAttack": "Auto fairy attack", "buffButtonLabel_AutoFairyHeal": "Auto fairy heal",
     "LocalNotification_0": "Your hero is waiting.", "LocalNotification_1": "New monsters have appeared.",
-    "LocalNotification_2": "Come back for your rewards."}
+    "LocalNotification_2": "Come back for your rewards.",
+    "StoryPopup_CompleteText": "Complete", "StoryPopup_BonusText": "Story gold bonus +{0}%",
+    "BuffAdPopup_AdText": "Watch an ad to extend this buff.", "BuffAdPopup_WaitText": "The next ad is ready in {0} min.",
+    "BuffAdPopup_WatchText": "Watch ad"}
 LITERAL.update(("Popup_PackageTitle%d" % i, "Package %d" % i) for i in range(1, 7))
 TEXT.update(LITERAL)
 write("Text", [(i, key) + tuple(en if c == "US" else c + " " + en for c in LANGS) for i, (key, en) in enumerate(TEXT.items())])

@@ -1,0 +1,67 @@
+using System.Collections;
+using UnityEngine;
+using DormeBex;
+
+/// <summary>
+/// Offered by GameMain once the play time reaches the next reward; the game waits paused until it is taken
+/// (OkButtonClick). Gold falls as coins from the OK button and is booked by GetPlayRewardGold once they
+/// have landed; every other reward is given by GetPlayReward.
+/// </summary>
+public class PlayRewardPopup : PopupBase
+{
+	public UILabel TextLabel;
+	public UILabel OkLabel;
+	public GameObject OkButton;
+
+	// The reward's text, in PlayRewardType order.
+	static readonly string[] RewardTextKey = { "Coupon_GoldText", "Coupon_GemText", "Coupon_WeaponMaterialText",
+		"Coupon_ArmorMaterialText", "Coupon_ShieldMaterialText", "Coupon_HelmetMaterialText", "Coupon_BuffText1",
+		"Coupon_BuffText2", "Coupon_BuffText3", "Coupon_BuffText4", "Coupon_BuffText5" };
+
+	protected override void InitializePopup()
+	{
+		m_MeObject = gameObject;
+		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
+		DataManager.instance.GamePause(true);
+		DefineStruct.PlayRewardData reward = DataManager.instance.NowPlayRewardData();
+		TextLabel.text = string.Format(DrateLio.TextManager.instance.GetText(RewardTextKey[(int)reward.eRewardType]), reward.nRewardCount);
+		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
+		DrateLio.TextManager.instance.SetFont(TextLabel);
+		DrateLio.TextManager.instance.SetFont(OkLabel);
+	}
+
+	public void OkButtonClick()
+	{
+		DataManager DM = DataManager.instance;
+		if (DM.m_bPlayRewardWaitingFlag)
+			return;
+		if (DM.NowPlayRewardData().eRewardType == DefineEnum.PlayRewardType.Gold)
+		{
+			StartCoroutine(GoldReward());
+		}
+		else
+		{
+			DM.GetPlayReward();
+			ClosePopup();
+		}
+	}
+
+	IEnumerator GoldReward()
+	{
+		DataManager DM = DataManager.instance;
+		DM.PlayRewardCrateCoin(DM.NowPlayRewardData().nRewardCount, OkButton, DefineEnum.CoinGetType.Achievement);
+		while (DM.m_bPlayRewardWaitingFlag)
+			yield return null;
+		DM.GetPlayRewardGold();
+		ClosePopup();
+	}
+
+	// Stays while its coins fall; the game goes on once it closes.
+	public override void ClosePopup()
+	{
+		if (DataManager.instance.m_bPlayRewardWaitingFlag)
+			return;
+		DataManager.instance.GamePause(false);
+		base.ClosePopup();
+	}
+}
