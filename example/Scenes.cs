@@ -49,7 +49,7 @@ CharacterParent/HealerFairy: SkeletonAnimation skeletonDataAsset=Spine/Fairy/Hea
 AttackerBackgroundEffect: active=false
 HealerBackgroundEffect: active=false
 AttackButton: UISprite UIButton AttackButtonScript @AttackButtonSprite
-HealButton: UISprite UIButton @HealButtonSprite
+HealButton: UISprite UIButton HealButtonScript @HealButtonSprite
 PosionButtonX: active=false
 GoldLabel: UILabel
 MagicStoneLabel: UILabel
@@ -58,7 +58,7 @@ WaveLabel: UILabel
 		for (int i = 0; i < 5; i++)
 			text += "BuffAddPopup" + i + ": UISprite active=false\nBuffAddPopup" + i + "/Label: UILabel\nBuffButtonTimeLabel" + i + ": UILabel\nNewButton" + i + ": UISprite active=false\n";
 		for (int i = 0; i < 10; i++)
-			text += "SkillButton" + i + ": UISprite UIButton\n";
+			text += "SkillButton" + i + ": UISprite UIButton SkillButtonScript m_nIndex=" + i + "\n";
 		// Ground boxes under the road, one a lane; coins and items land on them.
 		for (int i = 0; i < 4; i++)
 			text += "CharacterParent/Ground" + i + ": BoxCollider2D size=2,0.05 pos=0," + (0.3f + 0.03f * i).ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";

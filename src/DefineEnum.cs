@@ -106,7 +106,8 @@ namespace DefineEnum
 		AttackUp, SuperAttack, AttackSpeedUp, HeroDefUp, CriticalUp, CriticalPercentUp, AreaOfEffectAttack, AreaOfEffectFreeze, SwordisAngry, GoldUp
 	}
 
-	public enum SkillUseDataSaveState { NotUse }
+	// Use: the skill is in use; nWaitTime holds the seconds until it can be used again.
+	public enum SkillUseDataSaveState { NotUse, Use }
 
 	public enum SocialType { GooglePlay }
 

@@ -78,6 +78,8 @@ public class GameMain : MonoBehaviour
 		DM.BuffItemActiveInitialize();
 		DM.EquipmentInitialize();
 		DM.GameHeroDataInit();
+		DM.SkillButtonRefreshCallback += SkillButtonRefresh;
+		SkillButtonRefresh();
 
 		// StartWave also fills the counters (GameUICountLabelInit).
 		StartWave();
@@ -93,6 +95,7 @@ public class GameMain : MonoBehaviour
 		DM.GameUICountLabelInit();
 		m_fWaveTime = 0f;
 		DM.m_eGameState = DefineEnum.GameState.PLAY;
+		DM.AttackHealActiveSetting(true);
 	}
 
 	void Update()
@@ -127,6 +130,9 @@ public class GameMain : MonoBehaviour
 			}
 			break;
 		case DefineEnum.GameState.WINCEREMONY:
+			// The wave is over: the attack and heal buttons show inactive until the next one starts.
+			if (m_fCeremonyTime == 0f)
+				DM.AttackHealActiveSetting(false);
 			m_fCeremonyTime += Time.deltaTime;
 			if (m_fCeremonyTime >= WinCeremonyTime)
 			{
@@ -215,6 +221,42 @@ public class GameMain : MonoBehaviour
 			DM.m_eGameTouchState = GameTouchState.Heal;
 		else if (!DM.m_bHealButtonFlag && DM.m_eGameTouchState == GameTouchState.Heal)
 			DM.m_eGameTouchState = DM.m_bAttackButtonFlag ? GameTouchState.Attack : GameTouchState.None;
+	}
+
+	// A skill's button shows once the skill is unlocked.
+	void SkillButtonRefresh()
+	{
+		for (int i = 0; i < SkillButtonObject.Length; i++)
+			SkillButtonObject[i].gameObject.SetActive(DM.m_vHeroSkillData[i].bSkillUnlockStateFlag);
+	}
+
+	// The auto upgrade buttons spend gold (materials for equipment) on the cheapest levels, then refresh the lists.
+	public void HeroStatAutoUpgradeButtonClick()
+	{
+		if (!DM.HeroStatAutoUpgrade())
+			return;
+		ListManager.GetInstance().UpgradeAllCell(ListViewType.CharacterStatTab);
+		ListManager.GetInstance().UpgradeAllCell(ListViewType.SkillUnlockCheck);
+	}
+
+	public void SkillAutoUpgradeButtonClick()
+	{
+		DM.SkillAutoUpgrade();
+	}
+
+	public void EquipmentAutoUpgradeButtonClick()
+	{
+		DM.EquipmentAutoUpgrade();
+		ListManager.GetInstance().UpgradeAllCell(ListViewType.EquipmentItemRefresh);
+	}
+
+	// The potion: PosionUseMagicGold stones fill the hero's HP (PosionButtonX shows when no stones are left).
+	public void PosionButtonClick()
+	{
+		if (DM.m_nMagicStone < DM.PosionUseMagicGold)
+			return;
+		DM.UseMagicStone(DM.PosionUseMagicGold);
+		DM.HeroManager[0].Stat.HP = DM.HeroManager[0].Stat.HPMax;
 	}
 
 	public void ClickHideTab()

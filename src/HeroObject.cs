@@ -15,6 +15,7 @@ public class HeroObject : MonoBehaviour
 	private bool m_bPause;
 	private bool m_bDying;
 	private float m_fTime;
+	private float m_fHeal;
 
 	void Awake()
 	{
@@ -44,6 +45,7 @@ public class HeroObject : MonoBehaviour
 			break;
 		default:
 			m_bDying = false;
+			Heal(dt);
 			if (DM.MonsterAttackList.Count == 0)
 			{
 				if (Stat.CharacterState != DefineEnum.CharacterState.MOVE)
@@ -74,6 +76,18 @@ public class HeroObject : MonoBehaviour
 			damage *= Stat.Critical;
 		Util.instance.PlaySpineAnimation(m_Animation, "attack1", false);
 		DataManager.instance.AttackOneMonster(damage, critical, DataManager.instance.AttackOnePunchMonster(damage));
+	}
+
+	// While the Heal state is on (heal button held, auto heal) the hero gets back its Heal stat a second, raised by
+	// the healer fairies' AddHeal10Percent share, up to HPMax.
+	void Heal(float dt)
+	{
+		DataManager DM = DataManager.instance;
+		if (DM.m_eGameTouchState != DefineEnum.GameTouchState.Heal || DM.m_eGameState != DefineEnum.GameState.PLAY)
+			return;
+		m_fHeal += Stat.Recovery * (1f + DM.GetFairyAbility(DefineEnum.FairyType.Healer, DefineEnum.FairyAbilityType.AddHeal10Percent)) * dt;
+		Stat.HP = System.Math.Min(Stat.HPMax, Stat.HP + (long)m_fHeal);
+		m_fHeal -= (long)m_fHeal;
 	}
 
 	public void AnimationPlayRun()

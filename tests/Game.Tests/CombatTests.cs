@@ -295,8 +295,10 @@ public class CombatTests : GameTest
 		Spine.Attachment weapon = skeleton.FindSlot("weapon").Attachment;
 		float att = hero.Stat.Att;
 		dm.AddDropItem(0, dm.GetEquipToIndex(0).nMaterialNeedCount);
-		dm.EquipmentAutoUpgrade();
+		dm.m_eActiveTabType = ActiveTabType.Equipment;
+		dm.GM.EquipmentAutoUpgradeButtonClick();
 		Assert.Equal(1, dm.m_vEquipStorage[EquipmentType.Weapon]);
+		Assert.Contains("Lv.1 (0/", Find<UILabel>("Equipment0").text);
 		Assert.Equal(0, dm.GetDroptItemCount(0));
 		Assert.True(hero.Stat.Att > att);
 		// No atlas "weapon2": the fallback weapon170 is attached anew.

@@ -81,12 +81,12 @@ public class ProgressionTests : GameTest
 	public void J13_AutoUpgradeBuysTheCheapestStatFirst()
 	{
 		DataManager dm = StartMain();
-		Assert.False(dm.HeroStatAutoUpgrade());
 		dm.m_nLastPlayWave = 3;
 		dm.StoreAndAchievAddGold(34);
 		Assert.True(dm.NewButtonObject[(int)GameNewButtonUIType.CHARACTER].activeSelf);
 		// Hp and Heal cost 17; Hp comes first in the order, then Heal is the cheapest.
-		Assert.True(dm.HeroStatAutoUpgrade());
+		dm.GM.HeroStatAutoUpgradeButtonClick();
+		Assert.Equal("Hp Lv.1 (25)", Label("Character2"));
 		Assert.Equal(new[] { 0, 0, 1, 0, 0, 1 }, new[] { dm.m_nHeroAttLevel, dm.m_nHeroSwordLevel, dm.m_nHeroHpLevel, dm.m_nHeroDefLevel, dm.m_nHeroCriticalLevel, dm.m_nHeroRecoveryLevel });
 		Assert.Equal(0, dm.m_nGold);
 		Assert.Equal(2, dm.m_nCharacterUpgradeCount);
@@ -115,7 +115,7 @@ public class ProgressionTests : GameTest
 		Assert.Equal("Power Up Lv.1 (180)", Label("Skill0"));
 		Assert.True(dm.AchievementPopFlag);
 		// 180 gold left: skill 1 (120) is cheaper than skill 0 (180); then 60 buys nothing.
-		dm.SkillAutoUpgrade();
+		dm.GM.SkillAutoUpgradeButtonClick();
 		Assert.Equal(new[] { 1, 1 }, new[] { dm.m_vHeroSkillData[0].nSkillLevel, dm.m_vHeroSkillData[1].nSkillLevel });
 		Assert.Equal(60, dm.m_nGold);
 

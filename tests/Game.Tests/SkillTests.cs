@@ -1,0 +1,106 @@
+using DefineEnum;
+using UnityEngine;
+using Xunit;
+
+public class SkillTests : GameTest
+{
+	static void Unlock(DataManager dm, HeroStatType stat, int level)
+	{
+		dm.CharacterStatLevelUp(stat, level);
+		dm.CheckSkillUnlock();
+	}
+
+	[Fact]
+	public void J14_SkillButtonUsesTheSkillThenWaitsItsCoolTime()
+	{
+		DataManager dm = StartMain();
+		GameObject button = dm.GM.SkillButtonObject[(int)SkillType.AreaOfEffectAttack].gameObject;
+		Assert.False(button.activeSelf);
+		// Attack level 10 unlocks Shockwave and shows its button.
+		Unlock(dm, HeroStatType.Att, 10);
+		Assert.True(button.activeSelf);
+		Player.RunSeconds(2f);
+		MonsterObject near = dm.MonsterManager[0];
+		button.SendMessage("OnClick");
+		Assert.Equal(near.Stat.HPMax - (long)(dm.HeroManager[0].Stat.Att * 1.7f), near.Stat.HP);
+		Assert.True(dm.m_vHeroSkillData[6].bSkillUseFlag);
+		Assert.Equal(1, dm.m_nSkillUseCount);
+		Assert.Equal(SkillUseDataSaveState.Use, dm.vSkillUsedInfo[6].eNowUsedState);
+		Assert.Equal(48, dm.vSkillUsedInfo[6].nWaitTime);
+
+		// Not again until its cool time ends.
+		Player.RunSeconds(47.5f);
+		Assert.Equal(1, dm.vSkillUsedInfo[6].nWaitTime);
+		button.SendMessage("OnClick");
+		Assert.Equal(1, dm.m_nSkillUseCount);
+		Player.RunSeconds(0.6f);
+		Assert.False(dm.m_vHeroSkillData[6].bSkillUseFlag);
+		Assert.Equal(SkillUseDataSaveState.NotUse, dm.vSkillUsedInfo[6].eNowUsedState);
+		button.SendMessage("OnClick");
+		Assert.Equal(2, dm.m_nSkillUseCount);
+	}
+
+	[Fact]
+	public void AutoSkillBuffUsesTheSkillsFromWave5AndTheScreenWideOneOnEnoughMonsters()
+	{
+		DataManager dm = StartMain();
+		for (int stat = 0; stat < 6; stat++)
+			Unlock(dm, (HeroStatType)stat, 10);
+		dm.UseBuffItem(StoreBuffType.AutoSkill, 60);
+		Player.RunSeconds(2f);
+		Assert.Equal(0, dm.m_nSkillUseCount);
+		dm.m_nLastPlayWave = 5;
+		Player.Step();
+		// All but Shockwave (fewer than 3 monsters on screen); Super Strike stuns the monsters.
+		Assert.Equal(9, dm.m_nSkillUseCount);
+		Assert.False(dm.m_vHeroSkillData[6].bSkillUseFlag);
+		Assert.True(dm.GM.SwordNoToMonsterFlag);
+		CommonHeader.GetInstance().AutoSkillAllDamageMonsterCount = 1;
+		Player.Step();
+		Assert.True(dm.m_vHeroSkillData[6].bSkillUseFlag);
+	}
+
+	[Fact]
+	public void ASkillTheSaveLeftInUseGoesOnAfterARestart()
+	{
+		DataManager dm = StartMain();
+		Unlock(dm, HeroStatType.Hp, 5);
+		dm.GM.SkillButtonObject[(int)SkillType.GoldUp].gameObject.SendMessage("OnClick");
+		Player.RunSeconds(10.5f);
+		dm.SaveDataFile();
+		Restart();
+		dm = StartMain();
+		Assert.True(dm.m_vHeroSkillData[9].bSkillUseFlag);
+		Assert.Equal(57 - 10, dm.vSkillUsedInfo[9].nWaitTime);
+	}
+
+	[Fact]
+	public void J09_HealButtonHealsTheHurtHeroAndThePotionFillsItsHP()
+	{
+		DataManager dm = StartMain();
+		HeroObject hero = dm.HeroManager[0];
+		GameObject button = GameObject.Find("HealButton");
+		Assert.Equal("ui_skill_15", dm.GM.HealButtonSprite.spriteName);
+		dm.FairyBuy(FairyType.Healer, 1);
+		hero.Stat.HP = 50;
+		button.SendMessage("OnPress", true);
+		Assert.Equal(GameTouchState.Heal, dm.m_eGameTouchState);
+		Assert.Equal(1, dm.m_nTouchHealCount);
+		// Heal stat 27 a second, 10% more with the healer fairy: 59 in 2 s.
+		Player.RunSeconds(2f);
+		Assert.Equal(50 + 59, hero.Stat.HP);
+		button.SendMessage("OnPress", false);
+		Assert.Equal(GameTouchState.None, dm.m_eGameTouchState);
+		Player.RunSeconds(1f);
+		Assert.Equal(50 + 59, hero.Stat.HP);
+
+		// A potion costs 3 stones.
+		dm.AddMagicStone(3, false);
+		dm.GM.PosionButtonClick();
+		Assert.Equal(hero.Stat.HPMax, hero.Stat.HP);
+		Assert.True(dm.GM.PosionButtonX.activeSelf);
+		hero.Stat.HP = 50;
+		dm.GM.PosionButtonClick();
+		Assert.Equal(50, hero.Stat.HP);
+	}
+}
