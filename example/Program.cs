@@ -87,11 +87,13 @@ public static class Program
 		return go;
 	}
 
-	// Prints the object's active children and the texts of their labels.
+	// Prints the object's active children and the texts of their labels (the hero, which has no label, its HP).
 	static void Show(GameObject go, string indent)
 	{
 		UILabel label = go.GetComponent<UILabel>();
-		Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text.Replace("\n", " / ") : ""));
+		HeroObject hero = go.GetComponent<HeroObject>();
+		Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text.Replace("\n", " / ") : "")
+			+ (hero != null ? ": HP " + hero.Stat.HP + "/" + hero.Stat.HPMax : ""));
 		for (int i = 0; i < go.transform.childCount; i++)
 		{
 			GameObject child = go.transform.GetChild(i).gameObject;
