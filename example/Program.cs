@@ -91,11 +91,13 @@ public static class Program
 		return go;
 	}
 
-	// Prints the object's active children and the texts of their labels (a dimmed label is marked).
+	// Prints the object's active children and the texts of their labels (a dimmed label is marked; the hero, which has no label, its HP).
 	static void Show(GameObject go, string indent)
 	{
 		UILabel label = go.GetComponent<UILabel>();
-		Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text.Replace("\n", " / ") : "") + (label != null && label.alpha < 1f ? " (dimmed)" : ""));
+		HeroObject hero = go.GetComponent<HeroObject>();
+		Console.WriteLine(indent + go.name + (label != null && !string.IsNullOrEmpty(label.text) ? ": " + label.text.Replace("\n", " / ") : "") + (label != null && label.alpha < 1f ? " (dimmed)" : "")
+			+ (hero != null ? ": HP " + hero.Stat.HP + "/" + hero.Stat.HPMax : ""));
 		for (int i = 0; i < go.transform.childCount; i++)
 		{
 			GameObject child = go.transform.GetChild(i).gameObject;
