@@ -13,6 +13,8 @@ public class PlayRewardPopup : PopupBase
 	public UILabel OkLabel;
 	public GameObject OkButton;
 
+	private bool m_bTaken;
+
 	// The reward's text, in PlayRewardType order.
 	static readonly string[] RewardTextKey = { "Coupon_GoldText", "Coupon_GemText", "Coupon_WeaponMaterialText",
 		"Coupon_ArmorMaterialText", "Coupon_ShieldMaterialText", "Coupon_HelmetMaterialText", "Coupon_BuffText1",
@@ -33,8 +35,9 @@ public class PlayRewardPopup : PopupBase
 	public void OkButtonClick()
 	{
 		DataManager DM = DataManager.instance;
-		if (DM.m_bPlayRewardWaitingFlag)
+		if (m_bTaken)
 			return;
+		m_bTaken = true;
 		if (DM.NowPlayRewardData().eRewardType == DefineEnum.PlayRewardType.Gold)
 		{
 			StartCoroutine(GoldReward());
@@ -56,10 +59,11 @@ public class PlayRewardPopup : PopupBase
 		ClosePopup();
 	}
 
-	// Stays while its coins fall; the game goes on once it closes.
+	// Stays until the reward is taken and its coins have fallen (the back key would only have GameMain offer it again);
+	// the game goes on once it closes.
 	public override void ClosePopup()
 	{
-		if (DataManager.instance.m_bPlayRewardWaitingFlag)
+		if (!m_bTaken || DataManager.instance.m_bPlayRewardWaitingFlag)
 			return;
 		DataManager.instance.GamePause(false);
 		base.ClosePopup();

@@ -53,6 +53,10 @@ public class RewardPopupTests : GameTest
 		PlayRewardPopup popup = Open<PlayRewardPopup>();
 		Assert.Equal("Gold x500", popup.TextLabel.text);
 		Assert.True(dm.m_bGamePause);
+		// The back key leaves it: the reward waits to be taken.
+		Player.PressKey(KeyCode.Escape);
+		Settle();
+		Assert.Same(popup, Open<PlayRewardPopup>());
 
 		// The gold falls as coins; the popup closes when they have landed.
 		long gold = dm.m_nGold;
