@@ -7,10 +7,6 @@ using Xunit;
 /// </summary>
 public class CellTests : GameTest
 {
-	static string Label(string name) { return Find<UILabel>(name).text; }
-
-	static void Tap(string cell) { GameObject.Find(cell).SendMessage("OnClick"); }
-
 	[Fact]
 	public void J15_EquipmentCellTapSpendsMaterialsOnOneLevel()
 	{

@@ -74,6 +74,17 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	protected static string Label(string name)
+	{
+		return Find<UILabel>(name).text;
+	}
+
+	// A player's tap on the named cell or button.
+	protected static void Tap(string name)
+	{
+		GameObject.Find(name).SendMessage("OnClick");
+	}
+
 	public virtual void Dispose()
 	{
 		if (Server != null)

@@ -5,10 +5,6 @@ using Xunit;
 
 public class ProgressionTests : GameTest
 {
-	static string Label(string name) { return Find<UILabel>(name).text; }
-
-	static void Tap(string cell) { GameObject.Find(cell).SendMessage("OnClick"); }
-
 	[Fact]
 	public void J12_GoldBonusesLabelsPotionMarkerAndGoldAchievement()
 	{
