@@ -259,6 +259,12 @@ public class GameMain : MonoBehaviour
 	public void AutoHealBuff(bool flag)
 	{
 		DM.m_bHealButtonFlag = flag || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.AutoHeal) != 0 || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.Revival) != 0;
+		HealTouchSetting();
+	}
+
+	// The touch goes to the heal while the heal button is held, unless the attack button has it; let go, back to the attack or nothing.
+	public void HealTouchSetting()
+	{
 		if (DM.m_bHealButtonFlag && !DM.m_bAttackButtonFlag)
 			DM.m_eGameTouchState = GameTouchState.Heal;
 		else if (!DM.m_bHealButtonFlag && DM.m_eGameTouchState == GameTouchState.Heal)

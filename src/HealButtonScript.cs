@@ -13,13 +13,6 @@ public class HealButtonScript : MonoBehaviour
 		if (flag)
 			DataManager.instance.UpAddAchievementCount(DefineEnum.AchievementConditionType.TouchHeal);
 
-		if (flag && !DataManager.instance.m_bAttackButtonFlag)
-		{
-			DataManager.instance.m_eGameTouchState = DefineEnum.GameTouchState.Heal;
-		}
-		else if (!flag && DataManager.instance.m_eGameTouchState == DefineEnum.GameTouchState.Heal)
-		{
-			DataManager.instance.m_eGameTouchState = DataManager.instance.m_bAttackButtonFlag ? DefineEnum.GameTouchState.Attack : DefineEnum.GameTouchState.None;
-		}
+		DataManager.instance.GM.HealTouchSetting();
 	}
 }
