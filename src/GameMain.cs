@@ -47,10 +47,16 @@ public class GameMain : MonoBehaviour
 
 	const float WinCeremonyTime = 2f;
 	const float AchievementPopTime = 2f;
+	// The attacker fairy's volley rate while the auto attack runs.
+	const float AutoAttackVolleyTime = 1f;
 
 	private DataManager DM;
 	private float m_fWaveTime;
 	private float m_fCeremonyTime;
+	private bool m_bAutoAttack;
+	private float m_fAutoAttackTime;
+	// The auto heal buff or the healer fairy's ability heals the hero whatever the touch does.
+	public bool m_bAutoHeal;
 
 	void Start()
 	{
@@ -75,6 +81,7 @@ public class GameMain : MonoBehaviour
 
 		DM.AchievementInitialize();
 		DM.Storyinitialize();
+		DM.SetStoryGoldBonus();
 		DM.SetSkillInitialize();
 		DM.FairyAbilityInitialize();
 		DM.PlayRewardInitialize();
@@ -147,6 +154,13 @@ public class GameMain : MonoBehaviour
 		// The next play reward is offered once its play time is reached and no other popup is open.
 		if (!DM.PlayRewardAllCompleteFlag && DM.PlayRewardTime >= DM.NowPlayRewardData().nPlayTime && PopupManager.instance.PopupOpenCount() == 0)
 			PopupManager.instance.CreatePopup(DefineEnum.PopupType.PlayRewardPopup);
+
+		// The auto attack presses the attack button again on each volley.
+		if (m_bAutoAttack && (m_fAutoAttackTime += Time.deltaTime) >= AutoAttackVolleyTime)
+		{
+			m_fAutoAttackTime = 0f;
+			AttackButton.SendMessage("OnPress", true);
+		}
 
 		switch (DM.m_eGameState)
 		{
@@ -250,25 +264,18 @@ public class GameMain : MonoBehaviour
 			DM.GameSpeed = flag ? 2f : 1f;
 	}
 
-	// The buffs hold the fairy buttons down; a fairy with the automatic ability keeps its button held.
+	// The auto attack holds the attack button down and fires a volley every AutoAttackVolleyTime; the auto heal heals
+	// beside it. A fairy with the automatic ability keeps them on after the buff ends.
 	public void AutoAttackBuff(bool flag)
 	{
-		AttackButton.SendMessage("OnPress", flag || DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AutoHeal) != 0);
+		m_bAutoAttack = flag || DM.GetFairyAbility(FairyType.Attaker, FairyAbilityType.AutoHeal) != 0;
+		m_fAutoAttackTime = 0f;
+		AttackButton.SendMessage("OnPress", m_bAutoAttack);
 	}
 
 	public void AutoHealBuff(bool flag)
 	{
-		DM.m_bHealButtonFlag = flag || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.AutoHeal) != 0 || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.Revival) != 0;
-		HealTouchSetting();
-	}
-
-	// The touch goes to the heal while the heal button is held, unless the attack button has it; let go, back to the attack or nothing.
-	public void HealTouchSetting()
-	{
-		if (DM.m_bHealButtonFlag && !DM.m_bAttackButtonFlag)
-			DM.m_eGameTouchState = GameTouchState.Heal;
-		else if (!DM.m_bHealButtonFlag && DM.m_eGameTouchState == GameTouchState.Heal)
-			DM.m_eGameTouchState = DM.m_bAttackButtonFlag ? GameTouchState.Attack : GameTouchState.None;
+		m_bAutoHeal = flag || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.AutoHeal) != 0 || DM.GetFairyAbility(FairyType.Healer, FairyAbilityType.Revival) != 0;
 	}
 
 	// A skill's button shows once the skill is unlocked.

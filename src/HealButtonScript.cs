@@ -13,6 +13,13 @@ public class HealButtonScript : MonoBehaviour
 		if (flag)
 			DataManager.instance.UpAddAchievementCount(DefineEnum.AchievementConditionType.TouchHeal);
 
-		DataManager.instance.GM.HealTouchSetting();
+		if (flag && !DataManager.instance.m_bAttackButtonFlag)
+		{
+			DataManager.instance.m_eGameTouchState = DefineEnum.GameTouchState.Heal;
+		}
+		else if (!flag && DataManager.instance.m_eGameTouchState == DefineEnum.GameTouchState.Heal)
+		{
+			DataManager.instance.m_eGameTouchState = DataManager.instance.m_bAttackButtonFlag ? DefineEnum.GameTouchState.Attack : DefineEnum.GameTouchState.None;
+		}
 	}
 }

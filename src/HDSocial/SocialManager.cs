@@ -86,8 +86,6 @@ namespace HDSocial
 				lists.UpgradeAllCell(DefineEnum.ListViewType.CharacterStatTab);
 				lists.UpgradeAllCell(DefineEnum.ListViewType.SkillUnlockCheck);
 				lists.UpgradeAllCell(DefineEnum.ListViewType.EquipmentItemRefresh);
-				lists.UpgradeAllCell(DefineEnum.ListViewType.FairyAttacker);
-				lists.UpgradeAllCell(DefineEnum.ListViewType.FairyHealer);
 				lists.UpgradeAllCellAchievement(DefineEnum.ListViewType.AchievementRefresh, DefineEnum.AchievementConditionType.MonsterKill);
 			}
 			dm.SaveDataFile();

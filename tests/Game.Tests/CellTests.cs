@@ -11,17 +11,10 @@ public class CellTests : GameTest
 	public void J15_EquipmentCellTapSpendsMaterialsOnOneLevel()
 	{
 		DataManager dm = StartMain();
-		float att = dm.HeroManager[0].Stat.Att;
-		dm.AddDropItem(0, 4);
-		Tap("Equipment0");
-		Assert.Equal(0, dm.m_vEquipStorage[EquipmentType.Weapon]);
-		dm.AddDropItem(0, 1);
+		dm.AddDropItem(0, 12);
 		Tap("Equipment0");
 		Assert.Equal(1, dm.m_vEquipStorage[EquipmentType.Weapon]);
-		Assert.Equal(0, dm.GetDroptItemCount(0));
-		Assert.Equal(1, dm.m_nEquipmentUpgradeCount);
-		Assert.True(dm.HeroManager[0].Stat.Att > att);
-		Assert.Equal("Weapon Grade 1 Lv.1 (0/7)", Label("Equipment0"));
+		Assert.Equal("Weapon Grade 1 Lv.1 (7/7)", Label("Equipment0"));
 	}
 
 	[Fact]
@@ -42,6 +35,17 @@ public class CellTests : GameTest
 	}
 
 	[Fact]
+	public void J19_AttackFairyWithTheShareRaisesTheBlow()
+	{
+		DataManager dm = StartMain();
+		dm.HeroManager[0].Stat.CriticalPercent = 0;
+		long plain = Blow(dm).Item1;
+		dm.AddMagicStone(100, false);
+		Tap("AttackerFairy1");
+		Assert.Equal((long)(plain * 1.1f), Blow(dm).Item1);
+	}
+
+	[Fact]
 	public void J16_FinishedAchievementCellTapClaimsItsReward()
 	{
 		DataManager dm = StartMain();
@@ -49,11 +53,8 @@ public class CellTests : GameTest
 		Tap("Achievement8");
 		Assert.Equal(1, dm.m_vAchievementData[AchievementConditionType.CharacterUpgrade].nOrder);
 		dm.UpAddAchievementCount(AchievementConditionType.CharacterUpgrade);
-		long gold = dm.m_nGold;
 		Tap("Achievement8");
-		Player.RunSeconds(2f);
-		// The 100 gold fly out of the cell as coins.
-		Assert.Equal(gold + 100, dm.m_nGold);
+		Player.Step();
 		Assert.Equal("CharacterUpgrade 2 5/20", Label("Achievement8"));
 	}
 

@@ -213,7 +213,7 @@ public class CombatTests : GameTest
 		dm.GoGameWave(1001);
 		Player.Run(2);
 		Assert.Equal(GameState.PLAY, dm.m_eGameState);
-		Assert.Equal("1001", Find<UILabel>("WaveLabel").text);
+		Assert.Equal("1001", Label("WaveLabel"));
 		Assert.Equal(2, dm.m_nTotalLevel);
 		Assert.Equal(340, s.Count);
 		// Each new entry grows from the last ones: HP 5%, attack by its slot in 17, gold by index, drops every 4th.
@@ -283,7 +283,7 @@ public class CombatTests : GameTest
 		Assert.Equal(gold + 330, dm.m_nGold);
 		dm.StoreAndAchievAddGold(100);
 		Assert.Equal(gold + 430, dm.m_nGold);
-		Assert.Equal((gold + 430).ToString(), Find<UILabel>("GoldLabel").text);
+		Assert.Equal((gold + 430).ToString(), Label("GoldLabel"));
 	}
 
 	[Fact]
@@ -298,7 +298,7 @@ public class CombatTests : GameTest
 		dm.m_eActiveTabType = ActiveTabType.Equipment;
 		dm.GM.EquipmentAutoUpgradeButtonClick();
 		Assert.Equal(1, dm.m_vEquipStorage[EquipmentType.Weapon]);
-		Assert.Contains("Lv.1 (0/", Find<UILabel>("Equipment0").text);
+		Assert.Contains("Lv.1 (0/", Label("Equipment0"));
 		Assert.Equal(0, dm.GetDroptItemCount(0));
 		Assert.True(hero.Stat.Att > att);
 		// No atlas "weapon2": the fallback weapon170 is attached anew.

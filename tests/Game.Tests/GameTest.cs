@@ -85,6 +85,19 @@ public abstract class GameTest : IDisposable
 		GameObject.Find(name).SendMessage("OnClick");
 	}
 
+	// The HP the monster in front loses on the hero's next blow, and the seconds that blow took to come.
+	protected static (long, float) Blow(DataManager dm)
+	{
+		Assert.True(Player.RunUntil(() => dm.MonsterAttackList.Count > 0, 600));
+		MonsterObject front = dm.MonsterAttackList[0];
+		front.Stat.HP = front.Stat.HPMax = 1000000;
+		Player.RunUntil(() => front.Stat.HP < front.Stat.HPMax, 90);
+		front.Stat.HP = front.Stat.HPMax;
+		float start = Time.time;
+		Assert.True(Player.RunUntil(() => front.Stat.HP < front.Stat.HPMax, 90));
+		return (front.Stat.HPMax - front.Stat.HP, Time.time - start);
+	}
+
 	public virtual void Dispose()
 	{
 		if (Server != null)

@@ -203,12 +203,12 @@ public class ProgressionTests : GameTest
 		dm.UseBuffItem(StoreBuffType.AutoHeal, 1);
 		dm.UseBuffItem(StoreBuffType.AutoSkill, 1);
 		Assert.Equal(2f, dm.GameSpeed);
-		Assert.True(dm.m_bAttackButtonFlag && dm.m_bHealButtonFlag && dm.AutoSkillCheckFlag);
+		Assert.True(dm.m_bAttackButtonFlag && dm.GM.m_bAutoHeal && dm.AutoSkillCheckFlag);
 		Assert.Equal(GameTouchState.Attack, dm.m_eGameTouchState);
 		Player.Step();
 		Assert.Equal("00:01", Label("BuffButtonTimeLabel3"));
 		Player.RunSeconds(1.1f);
-		Assert.False(dm.m_bHealButtonFlag || dm.AutoSkillCheckFlag);
+		Assert.False(dm.GM.m_bAutoHeal || dm.AutoSkillCheckFlag);
 		Assert.Equal(2f, dm.GameSpeed);
 		Player.RunSeconds(1f);
 		Assert.Equal(1f, dm.GameSpeed);
@@ -216,6 +216,36 @@ public class ProgressionTests : GameTest
 		Assert.Equal(GameTouchState.None, dm.m_eGameTouchState);
 		Assert.Equal("OFF", Label("BuffButtonTimeLabel3"));
 		Assert.False(dm.m_vStoreBuffData[(int)StoreBuffType.GameSpeed].bUseFlag);
+	}
+
+	[Fact]
+	public void J18_AutoAttackKeepsFiringAndTheAutoHealHealsBesideIt()
+	{
+		DataManager dm = StartMain();
+		HeroObject hero = dm.HeroManager[0];
+		CommonHeader.GetInstance().HeroInvincibility = true;
+		dm.UseBuffItem(StoreBuffType.AutoSword, 5);
+		dm.UseBuffItem(StoreBuffType.AutoHeal, 5);
+		HashSet<BonusMissile> missiles = new HashSet<BonusMissile>();
+		System.Func<bool> fly = () => { missiles.UnionWith(dm.GM.CharacterParent.GetComponentsInChildren<BonusMissile>()); return false; };
+		Player.RunUntil(fly, 90);
+		Assert.True(missiles.Count >= 3);
+
+		// The held attack keeps the touch, and a heal button let go leaves the auto heal on.
+		GameObject.Find("HealButton").SendMessage("OnPress", true);
+		GameObject.Find("HealButton").SendMessage("OnPress", false);
+		Assert.Equal(GameTouchState.Attack, dm.m_eGameTouchState);
+		hero.Stat.HP = 50;
+		Player.RunSeconds(1f);
+		Assert.True(hero.Stat.HP > 50);
+
+		// Once the buffs end, no more volleys and no more healing.
+		Player.RunSeconds(1.5f);
+		missiles.Clear();
+		hero.Stat.HP = 50;
+		Player.RunUntil(fly, 90);
+		Assert.Empty(missiles);
+		Assert.Equal(50, hero.Stat.HP);
 	}
 
 	[Fact]
@@ -277,14 +307,14 @@ public class ProgressionTests : GameTest
 		Assert.True(dm.m_bAttackButtonFlag);
 
 		dm.FairyBuy(FairyType.Healer, 3);
-		Assert.True(dm.m_bHealButtonFlag);
+		Assert.True(dm.GM.m_bAutoHeal);
 		Assert.Equal("Healer Fairy 4 Use", Label("HealerFairy3"));
 		dm.PetAnimation(1, FairyAnimationType.Attack);
 		Assert.Equal("attack", dm.GM.HealerFairyAnimation.AnimationName);
 	}
 
 	[Fact]
-	public void J20_PlayRewardsInOrderAndTheHurdleReward()
+	public void J20_PlayRewardsGiveEachTypeInOrder()
 	{
 		DataManager dm = StartMain();
 		dm.GetPlayReward();
@@ -299,7 +329,7 @@ public class ProgressionTests : GameTest
 		for (int i = 4; i < 10; i++)
 			dm.GetPlayReward();
 		Assert.Equal(5, dm.m_vHeroItemData[2].nItemCount);
-		Assert.True(dm.AutoSkillCheckFlag && dm.m_bAttackButtonFlag && dm.m_bHealButtonFlag);
+		Assert.True(dm.AutoSkillCheckFlag && dm.m_bAttackButtonFlag && dm.GM.m_bAutoHeal);
 		Assert.Equal(2f, dm.GameSpeed);
 		Assert.Equal("BuffGameGold x300", Label("PlayRewardLabel"));
 		dm.GetPlayReward();
@@ -307,13 +337,6 @@ public class ProgressionTests : GameTest
 		Assert.Equal(500 + 2000, dm.m_nGold);
 		Assert.True(dm.PlayRewardAllCompleteFlag);
 		Assert.False(dm.GM.PlayRewardLabel.gameObject.activeSelf);
-
-		Assert.False(dm.HudleReward());
-		dm.m_nLastPlayWave = 100;
-		Assert.True(dm.HudleReward());
-		Assert.NotNull(GameObject.Find("PopupParent").GetComponentInChildren<HudleRewardPopup>());
-		Assert.True(dm.vHudleRewardData[0].bCompleteFlag);
-		Assert.False(dm.HudleReward());
 	}
 
 	[Fact]

@@ -42,6 +42,15 @@ public class RewardPopupTests : GameTest
 	}
 
 	[Fact]
+	public void J17_ACompletedStorysBonusStaysAfterARestart()
+	{
+		StartMain().CompeleteStory(0);
+		Restart();
+		StartMain().GM.StoryButtonClick();
+		Assert.Equal("Story gold bonus +1%", Open<StoryPopup>().BonusLabel.text);
+	}
+
+	[Fact]
 	public void J20_PlayRewardIsOfferedOnItsTimeAndTakingItGivesItAndTheNext()
 	{
 		DataManager dm = StartMain();
@@ -67,7 +76,8 @@ public class RewardPopupTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("MagicStone x5", dm.GM.PlayRewardLabel.text);
 
-		dm.PlayRewardTime = 120f;
+		// Each reward waits its own time after the one before.
+		dm.PlayRewardTime = 60f;
 		Player.Step();
 		Open<PlayRewardPopup>().OkButtonClick();
 		Assert.Equal(5, dm.m_nMagicStone);
@@ -95,7 +105,7 @@ public class RewardPopupTests : GameTest
 		dm.GM.ClickHideTab();
 		dm.UseBuffItem(StoreBuffType.Gold, 29);
 		Player.Step();
-		GameObject.Find("BuffAddPopup4").SendMessage("OnClick");
+		Tap("BuffAddPopup4");
 		BuffAdPopup popup = Open<BuffAdPopup>();
 		Assert.True(popup.WatchButton.activeSelf);
 		popup.WatchButtonClick();
@@ -104,7 +114,7 @@ public class RewardPopupTests : GameTest
 		Assert.Equal(1, dm.m_vAchievementData[AchievementConditionType.WatchAD].nRewardConditionCount);
 		Settle();
 
-		GameObject.Find("BuffAddPopup4").SendMessage("OnClick");
+		Tap("BuffAddPopup4");
 		popup = Open<BuffAdPopup>();
 		Assert.False(popup.WatchButton.activeSelf);
 		Assert.Equal("The next ad is ready in 5 min.", popup.TextLabel.text);

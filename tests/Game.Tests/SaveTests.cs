@@ -84,7 +84,7 @@ public class SceneSaveTests : GameTest
 		Assert.Equal(2, dm.m_nNowWave);
 		Assert.Equal(gold, dm.m_nGold);
 		Assert.False(dm.m_bBGMFlag);
-		Assert.Equal(dm.m_nGold.ToString("#,##0"), Find<UILabel>("GoldLabel").text);
+		Assert.Equal(dm.m_nGold.ToString("#,##0"), Label("GoldLabel"));
 	}
 
 	[Fact]
@@ -117,7 +117,7 @@ public class SceneSaveTests : GameTest
 		prefs.GoogleLoginButtonClick();
 		prefs.LoadDataClick();
 		Assert.Equal(4321, dm.m_nGold);
-		Assert.StartsWith("Att Lv.7 ", Find<UILabel>("Character0").text);
+		Assert.StartsWith("Att Lv.7 ", Label("Character0"));
 	}
 
 	static PreferencesPopup OpenPreferences()

@@ -21,7 +21,7 @@ public class SkillTests : GameTest
 		Assert.True(button.activeSelf);
 		Player.RunSeconds(2f);
 		MonsterObject near = dm.MonsterManager[0];
-		button.SendMessage("OnClick");
+		Tap("SkillButton6");
 		Assert.Equal(near.Stat.HPMax - (long)(dm.HeroManager[0].Stat.Att * 1.7f), near.Stat.HP);
 		Assert.True(dm.m_vHeroSkillData[6].bSkillUseFlag);
 		Assert.Equal(1, dm.m_nSkillUseCount);
@@ -31,13 +31,55 @@ public class SkillTests : GameTest
 		// Not again until its cool time ends.
 		Player.RunSeconds(47.5f);
 		Assert.Equal(1, dm.vSkillUsedInfo[6].nWaitTime);
-		button.SendMessage("OnClick");
+		Tap("SkillButton6");
 		Assert.Equal(1, dm.m_nSkillUseCount);
 		Player.RunSeconds(0.6f);
 		Assert.False(dm.m_vHeroSkillData[6].bSkillUseFlag);
 		Assert.Equal(SkillUseDataSaveState.NotUse, dm.vSkillUsedInfo[6].eNowUsedState);
-		button.SendMessage("OnClick");
+		Tap("SkillButton6");
 		Assert.Equal(2, dm.m_nSkillUseCount);
+	}
+
+	[Fact]
+	public void J14_SkillsInUseRaiseTheBlowItsRateAndItsCriticals()
+	{
+		DataManager dm = StartMain();
+		CommonHeader.GetInstance().HeroInvincibility = true;
+		Unlock(dm, HeroStatType.Att, 2);
+		Unlock(dm, HeroStatType.SwordAtt, 3);
+		Unlock(dm, HeroStatType.CtPower, 6);
+		HeroObject hero = dm.HeroManager[0];
+		hero.Stat.CriticalPercent = 0;
+		(long plain, float rate) = Blow(dm);
+
+		Tap("SkillButton0");
+		long strong = Blow(dm).Item1;
+		Assert.True(strong > plain);
+		Tap("SkillButton2");
+		Assert.True(Blow(dm).Item2 < rate);
+
+		hero.Stat.CriticalPercent = 100;
+		long critical = Blow(dm).Item1;
+		Tap("SkillButton4");
+		Assert.True(Blow(dm).Item1 > critical);
+
+		// Keen Eye's 12 % brings critical blows where there were none.
+		hero.Stat.CriticalPercent = 0;
+		Tap("SkillButton5");
+		Assert.Contains(System.Linq.Enumerable.Range(0, 20), i => Blow(dm).Item1 > strong);
+	}
+
+	[Fact]
+	public void J14_SuperStrikeHitsTheMonsterInFront()
+	{
+		DataManager dm = StartMain();
+		Unlock(dm, HeroStatType.Att, 5);
+		Assert.True(Player.RunUntil(() => dm.MonsterAttackList.Count > 0, 600));
+		MonsterObject front = dm.MonsterAttackList[0];
+		front.Stat.HP = front.Stat.HPMax = 1000000;
+		Tap("SkillButton1");
+		Assert.Equal(front.Stat.HPMax - (long)(dm.HeroManager[0].Stat.Att * 3.5f), front.Stat.HP);
+		Assert.True(dm.GM.SwordNoToMonsterFlag);
 	}
 
 	[Fact]
@@ -65,7 +107,7 @@ public class SkillTests : GameTest
 	{
 		DataManager dm = StartMain();
 		Unlock(dm, HeroStatType.Hp, 5);
-		dm.GM.SkillButtonObject[(int)SkillType.GoldUp].gameObject.SendMessage("OnClick");
+		Tap("SkillButton9");
 		Player.RunSeconds(10.5f);
 		dm.SaveDataFile();
 		Restart();

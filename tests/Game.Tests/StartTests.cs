@@ -64,7 +64,7 @@ public class StartTests : GameTest
 		Assert.True(dm.HeroManager[0].Stat.HP > 0);
 		Assert.Equal(dm.HeroManager[0].Stat.HP, dm.HeroManager[0].Stat.HPMax);
 		Assert.Equal(DefineEnum.GameState.PLAY, dm.m_eGameState);
-		Assert.Equal("1", Find<UILabel>("WaveLabel").text);
+		Assert.Equal("1", Label("WaveLabel"));
 		Assert.True(dm.m_nWaveInMaxMonsterCount > 0);
 
 		Player.RunUntil(() => dm.m_nMonsterCreatedIndex == dm.vGameWaveData.Count, 600);

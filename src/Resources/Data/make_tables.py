@@ -145,8 +145,8 @@ FSKILL = [NONE, ADD_PERCENT, ADD_PERCENT, REVIVAL, ADD_PERCENT, AUTO]
 write("Fairy", [(ty * 6 + i, ty, i, FSKILL[i], t("FairyName_%s_%d" % (n, i), "%s Fairy %d" % (n, i + 1)),
                  t("FairySkill_%s_%d" % (n, i), "Helps you in battle."), 0 if i == 0 else 100 * i)
                 for ty, n in enumerate(["Attacker", "Healer"]) for i in range(6)])
-# PlayReward: one reward a minute, PlayRewardType 0..10 in order (buffs in seconds), then more gold.
-write("PlayReward", [(i, 60 * (i + 1), ty, c) for i, (ty, c) in enumerate(
+# PlayReward: one reward a minute (nPlayTime waits after the one before), PlayRewardType 0..10 in order (buffs in seconds), then more gold.
+write("PlayReward", [(i, 60, ty, c) for i, (ty, c) in enumerate(
     [(0, 500), (1, 5), (2, 5), (3, 5), (4, 5), (5, 5), (6, 300), (7, 300), (8, 300), (9, 300), (10, 300), (0, 2000)])])
 
 LITERAL = {
