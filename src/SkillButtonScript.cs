@@ -27,7 +27,7 @@ public class SkillButtonScript : MonoBehaviour
 		switch ((SkillType)m_nIndex)
 		{
 		case SkillType.SuperAttack:
-			// The warrior's stun skill (DataManager.SwordLockMonster).
+			// The hero's strike on the monster in front (HeroObject sets the callback), then the stun.
 			DM.SuperSkillAttack();
 			DM.SwordLockMonster();
 			break;

@@ -75,6 +75,7 @@ namespace HDSocial
 			DataManager dm = DataManager.instance;
 			dm.ReadGoogleSaveDataFile(DefineEnum.GoogleCloudDataType.CSD, data);
 			dm.AchievementInitialize();
+			dm.SetStoryGoldBonus();
 			dm.SetSkillInitialize();
 			dm.PlayRewardInitialize();
 			if (dm.GM != null)

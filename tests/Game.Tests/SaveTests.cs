@@ -93,6 +93,7 @@ public class SceneSaveTests : GameTest
 		DataManager dm = StartMain();
 		dm.m_nGold = 4321;
 		dm.m_nHeroAttLevel = 7;
+		dm.m_vStoryData[0].bCompleteFlag = true;
 		dm.SaveDataFile();
 		PreferencesPopup prefs = OpenPreferences();
 		prefs.SaveDataClick();
@@ -118,6 +119,7 @@ public class SceneSaveTests : GameTest
 		prefs.LoadDataClick();
 		Assert.Equal(4321, dm.m_nGold);
 		Assert.StartsWith("Att Lv.7 ", Label("Character0"));
+		Assert.Equal(1f, dm.StoryGoldBonus());
 	}
 
 	static PreferencesPopup OpenPreferences()

@@ -125,7 +125,8 @@ write("Skill_Des", [(i, t("SkillName_%d" % i, n), t("SkillText_%d" % i, n + " is
                     t("SkillNextText_%d" % i, "Next level: stronger " + n + "."), i,
                     t("SkillUnlockText_%d" % i, "Unlocks with stat upgrades."), UNLOCK[i][0], UNLOCK[i][1])
                    for i, n in enumerate(SKILLS)])
-# Skill_Upgrade: levels 1..10 per skill; ability as each SkillType uses it (6 and 9 are percents).
+# Skill_Upgrade: levels 1..10 per skill; ability as each SkillType uses it (0, 1, 2, 4 multiply, 5 adds critical
+# percent, 6 and 9 are percents, 7 is seconds, 8 adds sword attack; 3 is not read).
 ABIL = [lambda L: 1.2 + 0.1 * L, lambda L: 3 + 0.5 * L, lambda L: 1.5 + 0.1 * L, lambda L: 2 + 0.2 * L,
         lambda L: 1.5 + 0.1 * L, lambda L: 10 + 2 * L, lambda L: 150 + 20 * L, lambda L: 2 + 0.2 * L,
         lambda L: 20 * L, lambda L: 10 + 5 * L]
