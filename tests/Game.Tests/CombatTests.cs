@@ -5,11 +5,6 @@ using Xunit;
 
 public class CombatTests : GameTest
 {
-	static BonusMissile[] Missiles(DataManager dm)
-	{
-		return dm.GM.CharacterParent.GetComponentsInChildren<BonusMissile>();
-	}
-
 	static Transform Hud(string name)
 	{
 		return EffectManager.instance.transform.Find("HudRoot/" + name + "(Clone)");

@@ -85,6 +85,12 @@ public abstract class GameTest : IDisposable
 		GameObject.Find(name).SendMessage("OnClick");
 	}
 
+	// The fairy's missiles in flight.
+	protected static BonusMissile[] Missiles(DataManager dm)
+	{
+		return dm.GM.CharacterParent.GetComponentsInChildren<BonusMissile>();
+	}
+
 	// The HP the monster in front loses on the hero's next blow, and the seconds that blow took to come.
 	protected static (long, float) Blow(DataManager dm)
 	{

@@ -227,7 +227,7 @@ public class ProgressionTests : GameTest
 		dm.UseBuffItem(StoreBuffType.AutoSword, 5);
 		dm.UseBuffItem(StoreBuffType.AutoHeal, 5);
 		HashSet<BonusMissile> missiles = new HashSet<BonusMissile>();
-		System.Func<bool> fly = () => { missiles.UnionWith(dm.GM.CharacterParent.GetComponentsInChildren<BonusMissile>()); return false; };
+		System.Func<bool> fly = () => { missiles.UnionWith(Missiles(dm)); return false; };
 		Player.RunUntil(fly, 90);
 		Assert.True(missiles.Count >= 3);
 
