@@ -42,12 +42,10 @@ public partial class DataManager : MonoBehaviour {
                     Save.HpRevisionValue = vMonsterStat[i].HpRevisionValue;
                     Save.fAttSpeed = vMonsterStat[i].fAttSpeed;
                     Save.fCoolTime = vMonsterStat[i].fCoolTime;
-                    // Each new monster's HP is 5% above the entry one slot before it, counting
-                    // from the end of the table as it stood before this call. Example: 1000 HP at
-                    // the last old entry gives 1050, then 1102, and so on. Later blocks keep
-                    // indexing from that first block's start, so the growth is tied to nBeforIndex
-                    // and not to the block being written.
-                    Save.nHp = (long)(vMonsterStat[nBeforIndex+i-1].nHp * 1.05f);
+                    // Each new monster's HP is 5% above the entry one slot before it, so it goes
+                    // on from the end of the block before. Example: 1000 HP at the last old entry
+                    // gives 1050, then 1102, and so on.
+                    Save.nHp = (long)(vMonsterStat[nSetIndex+i-1].nHp * 1.05f);
                     
                     Save.nDef = vMonsterStat[i].nDef;
                     Save.nCtp = vMonsterStat[i].nCtp;
@@ -59,12 +57,12 @@ public partial class DataManager : MonoBehaviour {
                     // Drop count carries over from the entry one slot earlier and goes up by one
                     // whenever the new absolute index is a multiple of 4. Example: index 340 adds
                     // 1, while 341 to 343 keep the previous count.
-                    Save.nDropItemCount = vMonsterStat[nBeforIndex + i - 1].nDropItemCount + ((nBeforIndex + i) % 4 == 0 ? 1 : 0);
+                    Save.nDropItemCount = vMonsterStat[nSetIndex + i - 1].nDropItemCount + ((nSetIndex + i) % 4 == 0 ? 1 : 0);
                     Save.nDropItemPercent = vMonsterStat[i].nDropItemPercent;
                     // Gold grows linearly with the absolute monster index. Example: index 170 with
                     // MonsterGoldMinAcc 1 and revision 1 gives 10 + 170 = 180.
-                    Save.nGoldMin = (int)(10f + (nBeforIndex+i) * CH.MonsterGoldMinAcc * vMonsterStat[i].GoldRevisionValue);
-                    Save.nGoldMax = (int)(50f + (nBeforIndex + i) * CH.MonsterGoldMaxAcc * vMonsterStat[i].GoldRevisionValue);
+                    Save.nGoldMin = (int)(10f + (nSetIndex+i) * CH.MonsterGoldMinAcc * vMonsterStat[i].GoldRevisionValue);
+                    Save.nGoldMax = (int)(50f + (nSetIndex + i) * CH.MonsterGoldMaxAcc * vMonsterStat[i].GoldRevisionValue);
                     Save.nShowMin = vMonsterStat[i].nShowMin;
                     Save.nShowMax = vMonsterStat[i].nShowMax;
                     Save.fMonsterScale = vMonsterStat[i].fMonsterScale;
@@ -738,12 +736,11 @@ public partial class DataManager : MonoBehaviour {
                     break;
                 }
         }
-        // Progress is written only while it is below the maximum. Popup and new button fire only
-        // on exactly equal, so a value that jumps past the maximum is stored but does not trigger
-        // them.
+        // Progress is written only while it is below the maximum. Popup and new button fire once
+        // it reaches the maximum, also when a value jumps past it.
         if (m_vAchievementData[cType].nRewardConditionCount < m_vAchievementData[cType].nRewardConditionCountMax) {
             m_vAchievementData[cType].nRewardConditionCount = nAdd;
-            if (m_vAchievementData[cType].nRewardConditionCount == m_vAchievementData[cType].nRewardConditionCountMax) {
+            if (m_vAchievementData[cType].nRewardConditionCount >= m_vAchievementData[cType].nRewardConditionCountMax) {
                 SetNewButtonActive(DefineEnum.GameNewButtonUIType.ACHIEVEMENT, true);
                 StartAchievementPop(DrateLio.TextManager.instance.GetText(m_vAchievementData[cType].strName));
             }

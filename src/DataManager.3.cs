@@ -182,11 +182,11 @@ public partial class DataManager : MonoBehaviour {
 		int curItem = 0;
 		for(int i = 0; i < vAchievementTitleInfo.Count; i++)
 		{
-			// The comparison is strict. With thresholds 0, 10, 20 and a count of 12, curItem
-			// becomes 2 and the title at index 1 is returned. A count of 10 returns index 0.
-			if(m_nAchievementCompleteCount > vAchievementTitleInfo[i].nNeedAchievementCount)
+			// curItem is the entry after the last threshold reached. With thresholds 0, 10, 20 and
+			// a count of 12, curItem becomes 2 and the title at index 1 is returned.
+			if(m_nAchievementCompleteCount >= vAchievementTitleInfo[i].nNeedAchievementCount)
 			{
-				curItem = i;
+				curItem = i + 1;
 			}
 		}
 
@@ -201,7 +201,8 @@ public partial class DataManager : MonoBehaviour {
 	{
 		int curItem = 0;
 		// This returns the entry after the last threshold reached, the next title to aim for. With
-		// thresholds 0, 10, 20 and a count of 12, it returns index 2.
+		// thresholds 0, 10, 20 and a count of 12, it returns index 2; past the last threshold, the
+		// last entry.
 		for(int i = 0; i < vAchievementTitleInfo.Count; i++)
 		{
 			if(m_nAchievementCompleteCount >= vAchievementTitleInfo[i].nNeedAchievementCount)
@@ -211,7 +212,7 @@ public partial class DataManager : MonoBehaviour {
 			}
 		}
 
-		return vAchievementTitleInfo[curItem];
+		return vAchievementTitleInfo[Mathf.Min(curItem, vAchievementTitleInfo.Count - 1)];
 	}
 
 
@@ -829,9 +830,9 @@ public partial class DataManager : MonoBehaviour {
 		int nGold = gold;
 		int nReturn = 0;
 		// Counts consecutive upgrades that the given gold covers. Each step pays the current
-		// offset, then stops as soon as the next offset costs more than what is left. Gold of 0 or
-		// less returns 0.
-		while(nGold > 0)
+		// offset, then stops as soon as the next offset costs more than what is left. Gold below
+		// the first offset's cost returns 0.
+		while(nGold - GetHeroStatToUpgradeCostData(type, nReturn) >= 0)
 		{
 			nGold -= GetHeroStatToUpgradeCostData(type, nReturn);
 			nReturn ++;

@@ -16,11 +16,12 @@ public partial class DataManager : MonoBehaviour
         m_vMonsterDeathCountData[monsterIndex]++;
       
 
-        // Ten waves per story entry: waves 1–10 map to entry 0 and wave 11 to entry 1.
+        // Ten waves per story entry: waves 1–10 map to entry 0 and wave 11 to entry 1. A wave
+        // past the story list counts for no story.
         int nStoryIndex = (int)((m_nNowWave - 1) / 10.0f);
         // Every matching slot counts, so a monster listed twice in nWantedIndex adds two per kill,
         // each still capped by nWantedMaxCount.
-        for (int i = 0; i < m_vStoryData[nStoryIndex].nWantedIndex.Length; i++)
+        for (int i = 0; nStoryIndex < m_vStoryData.Count && i < m_vStoryData[nStoryIndex].nWantedIndex.Length; i++)
         {
             if (m_vStoryData[nStoryIndex].nWantedIndex[i] == monsterIndex)
             {

@@ -45,10 +45,10 @@ public partial class DataManager : MonoBehaviour
 			CoinObjects.transform.parent = GM.NGUICoinParent;
 			CoinObjects.transform.localScale = new Vector3(1.0f, 1.0f);
 			CoinTemp.Init(type);
-			// The share is fractional, but only its integer part is taken off Backup. For example,
-			// 23 gold makes five coins of 4.6 each, Backup becomes 23 - 5*4 = 3, and one extra
-			// coin of 3 follows.
-			CoinTemp.m_fGold = GoldCreateCount == 0 ? gold : (float)gold / (float)GoldCreateCount;
+			// Each coin carries the whole part of the share, and the rest follows as one extra coin.
+			// For example, 23 gold makes five coins of 4 each, Backup becomes 23 - 5*4 = 3, and one
+			// extra coin of 3 follows.
+			CoinTemp.m_fGold = GoldCreateCount == 0 ? gold : gold / GoldCreateCount;
 			Backup -= (int)CoinTemp.m_fGold;
 			for (int groundCount = 0; groundCount < GM.GroundCollider2D.Length; groundCount++)
 			{
@@ -100,7 +100,7 @@ public partial class DataManager : MonoBehaviour
             CoinObjects.transform.parent = GM.NGUICoinParent;
             CoinObjects.transform.localScale = new Vector3(1.0f, 1.0f);
             CoinTemp.Init(type, magicstone);
-            CoinTemp.m_fGold = GoldCreateCount == 0 ? gold : (float)gold / (float)GoldCreateCount;
+            CoinTemp.m_fGold = GoldCreateCount == 0 ? gold : gold / GoldCreateCount;
             Backup -= (int)CoinTemp.m_fGold;
             for (int groundCount = 0; groundCount < GM.GroundCollider2D.Length; groundCount++)
             {

@@ -64,6 +64,7 @@ public partial class DataManager : MonoBehaviour {
 				if(Fs == null)
 				{
 					LoadDataFileCompleteFlag = true;
+					return;
 				}
 
 			} catch(System.Exception e) {
@@ -853,7 +854,7 @@ public partial class DataManager : MonoBehaviour {
 					for(int i = 0; i < nCouponUseDataCount; ++i)
 					{
 						_length = Reader.ReadInt32();
-						vCouponUseData.Add(i, _encoding.GetString(Reader.ReadBytes(_length)));
+						vCouponUseData[i] = _encoding.GetString(Reader.ReadBytes(_length));
 					}
 
 					//Ad Save

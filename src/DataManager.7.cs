@@ -261,7 +261,6 @@ public partial class DataManager : MonoBehaviour {
                     Data.nWaveIndex         = Defaullloop;
                     Data.bCompleteFlag      = false;
                     Data.RewardInfo         = new List<HudleRewardInfo>();
-                    Data.RewardInfo         = vTemp;
 
                     for (int j = 0; j < vTemp.Count; j++)
                     {

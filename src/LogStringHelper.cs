@@ -196,7 +196,7 @@ public class LogStringHelper
 				return "skil_up_brth";
 
 			case LogValues.SKILL_UPGRADE_CRITICAL_DAMAGE:
-				return "skll_up_critdmg";
+				return "skil_up_critdmg";
 
 			case LogValues.SKILL_UPGRADE_CRITICAL_RATE:
 				return "skil_up_critrate";
@@ -282,7 +282,7 @@ public class LogStringHelper
 				return "skill";
 
 			case LogValues.SKILL_UPGRADE_FREEZE:
-				return "skil";
+				return "skill";
 
 			case LogValues.SKILL_UPGRADE_GOLD:
 				return "skill";

@@ -83,7 +83,7 @@ public class PackagePopup : DormeBex.PopupBase
 
     protected override void UpdatePopup()
     {
-        BackLight.transform.Rotate(new Vector3(0.0f, 0.0f, -20.0f * Time.fixedDeltaTime));
+        BackLight.transform.Rotate(new Vector3(0.0f, 0.0f, -20.0f * Time.unscaledDeltaTime));
 
         if(buyFlag)
         {

@@ -124,7 +124,7 @@ public class TitleManager : MonoBehaviour {
 		while(true)
 		{
 			// 누적 시간을 계산
-			lateTime += Time.fixedDeltaTime;
+			lateTime += Time.unscaledDeltaTime;
 			
 			if(isActiveFlag)
 			{

@@ -302,8 +302,8 @@ namespace DormeBex
 		}
 
 		/// <summary>
-		/// The previous popup must leave the list before AddPopupObject runs, so the new one
-		/// becomes the top entry.
+		/// The previous popup must leave the list, with its depth steps undone, before
+		/// AddPopupObject runs, so the new one becomes the top entry at its depths.
 		/// </summary>
 		IEnumerator DeleteAfterCreatePopup (GameObject PrevObject, GameObject createObject)
 		{
@@ -313,6 +313,8 @@ namespace DormeBex
 			}
 			PopupList.Remove (PrevObject);
 			Destroy (PrevObject);
+			PanelDepth -= 50;
+			PopupCreateTotalPanelDepthNumber -= 3;
 			AddPopupObject (createObject);
 		}
 

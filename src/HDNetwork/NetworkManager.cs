@@ -53,7 +53,7 @@ namespace HDNetwork
 			System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
 			Dictionary<string, string> header = new Dictionary<string, string>();
 			header.Add("Content-Type", "text/json");
-			header.Add("Content-Length", data.Length.ToString());
+			header.Add("Content-Length", encoding.GetByteCount(data).ToString());
 
 			WWW sendWWW = new WWW(URL, encoding.GetBytes(data), header);
 
@@ -75,7 +75,7 @@ namespace HDNetwork
             {
                 sendWWW.Dispose();
                 if (baseData != null)
-                    baseData.Receive(-1, sendWWW.text, sendWWW.error);
+                    baseData.Receive(-1, string.Empty, string.Empty);
                 yield break;
             }
 

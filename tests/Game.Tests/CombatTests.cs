@@ -225,6 +225,13 @@ public class CombatTests : GameTest
 		Assert.Equal(180, dm.GetNowWorldBossInfo().nIndex);
 		dm.NextLevelMonsterStatDataSetting();
 		Assert.Equal(340, s.Count);
+		// Two blocks in one call: the second goes on from the first.
+		dm.m_nLastPlayWave = 4000;
+		dm.NextLevelMonsterStatDataSetting();
+		Assert.Equal(680, s.Count);
+		Assert.Equal((long)(s[509].nHp * 1.05f), s[510].nHp);
+		Assert.Equal(s[511].nDropItemCount + 1, s[512].nDropItemCount);
+		Assert.Equal((int)(10f + 510 * 6f * s[0].GoldRevisionValue), s[510].nGoldMin);
 	}
 
 	[Fact]

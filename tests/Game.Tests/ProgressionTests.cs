@@ -67,6 +67,7 @@ public class ProgressionTests : GameTest
 		Assert.Equal(90, dm.GetHowManyGoldStatUpgrade(HeroStatType.Att, 3));
 		Assert.Equal(3, dm.GetHowManyStatUpgradeToGold(HeroStatType.Att, 100));
 		Assert.Equal(0, dm.GetHowManyStatUpgradeToGold(HeroStatType.Att, 0));
+		Assert.Equal(0, dm.GetHowManyStatUpgradeToGold(HeroStatType.Att, 19));
 		dm.m_nHeroCriticalLevel = 175;
 		Assert.Equal(19070, dm.GetHeroStatToUpgradeCostData(HeroStatType.CtPower, 0));
 		Assert.Equal(19180, dm.GetHeroStatToUpgradeCostData(HeroStatType.CtPower, 1));
@@ -163,12 +164,16 @@ public class ProgressionTests : GameTest
 		Assert.Equal(2500, dm.m_nGold);
 		Assert.Equal(0, dm.m_nAchievementCompleteCount);
 
-		// Thresholds 0, 2, 5, 10: the title string lags one behind, GetAchievementTitle names the next.
+		// Thresholds 0, 2, 5, 10: the title string names the last reached, GetAchievementTitle the next.
 		dm.m_nAchievementCompleteCount = 3;
-		Assert.Equal("Title_0", dm.GetAchievementTitleString());
-		Assert.Equal(5, dm.GetAchievementTitle().nNeedAchievementCount);
-		dm.m_nAchievementCompleteCount = 6;
 		Assert.Equal("Title_1", dm.GetAchievementTitleString());
+		Assert.Equal(5, dm.GetAchievementTitle().nNeedAchievementCount);
+		dm.m_nAchievementCompleteCount = 5;
+		Assert.Equal("Title_2", dm.GetAchievementTitleString());
+		// Past the last threshold both name the last title.
+		dm.m_nAchievementCompleteCount = 100000;
+		Assert.Equal("Title_7", dm.GetAchievementTitleString());
+		Assert.Equal(100000, dm.GetAchievementTitle().nNeedAchievementCount);
 	}
 
 	[Fact]
