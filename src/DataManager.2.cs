@@ -21,7 +21,6 @@ public partial class DataManager : MonoBehaviour {
         // Blocks are only appended, never removed, so the table grows until it covers the block of
         // m_nLastPlayWave. It does nothing when the table already covers it.
         if(nNowWave > nStatWave) {
-            int nBeforIndex = vMonsterStat.Count;
 
             // Appends one 170-entry block per missing 1000-wave block. nNowWave only serves as the
             // loop counter here.
