@@ -8,7 +8,7 @@ using Xunit;
 public class CellTests : GameTest
 {
 	[Fact]
-	public void J15_EquipmentCellTapSpendsMaterialsOnOneLevel()
+	public void EquipmentCellTapSpendsMaterialsOnOneLevel()
 	{
 		DataManager dm = StartMain();
 		dm.AddDropItem(0, 12);
@@ -18,7 +18,7 @@ public class CellTests : GameTest
 	}
 
 	[Fact]
-	public void J19_FairyCellTapBuysForStonesThenChooses()
+	public void FairyCellTapBuysForStonesThenChooses()
 	{
 		DataManager dm = StartMain();
 		dm.AddMagicStone(99, false);
@@ -35,7 +35,7 @@ public class CellTests : GameTest
 	}
 
 	[Fact]
-	public void J19_AttackFairyWithTheShareRaisesTheBlow()
+	public void AttackFairyWithTheShareRaisesTheBlow()
 	{
 		DataManager dm = StartMain();
 		dm.HeroManager[0].Stat.CriticalPercent = 0;
@@ -46,7 +46,7 @@ public class CellTests : GameTest
 	}
 
 	[Fact]
-	public void J16_FinishedAchievementCellTapClaimsItsReward()
+	public void FinishedAchievementCellTapClaimsItsReward()
 	{
 		DataManager dm = StartMain();
 		dm.m_nCharacterUpgradeCount = 4;
@@ -59,7 +59,7 @@ public class CellTests : GameTest
 	}
 
 	[Fact]
-	public void J11_BossLabelShowsTheBossOfTheseTenWaves()
+	public void BossLabelShowsTheBossOfTheseTenWaves()
 	{
 		DataManager dm = StartMain();
 		Assert.Equal("Golem 11", Label("WorldBossLabel"));

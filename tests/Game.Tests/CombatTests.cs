@@ -11,7 +11,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J09_AttackButtonShootsMissilesAtTheNearestMonster()
+	public void AttackButtonShootsMissilesAtTheNearestMonster()
 	{
 		DataManager dm = StartMain();
 		GameObject button = GameObject.Find("AttackButton");
@@ -43,7 +43,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J10_HeroAndMonstersFightUntilTheWaveIsWon()
+	public void HeroAndMonstersFightUntilTheWaveIsWon()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
@@ -75,7 +75,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J10_HeroDeathRestartsTheWave()
+	public void HeroDeathRestartsTheWave()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
@@ -92,7 +92,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J10_ArchersShootFromTheirRange()
+	public void ArchersShootFromTheirRange()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
@@ -110,7 +110,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J10_DodgeDefenceAndCriticalOnTheHero()
+	public void DodgeDefenceAndCriticalOnTheHero()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
@@ -157,7 +157,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J10_OnePunchScreenWideAttackAndFreeze()
+	public void OnePunchScreenWideAttackAndFreeze()
 	{
 		DataManager dm = StartMain();
 		Assert.True(Player.RunUntil(() => dm.MonsterManager.Count == 2, 60));
@@ -200,7 +200,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J11_TeleportPastWave1000UsesTheNextStatBlock()
+	public void TeleportPastWave1000UsesTheNextStatBlock()
 	{
 		DataManager dm = StartMain();
 		List<DefineStruct.MonsterStat> s = dm.vMonsterStat;
@@ -235,7 +235,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J12_CoinsLandThenFlyIntoTheGoldCounter()
+	public void CoinsLandThenFlyIntoTheGoldCounter()
 	{
 		DataManager dm = StartMain();
 		UILabel label = Find<UILabel>("GoldLabel");
@@ -273,7 +273,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J12_AddGoldStacksSkillStoryAndBuff()
+	public void AddGoldStacksSkillStoryAndBuff()
 	{
 		DataManager dm = StartMain();
 		long gold = dm.m_nGold;
@@ -289,7 +289,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J15_EquipmentSwapsTheHeroSlots()
+	public void EquipmentSwapsTheHeroSlots()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
@@ -323,7 +323,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J19_ChosenFairySwapsItsSkeleton()
+	public void ChosenFairySwapsItsSkeleton()
 	{
 		DataManager dm = StartMain();
 		SkeletonAnimation attacker = dm.GM.AttackerFairyAnimation, healer = dm.GM.HealerFairyAnimation;
@@ -349,7 +349,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J28_PauseHoldsMonstersAndHero()
+	public void PauseHoldsMonstersAndHero()
 	{
 		DataManager dm = StartMain();
 		MonsterObject m = dm.MonsterManager[0];
@@ -394,7 +394,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void J29_EffectsHudLabelsAndHelpers()
+	public void EffectsHudLabelsAndHelpers()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];

@@ -4,7 +4,7 @@ using Xunit;
 public class NetworkTests : GameTest
 {
 	[Fact]
-	public void J27_PushTokenIsStoredAndRegistered()
+	public void PushTokenIsStoredAndRegistered()
 	{
 		StartServer();
 		LoadScene("Logo");
@@ -17,7 +17,7 @@ public class NetworkTests : GameTest
 	}
 
 	[Fact]
-	public void J02_TitleVersionCheckWithTheServer()
+	public void TitleVersionCheckWithTheServer()
 	{
 		// From the start: the push token's sign-in is answered while the logo shows.
 		StartServer();
@@ -39,7 +39,7 @@ public class NetworkTests : GameTest
 	}
 
 	[Fact]
-	public void J22_CouponFromPreferencesIsRedeemed()
+	public void CouponFromPreferencesIsRedeemed()
 	{
 		StartServer();
 		DataManager dm = StartMain();

@@ -16,7 +16,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void J04_BackKeyClosesTopPopupOrAsksToQuit()
+	public void BackKeyClosesTopPopupOrAsksToQuit()
 	{
 		LoadScene("Title");
 		Indicator.instance.SetIndicator(true);
@@ -40,7 +40,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void J05_BackupStartLoadsTheBackupSave()
+	public void BackupStartLoadsTheBackupSave()
 	{
 		DataManager dm = DataManager.instance;
 		dm.ReadDataFile();
@@ -61,7 +61,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void J06_TextsFollowDeviceThenChosenLanguage()
+	public void TextsFollowDeviceThenChosenLanguage()
 	{
 		Application.systemLanguage = SystemLanguage.French;
 		LoadScene("Logo");
@@ -89,7 +89,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void J07_PopupStackModesDepthsAndLock()
+	public void PopupStackModesDepthsAndLock()
 	{
 		LoadScene("Title");
 		UISprite background = Find<UISprite>("PopupBackground");
@@ -144,7 +144,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void J25_PreferencesTogglesAndButtons()
+	public void PreferencesTogglesAndButtons()
 	{
 		DataManager dm = StartMain();
 		GameMain gm = Find<GameMain>("GameMain");
@@ -201,7 +201,7 @@ public class PopupTests : GameTest
 	}
 
 	[Fact]
-	public void J26_ReviewPromptCountsRewardsAndLinks()
+	public void ReviewPromptCountsRewardsAndLinks()
 	{
 		DataManager dm = StartMain();
 		GameMain gm = Find<GameMain>("GameMain");

@@ -6,7 +6,7 @@ using Xunit;
 public class ProgressionTests : GameTest
 {
 	[Fact]
-	public void J12_GoldBonusesLabelsPotionMarkerAndGoldAchievement()
+	public void GoldBonusesLabelsPotionMarkerAndGoldAchievement()
 	{
 		DataManager dm = StartMain();
 		dm.m_vHeroSkillData[9].bSkillUseFlag = true;
@@ -36,7 +36,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J13_StatCellTapsSpendGoldRaiseTheStatAndUnlockASkill()
+	public void StatCellTapsSpendGoldRaiseTheStatAndUnlockASkill()
 	{
 		DataManager dm = StartMain();
 		dm.StoreAndAchievAddGold(60);
@@ -60,7 +60,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J13_UpgradeCostsAndHowManyASumBuys()
+	public void UpgradeCostsAndHowManyASumBuys()
 	{
 		DataManager dm = StartMain();
 		Assert.Equal(new[] { 20, 30, 40 }, new[] { dm.GetHeroStatToUpgradeCostData(HeroStatType.Att, 0), dm.GetHeroStatToUpgradeCostData(HeroStatType.Att, 1), dm.GetHeroStatToUpgradeCostData(HeroStatType.Att, 2) });
@@ -75,7 +75,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AutoUpgradeBuysTheCheapestStatFirst()
+	public void AutoUpgradeBuysTheCheapestStatFirst()
 	{
 		DataManager dm = StartMain();
 		dm.m_nLastPlayWave = 3;
@@ -91,7 +91,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SkillsUnlockByStatLevelAndUpgradeCheapestFirst()
+	public void SkillsUnlockByStatLevelAndUpgradeCheapestFirst()
 	{
 		DataManager dm = StartMain();
 		int refreshed = 0;
@@ -122,7 +122,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J16_AchievementTargetPopsAndItsRewardChainsToTheNextTier()
+	public void AchievementTargetPopsAndItsRewardChainsToTheNextTier()
 	{
 		DataManager dm = StartMain();
 		HDSocial.SocialManager.instance.m_bLoginFlag = true;
@@ -152,7 +152,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J16_LastTierCompletesAndTitlesFollowTheCount()
+	public void LastTierCompletesAndTitlesFollowTheCount()
 	{
 		DataManager dm = StartMain();
 		dm.m_vAchievementData[AchievementConditionType.Death] = dm.vAchievementInfo.Find(a => a.nIndex == 2 && a.nOrder == 5);
@@ -177,7 +177,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J17_WantedKillsCompletionBonusAndScenarioFlags()
+	public void WantedKillsCompletionBonusAndScenarioFlags()
 	{
 		DataManager dm = StartMain();
 		for (int i = 0; i < 25; i++)
@@ -200,7 +200,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J18_BuffsSwitchTheirEffectOnAndOffWhenTheTimeRunsOut()
+	public void BuffsSwitchTheirEffectOnAndOffWhenTheTimeRunsOut()
 	{
 		DataManager dm = StartMain();
 		dm.UseBuffItem(StoreBuffType.GameSpeed, 2);
@@ -224,7 +224,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J18_AutoAttackKeepsFiringAndTheAutoHealHealsBesideIt()
+	public void AutoAttackKeepsFiringAndTheAutoHealHealsBesideIt()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];
@@ -254,7 +254,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J18_PausedSpeedAdTimeKoreanAdPopupAndRestoredBuffs()
+	public void PausedSpeedAdTimeKoreanAdPopupAndRestoredBuffs()
 	{
 		DataManager dm = StartMain();
 		dm.GamePause(true);
@@ -290,7 +290,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J19_FairyPurchaseStateAbilitiesCellsAndBackground()
+	public void FairyPurchaseStateAbilitiesCellsAndBackground()
 	{
 		DataManager dm = StartMain();
 		dm.FairyBuy(FairyType.Attaker, 2);
@@ -319,7 +319,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J20_PlayRewardsGiveEachTypeInOrder()
+	public void PlayRewardsGiveEachTypeInOrder()
 	{
 		DataManager dm = StartMain();
 		dm.GetPlayReward();
@@ -345,7 +345,7 @@ public class ProgressionTests : GameTest
 	}
 
 	[Fact]
-	public void J30_CellsRefreshByActiveTabAndAchievementFlags()
+	public void CellsRefreshByActiveTabAndAchievementFlags()
 	{
 		DataManager dm = StartMain();
 		GameMain gm = Find<GameMain>("GameMain");

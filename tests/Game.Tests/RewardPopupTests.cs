@@ -5,7 +5,7 @@ using Xunit;
 public class RewardPopupTests : GameTest
 {
 	[Fact]
-	public void J17_StoryPopupShowsWantedKillsCompletesTheStoryAndShowsAScenario()
+	public void StoryPopupShowsWantedKillsCompletesTheStoryAndShowsAScenario()
 	{
 		DataManager dm = StartMain();
 		for (int i = 0; i < 19; i++)
@@ -42,7 +42,7 @@ public class RewardPopupTests : GameTest
 	}
 
 	[Fact]
-	public void J17_ACompletedStorysBonusStaysAfterARestart()
+	public void ACompletedStorysBonusStaysAfterARestart()
 	{
 		StartMain().CompeleteStory(0);
 		Restart();
@@ -51,7 +51,7 @@ public class RewardPopupTests : GameTest
 	}
 
 	[Fact]
-	public void J20_PlayRewardIsOfferedOnItsTimeAndTakingItGivesItAndTheNext()
+	public void PlayRewardIsOfferedOnItsTimeAndTakingItGivesItAndTheNext()
 	{
 		DataManager dm = StartMain();
 		Assert.Equal("Gold x500", dm.GM.PlayRewardLabel.text);
@@ -85,7 +85,7 @@ public class RewardPopupTests : GameTest
 	}
 
 	[Fact]
-	public void J20_ReachingTheHurdleWaveOpensItsRewardPopup()
+	public void ReachingTheHurdleWaveOpensItsRewardPopup()
 	{
 		DataManager dm = StartMain();
 		dm.m_nNowWave = dm.m_nLastPlayWave = 99;
@@ -98,7 +98,7 @@ public class RewardPopupTests : GameTest
 	}
 
 	[Fact]
-	public void J18_BuffOfferAdExtendsTheBuffAndASecondTryWaits()
+	public void BuffOfferAdExtendsTheBuffAndASecondTryWaits()
 	{
 		DataManager dm = StartMain();
 		dm.m_eCountryCode = HDCountryCode.KR;

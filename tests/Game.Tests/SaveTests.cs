@@ -26,7 +26,7 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void J23_NoSaveBeforeTheLoadOrWhileNotSaveFlag()
+	public void NoSaveBeforeTheLoadOrWhileNotSaveFlag()
 	{
 		string dir = NewFolder();
 		Player.Reset();
@@ -68,7 +68,7 @@ public class SaveTests
 public class SceneSaveTests : GameTest
 {
 	[Fact]
-	public void J23_ClearedWaveGoldAndSettingsSurviveLeavingAndRestarting()
+	public void ClearedWaveGoldAndSettingsSurviveLeavingAndRestarting()
 	{
 		DataManager dm = StartMain();
 		Assert.True(Player.RunUntil(() => dm.m_nNowWave == 2, 3000));
@@ -88,7 +88,7 @@ public class SceneSaveTests : GameTest
 	}
 
 	[Fact]
-	public void J24_CloudSaveAndLoadFromPreferencesNeedLogin()
+	public void CloudSaveAndLoadFromPreferencesNeedLogin()
 	{
 		DataManager dm = StartMain();
 		dm.m_nGold = 4321;

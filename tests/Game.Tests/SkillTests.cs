@@ -11,7 +11,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SkillButtonUsesTheSkillThenWaitsItsCoolTime()
+	public void SkillButtonUsesTheSkillThenWaitsItsCoolTime()
 	{
 		DataManager dm = StartMain();
 		GameObject button = dm.GM.SkillButtonObject[(int)SkillType.AreaOfEffectAttack].gameObject;
@@ -41,7 +41,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SkillsInUseRaiseTheBlowItsRateAndItsCriticals()
+	public void SkillsInUseRaiseTheBlowItsRateAndItsCriticals()
 	{
 		DataManager dm = StartMain();
 		CommonHeader.GetInstance().HeroInvincibility = true;
@@ -70,7 +70,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SuperStrikeHitsTheMonsterInFront()
+	public void SuperStrikeHitsTheMonsterInFront()
 	{
 		DataManager dm = StartMain();
 		Unlock(dm, HeroStatType.Att, 5);
@@ -117,7 +117,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J09_HealButtonHealsTheHurtHeroAndThePotionFillsItsHP()
+	public void HealButtonHealsTheHurtHeroAndThePotionFillsItsHP()
 	{
 		DataManager dm = StartMain();
 		HeroObject hero = dm.HeroManager[0];

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests : GameTest
 {
 	[Fact]
-	public void J01_BootShowsLogoThenTitle()
+	public void BootShowsLogoThenTitle()
 	{
 		LoadScene("Logo");
 		Assert.Equal(DefineEnum.HDCountryCode.US, DataManager.instance.m_eCountryCode);
@@ -19,7 +19,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void J02_TitleWithoutNetworkShowsTouchButtonAndReschedulesReminder()
+	public void TitleWithoutNetworkShowsTouchButtonAndReschedulesReminder()
 	{
 		LoadScene("Title");
 		GameObject button = GameObject.Find("TitleManager").transform.Find("ButtonSprite").gameObject;
@@ -36,7 +36,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void J03_TouchLoadsMainOnce()
+	public void TouchLoadsMainOnce()
 	{
 		LoadScene("Title");
 		TitleManager title = Find<TitleManager>("TitleManager");
@@ -55,7 +55,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void J08_MainSceneStartsTheWave()
+	public void MainSceneStartsTheWave()
 	{
 		DataManager dm = StartMain();
 		Assert.Same(Find<GameMain>("GameMain"), dm.GM);

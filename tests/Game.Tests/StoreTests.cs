@@ -12,7 +12,7 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void J21_UnpaidPurchaseShowsFailureAndDropsTheIndicator()
+	public void UnpaidPurchaseShowsFailureAndDropsTheIndicator()
 	{
 		DataManager dm = StartMain();
 		PackagePopup popup = OpenPackage();
@@ -28,7 +28,7 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void J21_PaidPurchaseIsValidatedAndGrantsThePackage()
+	public void PaidPurchaseIsValidatedAndGrantsThePackage()
 	{
 		StartServer();
 		FakeStore.PayPurchases = true;

@@ -4,7 +4,7 @@ using Xunit;
 public class UtilityTests : GameTest
 {
 	[Fact]
-	public void J30_BezierRectangleFileAndTimeRules()
+	public void BezierRectangleFileAndTimeRules()
 	{
 		LHUtill util = new LHUtill();
 		util.BezierCreate(7);
@@ -36,7 +36,7 @@ public class UtilityTests : GameTest
 	}
 
 	[Fact]
-	public void J30_MagicStonesAreLoggedUnderTheirNames()
+	public void MagicStonesAreLoggedUnderTheirNames()
 	{
 		DataManager dm = StartMain();
 		int before = LogManager.GetInstance().LogData.Length;
