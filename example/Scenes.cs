@@ -20,7 +20,7 @@ public static class Scenes
 		Object.DontDestroyOnLoad(View.Spawn("NativeManager", "HDNative.NativeManager"));
 		View.Spawn("LogoManager", "LogoManager\nLogo: UISprite TweenAlpha from=0 to=1 TweenScale from=0.5,0.5,1 to=1,1,1 @LogoAlpha @LogoScale");
 		// The push token's sign-in can open a popup while the logo shows: the scene holds a PopupManager wired to its popup objects, as the inspector sets it.
-		View.Spawn("PopupManager", "DormeBex.PopupManager\nPopupParent: UIPanel\nTouchBlocking: UIWidget active=false @TouchBlockingObject\nPopupBackground: UISprite alpha=0 @Bakcground");
+		View.Spawn("PopupManager", "HDPopup.PopupManager\nPopupParent: UIPanel\nTouchBlocking: UIWidget active=false @TouchBlockingObject\nPopupBackground: UISprite alpha=0 @Bakcground");
 	}
 
 	static void TitleScene()

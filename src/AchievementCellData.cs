@@ -15,7 +15,7 @@ public class AchievementCellData : MonoBehaviour
 			return;
 		m_bRefreshFlag = false;
 		DefineStruct.AchievementInfo info = DataManager.instance.m_vAchievementData[m_eType];
-		GetComponent<UILabel>().text = DrateLio.TextManager.instance.GetText(info.strName) + " " + DataManager.instance.GetAchievementNowCount(m_eType) + "/" + info.nRewardConditionCountMax;
+		GetComponent<UILabel>().text = HDText.TextManager.instance.GetText(info.strName) + " " + DataManager.instance.GetAchievementNowCount(m_eType) + "/" + info.nRewardConditionCountMax;
 	}
 
 	// A finished achievement is claimed from its cell, its reward flying out of the cell; every claimed cell shows its next tier.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 // Tells the player a newer version is out (text in the view); OK opens the store page the server named.
 public class AppUpdatePopup : PopupBase
@@ -11,9 +11,9 @@ public class AppUpdatePopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
 	}
 
 	public void OkButtonClick()

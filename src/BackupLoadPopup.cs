@@ -1,4 +1,4 @@
-using DormeBex;
+using HDPopup;
 
 // Offers to start from the backup save (SuperSaveData.Back); its text is in the view. Cancel closes it (ClosePopup).
 public class BackupLoadPopup : PopupBase
@@ -11,11 +11,11 @@ public class BackupLoadPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		CancelLabel.text = DrateLio.TextManager.instance.GetText("Common_Close");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
-		DrateLio.TextManager.instance.SetFont(CancelLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		CancelLabel.text = HDText.TextManager.instance.GetText("Common_Close");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
+		HDText.TextManager.instance.SetFont(CancelLabel);
 	}
 
 	// The save is read with the tables when the Main scene starts; the flag makes that read take the backup.

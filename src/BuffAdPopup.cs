@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using DormeBex;
+using HDPopup;
 
 /// <summary>
 /// Opened by a tap on a buff's offer (BuffAddButton) for the buff in DataManager.m_eNowBuffType. While an
@@ -22,14 +22,14 @@ public class BuffAdPopup : PopupBase
 		bool possible = DM.getAdViewPossibleFlag();
 		WatchButton.SetActive(possible);
 		if (possible)
-			TextLabel.text = DrateLio.TextManager.instance.GetText("BuffAdPopup_AdText");
+			TextLabel.text = HDText.TextManager.instance.GetText("BuffAdPopup_AdText");
 		else
-			TextLabel.text = string.Format(DrateLio.TextManager.instance.GetText("BuffAdPopup_WaitText"), Mathf.CeilToInt((float)DM.getAdWaitMinTime() / 60.0f));
-		WatchLabel.text = DrateLio.TextManager.instance.GetText("BuffAdPopup_WatchText");
-		CloseLabel.text = DrateLio.TextManager.instance.GetText("Common_Close");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(WatchLabel);
-		DrateLio.TextManager.instance.SetFont(CloseLabel);
+			TextLabel.text = string.Format(HDText.TextManager.instance.GetText("BuffAdPopup_WaitText"), Mathf.CeilToInt((float)DM.getAdWaitMinTime() / 60.0f));
+		WatchLabel.text = HDText.TextManager.instance.GetText("BuffAdPopup_WatchText");
+		CloseLabel.text = HDText.TextManager.instance.GetText("Common_Close");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(WatchLabel);
+		HDText.TextManager.instance.SetFont(CloseLabel);
 	}
 
 	public void WatchButtonClick()

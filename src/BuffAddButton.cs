@@ -10,6 +10,6 @@ public class BuffAddButton : MonoBehaviour
 	void OnClick()
 	{
 		DataManager.instance.m_eNowBuffType = m_eBuffType;
-		DormeBex.PopupManager.instance.CreatePopup(DefineEnum.PopupType.BuffAdPopup);
+		HDPopup.PopupManager.instance.CreatePopup(DefineEnum.PopupType.BuffAdPopup);
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using DefineEnum;
-using DrateLio;
+using HDText;
 
 /// <summary>
 /// A row of the character, skill or equipment tab on its own label: UpdateData(1) writes it anew,

@@ -1,4 +1,4 @@
-using DormeBex;
+using HDPopup;
 
 // The coupon code field; OK sends the code to the server (Web_Coupon shows the result). Cancel closes it (ClosePopup).
 public class CouponPopup : PopupBase
@@ -12,12 +12,12 @@ public class CouponPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		TitleLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_CouponText");
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		CancelLabel.text = DrateLio.TextManager.instance.GetText("Common_Close");
-		DrateLio.TextManager.instance.SetFont(TitleLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
-		DrateLio.TextManager.instance.SetFont(CancelLabel);
+		TitleLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_CouponText");
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		CancelLabel.text = HDText.TextManager.instance.GetText("Common_Close");
+		HDText.TextManager.instance.SetFont(TitleLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
+		HDText.TextManager.instance.SetFont(CancelLabel);
 	}
 
 	public void OkButtonClick()

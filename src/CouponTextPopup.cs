@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 /// <summary>
 /// Lists what a coupon granted. With ResetFlag set (a wave reward) closing it quits the game, so the
@@ -15,9 +15,9 @@ public class CouponTextPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
 	}
 
 	public override void ClosePopup()

@@ -330,7 +330,7 @@ public partial class DataManager : MonoBehaviour {
         m_vHeroSkillData.Clear();
         m_vHeroItemData.Clear();
         m_vSwordObjectList.Clear();
-        DormeBex.PopupManager.instance.PopupReset();
+        HDPopup.PopupManager.instance.PopupReset();
 
         m_nAchievementCompleteCount = 0;
 
@@ -741,7 +741,7 @@ public partial class DataManager : MonoBehaviour {
             m_vAchievementData[cType].nRewardConditionCount = nAdd;
             if (m_vAchievementData[cType].nRewardConditionCount >= m_vAchievementData[cType].nRewardConditionCountMax) {
                 SetNewButtonActive(DefineEnum.GameNewButtonUIType.ACHIEVEMENT, true);
-                StartAchievementPop(DrateLio.TextManager.instance.GetText(m_vAchievementData[cType].strName));
+                StartAchievementPop(HDText.TextManager.instance.GetText(m_vAchievementData[cType].strName));
             }
         }
         ListManager.GetInstance().UpgradeAllCellAchievement(DefineEnum.ListViewType.AchievementSolo, cType);

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using HDSound;
-using DormeBex;
+using HDPopup;
 using DefineStruct;
 using DefineEnum;
 

@@ -604,26 +604,26 @@ public partial class DataManager : MonoBehaviour {
         // Titles, little titles and unlock levels are set by list position, not by nPackageIndex.
         // This needs exactly seven groups in 0..6 order. With fewer groups these lines throw
         // ArgumentOutOfRangeException. Any group past the seventh gets none of these fields.
-        vPackageProductData[0].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle1");
-        vPackageProductData[1].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle2");
-        vPackageProductData[2].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle3");
-        vPackageProductData[3].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle4");
-        vPackageProductData[4].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle5");
-        vPackageProductData[5].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle6");
+        vPackageProductData[0].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle1");
+        vPackageProductData[1].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle2");
+        vPackageProductData[2].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle3");
+        vPackageProductData[3].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle4");
+        vPackageProductData[4].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle5");
+        vPackageProductData[5].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle6");
         // Package 6 reuses package 5's title text with "2" appended.
-        vPackageProductData[6].strPackageTitle      = DrateLio.TextManager.instance.GetText("Popup_PackageTitle6") + "2";
+        vPackageProductData[6].strPackageTitle      = HDText.TextManager.instance.GetText("Popup_PackageTitle6") + "2";
 
         // The text for Popup_PackageLittleTitle1 takes its {0} from the tier number, 1 to 4, for
         // the first four packages.
-        vPackageProductData[0].strPackageLittleTitle = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 1);
-        vPackageProductData[1].strPackageLittleTitle = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 2);
-        vPackageProductData[2].strPackageLittleTitle = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 3);
-        vPackageProductData[3].strPackageLittleTitle = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 4);
+        vPackageProductData[0].strPackageLittleTitle = string.Format(HDText.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 1);
+        vPackageProductData[1].strPackageLittleTitle = string.Format(HDText.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 2);
+        vPackageProductData[2].strPackageLittleTitle = string.Format(HDText.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 3);
+        vPackageProductData[3].strPackageLittleTitle = string.Format(HDText.TextManager.instance.GetText("Popup_PackageLittleTitle1"), 4);
 
-        vPackageProductData[4].strPackageLittleTitle = DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle2");
-        vPackageProductData[5].strPackageLittleTitle = DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle3");
+        vPackageProductData[4].strPackageLittleTitle = HDText.TextManager.instance.GetText("Popup_PackageLittleTitle2");
+        vPackageProductData[5].strPackageLittleTitle = HDText.TextManager.instance.GetText("Popup_PackageLittleTitle3");
         // Packages 5 and 6 share one little title.
-        vPackageProductData[6].strPackageLittleTitle = DrateLio.TextManager.instance.GetText("Popup_PackageLittleTitle3");
+        vPackageProductData[6].strPackageLittleTitle = HDText.TextManager.instance.GetText("Popup_PackageLittleTitle3");
 
         // Unlock levels rise 7, 20, 40, 70 for the first four packages. Packages 4 to 6 are all
         // set to 100000.

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 using System.Text;
 using DefineEnum;
-using DrateLio;
+using HDText;
 
 using DefineStruct;
 

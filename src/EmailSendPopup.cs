@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 // Asks the player to write what to improve (text in the view); OK opens a mail to the makers. Cancel closes it (ClosePopup).
 public class EmailSendPopup : PopupBase
@@ -12,11 +12,11 @@ public class EmailSendPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		CancelLabel.text = DrateLio.TextManager.instance.GetText("Common_Close");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
-		DrateLio.TextManager.instance.SetFont(CancelLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		CancelLabel.text = HDText.TextManager.instance.GetText("Common_Close");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
+		HDText.TextManager.instance.SetFont(CancelLabel);
 	}
 
 	public void OkButtonClick()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 // Asks before quitting; the back key opens it when no other popup is open. Cancel closes it (ClosePopup).
 public class ExitPopup : PopupBase
@@ -12,12 +12,12 @@ public class ExitPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		TextLabel.text = DrateLio.TextManager.instance.GetText("Popup_ExitTitle");
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		CancelLabel.text = DrateLio.TextManager.instance.GetText("Common_Close");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
-		DrateLio.TextManager.instance.SetFont(CancelLabel);
+		TextLabel.text = HDText.TextManager.instance.GetText("Popup_ExitTitle");
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		CancelLabel.text = HDText.TextManager.instance.GetText("Common_Close");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
+		HDText.TextManager.instance.SetFont(CancelLabel);
 	}
 
 	public void OkButtonClick()

@@ -14,7 +14,7 @@ public class FairyCellObject : MonoBehaviour
 	public void CellUpdate()
 	{
 		DefineStruct.FairyInfo info = (m_eFairyType == FairyType.Attaker ? DataManager.instance.vAttackerFairyInfo : DataManager.instance.vHealerFairyInfo)[m_nIndex];
-		GetComponent<UILabel>().text = DrateLio.TextManager.instance.GetText(info.strName) + " " + info.ePurchaseState;
+		GetComponent<UILabel>().text = HDText.TextManager.instance.GetText(info.strName) + " " + info.ePurchaseState;
 	}
 
 	// A fairy not yet bought is bought for its price in magic stones; a bought one becomes the fairy in use.

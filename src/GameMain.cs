@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using DormeBex;
+using HDPopup;
 using DefineEnum;
 
 /// <summary>
@@ -126,7 +126,7 @@ public class GameMain : MonoBehaviour
 		DM.SetGameResult(DefineEnum.GameResultType.NONE);
 		DM.GameUICountLabelInit();
 		// The boss that waits at the end of these ten waves.
-		WorldBossLabel.text = DrateLio.TextManager.instance.GetText(DM.GetNowWorldBossInfo().strMonsterName);
+		WorldBossLabel.text = HDText.TextManager.instance.GetText(DM.GetNowWorldBossInfo().strMonsterName);
 		m_fWaveTime = 0f;
 		DM.m_eGameState = DefineEnum.GameState.PLAY;
 		DM.AttackHealActiveSetting(true);

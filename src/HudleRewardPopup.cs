@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DormeBex;
+using HDPopup;
 
 // The reward for reaching a hurdle wave: RewardSetting grants each reward and lists it. OK closes it (ClosePopup).
 public class HudleRewardPopup : PopupBase
@@ -11,9 +11,9 @@ public class HudleRewardPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
 	}
 
 	// Materials go by AddDropItem's index (0 weapon, 1 armor, 2 shield, 3 helmet), as Web_Coupon grants them.
@@ -50,7 +50,7 @@ public class HudleRewardPopup : PopupBase
 				key = "Coupon_GemText";
 				break;
 			}
-			sbText.Append(string.Format(DrateLio.TextManager.instance.GetText(key), value));
+			sbText.Append(string.Format(HDText.TextManager.instance.GetText(key), value));
 			sbText.Append("\n");
 		}
 		TextLabel.text = sbText.ToString();

@@ -1,4 +1,4 @@
-using DormeBex;
+using HDPopup;
 
 // A button a language (names in the view). A choice is stored and the texts are read again in it, as LogoManager reads
 // them at start; then every popup closes, so popups opened afterwards show the new language.
@@ -23,7 +23,7 @@ public class LanguagePopup : PopupBase
 	{
 		DataManager.instance.m_eCountryCode = code;
 		DataManager.instance.ReadTextData();
-		DrateLio.TextManager.instance.TextInitialize();
+		HDText.TextManager.instance.TextInitialize();
 		PopupManager.instance.CloseAllPopup();
 	}
 }

@@ -25,7 +25,7 @@ public class LogoManager : MonoBehaviour
 
         Util.instance.LoadLanguageData();
 
-        DrateLio.TextManager.instance.TextInitialize();
+        HDText.TextManager.instance.TextInitialize();
 	}
 
     void LateUpdate()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PackagePopup : DormeBex.PopupBase
+public class PackagePopup : HDPopup.PopupBase
 {
     public UISprite        ProductSprite1;
     public UISprite        ProductSprite2;
@@ -49,24 +49,24 @@ public class PackagePopup : DormeBex.PopupBase
 
         SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
 
-        GetLabel.text = DrateLio.TextManager.instance.GetText("Popup_PackageBuyButtonText");
+        GetLabel.text = HDText.TextManager.instance.GetText("Popup_PackageBuyButtonText");
 
-        LeftTopRebonLabel.text = DrateLio.TextManager.instance.GetText("PackagePopup_LeftTopRebonText");
+        LeftTopRebonLabel.text = HDText.TextManager.instance.GetText("PackagePopup_LeftTopRebonText");
 
-        DrateLio.TextManager.instance.SetFont(TitleLabel);
-        DrateLio.TextManager.instance.SetFont(PackageTitleLabel);
-        DrateLio.TextManager.instance.SetFont(SaleCostLabel);
-        DrateLio.TextManager.instance.SetFont(PackageCommentLabel);
-        DrateLio.TextManager.instance.SetFont(GetLabel);
-        DrateLio.TextManager.instance.SetFont(LeftTopRebonLabel);
-        DrateLio.TextManager.instance.SetFont(PrevCostLabelKR);
-        DrateLio.TextManager.instance.SetFont(SaleCostLabelKR);
-        DrateLio.TextManager.instance.SetFont(LowCostSpirteOtherCommentLabel);
-        DrateLio.TextManager.instance.SetFont(LowCostSpriteOtherSaleLabel);
+        HDText.TextManager.instance.SetFont(TitleLabel);
+        HDText.TextManager.instance.SetFont(PackageTitleLabel);
+        HDText.TextManager.instance.SetFont(SaleCostLabel);
+        HDText.TextManager.instance.SetFont(PackageCommentLabel);
+        HDText.TextManager.instance.SetFont(GetLabel);
+        HDText.TextManager.instance.SetFont(LeftTopRebonLabel);
+        HDText.TextManager.instance.SetFont(PrevCostLabelKR);
+        HDText.TextManager.instance.SetFont(SaleCostLabelKR);
+        HDText.TextManager.instance.SetFont(LowCostSpirteOtherCommentLabel);
+        HDText.TextManager.instance.SetFont(LowCostSpriteOtherSaleLabel);
 
-        DrateLio.TextManager.instance.SetFont(ProductLabel1);
-        DrateLio.TextManager.instance.SetFont(ProductLabel2);
-        DrateLio.TextManager.instance.SetFont(ProductLabel3);
+        HDText.TextManager.instance.SetFont(ProductLabel1);
+        HDText.TextManager.instance.SetFont(ProductLabel2);
+        HDText.TextManager.instance.SetFont(ProductLabel3);
     }
 
     protected override void StartPopup()
@@ -175,7 +175,7 @@ public class PackagePopup : DormeBex.PopupBase
         }
         else
         {
-            DormeBex.PopupManager.instance.CreateTextPopup(DrateLio.TextManager.instance.GetText("StoreCell_FailedText"), DefineEnum.PopupAddType.Overlap);
+            HDPopup.PopupManager.instance.CreateTextPopup(HDText.TextManager.instance.GetText("StoreCell_FailedText"), DefineEnum.PopupAddType.Overlap);
         }
     }
 
@@ -285,7 +285,7 @@ public class PackagePopup : DormeBex.PopupBase
         switch (Data.nPackageIndex)
         {
             case 0:
-                PackageCommentLabel.text = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageProductText"),
+                PackageCommentLabel.text = string.Format(HDText.TextManager.instance.GetText("Popup_PackageProductText"),
                     Data.PackageProductInfo[2].eProductValue,
                     Data.PackageProductInfo[0].eProductValue,
                     Data.PackageProductInfo[1].eProductValue / 60,
@@ -293,21 +293,21 @@ public class PackagePopup : DormeBex.PopupBase
 
                 break;
             case 1:
-                PackageCommentLabel.text = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageProductText"),
+                PackageCommentLabel.text = string.Format(HDText.TextManager.instance.GetText("Popup_PackageProductText"),
                     Data.PackageProductInfo[2].eProductValue,
                     Data.PackageProductInfo[0].eProductValue,
                     Data.PackageProductInfo[1].eProductValue / 60,
                     DataManager.instance.GetPackageStatUpgradeCost());
                 break;
             case 2:
-                PackageCommentLabel.text = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageProductText"),
+                PackageCommentLabel.text = string.Format(HDText.TextManager.instance.GetText("Popup_PackageProductText"),
                     Data.PackageProductInfo[2].eProductValue,
                     Data.PackageProductInfo[0].eProductValue,
                     Data.PackageProductInfo[1].eProductValue / 60,
                     DataManager.instance.GetPackageStatUpgradeCost());
                 break;
             case 3:
-                PackageCommentLabel.text = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageProductText"),
+                PackageCommentLabel.text = string.Format(HDText.TextManager.instance.GetText("Popup_PackageProductText"),
                     Data.PackageProductInfo[2].eProductValue,
                     Data.PackageProductInfo[0].eProductValue,
                     Data.PackageProductInfo[1].eProductValue / 60,
@@ -319,7 +319,7 @@ public class PackagePopup : DormeBex.PopupBase
                 ProductSprite2.spriteName = "ui_package_20";
                 ProductSprite3.spriteName = "ui_package_21";
 
-                PackageCommentLabel.text = string.Format(DrateLio.TextManager.instance.GetText("Popup_PackageProductText2"), Data.PackageProductInfo[0].eProductValue);
+                PackageCommentLabel.text = string.Format(HDText.TextManager.instance.GetText("Popup_PackageProductText2"), Data.PackageProductInfo[0].eProductValue);
                 break;
             case 5:
                 ProductSprite1.spriteName = "ui_packagepopup_2";
@@ -336,7 +336,7 @@ public class PackagePopup : DormeBex.PopupBase
                 {
                     LowCostCommentSprite.SetActive(false);
                     LowCostOtherObject.SetActive(true);
-                    LowCostSpirteOtherCommentLabel.text = DrateLio.TextManager.instance.GetText("PackageCommentText1");
+                    LowCostSpirteOtherCommentLabel.text = HDText.TextManager.instance.GetText("PackageCommentText1");
                     LowCostSpriteOtherSaleLabel.text = Purchaser.Instance.GetLocalizePrice(Purchaser.IAPProduct.PACKAGE_EVENT_1);
                 }
 
@@ -349,11 +349,11 @@ public class PackagePopup : DormeBex.PopupBase
                 CenterRebonSprite.SetActive(false);
                 LowCostCommentSprite.SetActive(false);
 
-                ProductLabel1.text = DrateLio.TextManager.instance.GetText("buffButtonLabel_AutoFairyAttack");
+                ProductLabel1.text = HDText.TextManager.instance.GetText("buffButtonLabel_AutoFairyAttack");
                 ProductLabel1.gameObject.SetActive(true);
-                ProductLabel2.text = DrateLio.TextManager.instance.GetText("buffButtonLabel_AutoFairyHeal");
+                ProductLabel2.text = HDText.TextManager.instance.GetText("buffButtonLabel_AutoFairyHeal");
                 ProductLabel2.gameObject.SetActive(true);
-                ProductLabel3.text = (50 * 3).ToString() + DrateLio.TextManager.instance.GetText("Common_MagicStone");
+                ProductLabel3.text = (50 * 3).ToString() + HDText.TextManager.instance.GetText("Common_MagicStone");
                 ProductLabel3.gameObject.SetActive(true);
 
                 if (Application.systemLanguage == SystemLanguage.Korean)
@@ -364,7 +364,7 @@ public class PackagePopup : DormeBex.PopupBase
                 {
                     LowCostCommentSprite2.SetActive(false);
                     LowCostOtherObject.SetActive(true);
-                    LowCostSpirteOtherCommentLabel.text = DrateLio.TextManager.instance.GetText("PackageCommentText2");
+                    LowCostSpirteOtherCommentLabel.text = HDText.TextManager.instance.GetText("PackageCommentText2");
                     LowCostSpriteOtherSaleLabel.text = Purchaser.Instance.GetLocalizePrice(Purchaser.IAPProduct.PACKAGE_EVENT_1);
                 }
 

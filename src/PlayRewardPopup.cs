@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 /// <summary>
 /// Offered by GameMain once the play time reaches the next reward; the game waits paused until it is taken
@@ -26,10 +26,10 @@ public class PlayRewardPopup : PopupBase
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
 		DataManager.instance.GamePause(true);
 		DefineStruct.PlayRewardData reward = DataManager.instance.NowPlayRewardData();
-		TextLabel.text = string.Format(DrateLio.TextManager.instance.GetText(RewardTextKey[(int)reward.eRewardType]), reward.nRewardCount);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
+		TextLabel.text = string.Format(HDText.TextManager.instance.GetText(RewardTextKey[(int)reward.eRewardType]), reward.nRewardCount);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
 	}
 
 	public void OkButtonClick()

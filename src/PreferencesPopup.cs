@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 using HDSocial;
 
 /// <summary>
@@ -125,61 +125,61 @@ public class PreferencesPopup : PopupBase
 
 		if(BGMLabel != null)
 		{
-			BGMLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_BGMText");
-			DrateLio.TextManager.instance.SetFont(BGMLabel);
+			BGMLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_BGMText");
+			HDText.TextManager.instance.SetFont(BGMLabel);
 		}
 		if(SoundLabel != null)
 		{
-			SoundLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_SoundText");
-			DrateLio.TextManager.instance.SetFont(SoundLabel);
+			SoundLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_SoundText");
+			HDText.TextManager.instance.SetFont(SoundLabel);
 		}
 		if(NotiLabel != null)
 		{
-			NotiLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_NotiText");
-			DrateLio.TextManager.instance.SetFont(NotiLabel);
+			NotiLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_NotiText");
+			HDText.TextManager.instance.SetFont(NotiLabel);
 		}
 		if(MagicStoneLabel != null)
 		{
-			MagicStoneLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_StoneText");
-			DrateLio.TextManager.instance.SetFont(MagicStoneLabel);
+			MagicStoneLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_StoneText");
+			HDText.TextManager.instance.SetFont(MagicStoneLabel);
 		}
 		if(RankingLabel != null)
 		{
-			RankingLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_RankingText");
-			DrateLio.TextManager.instance.SetFont(RankingLabel);
+			RankingLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_RankingText");
+			HDText.TextManager.instance.SetFont(RankingLabel);
 		}
 		if(AchievementLabel != null)
 		{
-			AchievementLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_AchieveText");
-			DrateLio.TextManager.instance.SetFont(AchievementLabel);
+			AchievementLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_AchieveText");
+			HDText.TextManager.instance.SetFont(AchievementLabel);
 		}
 		if(ReviewLabel != null)
 		{
-			ReviewLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_ReviewText");
-			DrateLio.TextManager.instance.SetFont(ReviewLabel);
+			ReviewLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_ReviewText");
+			HDText.TextManager.instance.SetFont(ReviewLabel);
 		}
 		if(CouponLabel != null)
 		{
-			CouponLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_CouponText");
-			DrateLio.TextManager.instance.SetFont(CouponLabel);
+			CouponLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_CouponText");
+			HDText.TextManager.instance.SetFont(CouponLabel);
 		}
 		if(SaveDataLabel != null)
 		{
-			SaveDataLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_SaveDataText");
-			DrateLio.TextManager.instance.SetFont(SaveDataLabel);
+			SaveDataLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_SaveDataText");
+			HDText.TextManager.instance.SetFont(SaveDataLabel);
 		}
 		if(LoadDataLabel != null)
 		{
-			LoadDataLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_LoadDataText");
-			DrateLio.TextManager.instance.SetFont(LoadDataLabel);
+			LoadDataLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_LoadDataText");
+			HDText.TextManager.instance.SetFont(LoadDataLabel);
 		}
 
-		TitleLabel.text = DrateLio.TextManager.instance.GetText("Popup_Preferences_Title");
-		DrateLio.TextManager.instance.SetFont(TitleLabel);
+		TitleLabel.text = HDText.TextManager.instance.GetText("Popup_Preferences_Title");
+		HDText.TextManager.instance.SetFont(TitleLabel);
 		if(LogOnTextLabel != null)
 		{
-			LogOnTextLabel.text = DrateLio.TextManager.instance.GetText("OptionPopup_GoogleLoginText");
-			DrateLio.TextManager.instance.SetFont(LogOnTextLabel);
+			LogOnTextLabel.text = HDText.TextManager.instance.GetText("OptionPopup_GoogleLoginText");
+			HDText.TextManager.instance.SetFont(LogOnTextLabel);
 		}
 		if(LanguageLabel != null)
 		{
@@ -211,7 +211,7 @@ public class PreferencesPopup : PopupBase
 			default:
 				break;
 			}
-			DrateLio.TextManager.instance.SetFont(LanguageLabel);
+			HDText.TextManager.instance.SetFont(LanguageLabel);
 		}
 	}
 
@@ -351,7 +351,7 @@ public class PreferencesPopup : PopupBase
 	public void SaveDataClick ()
 	{
 		if (!SocialManager.instance.m_bLoginFlag) {
-			PopupManager.instance.CreateTextPopup (DrateLio.TextManager.instance.GetText ("LoginPleaseText"), DefineEnum.PopupAddType.Overlap);
+			PopupManager.instance.CreateTextPopup (HDText.TextManager.instance.GetText ("LoginPleaseText"), DefineEnum.PopupAddType.Overlap);
 		} else {
 			PopupManager.instance.CreatePopup (DefineEnum.PopupType.SaveDataPopup);
 		}
@@ -363,7 +363,7 @@ public class PreferencesPopup : PopupBase
 	public void LoadDataClick ()
 	{
 		if (!SocialManager.instance.m_bLoginFlag) {
-			PopupManager.instance.CreateTextPopup (DrateLio.TextManager.instance.GetText ("LoginPleaseText"), DefineEnum.PopupAddType.Overlap);
+			PopupManager.instance.CreateTextPopup (HDText.TextManager.instance.GetText ("LoginPleaseText"), DefineEnum.PopupAddType.Overlap);
 		} else {
 			SocialManager.instance.GooglePlayDataLoad ();
 		}

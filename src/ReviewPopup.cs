@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 /// <summary>
 /// Review prompt. Each opening raises a persistent counter that decides when the prompt counts as
@@ -20,10 +20,10 @@ public class ReviewPopup : PopupBase
 		SetAppearAnimationType (DefineEnum.PopupAnimationType.Scale2);
 
 		DataManager.instance.nReviewPopupActiveCount++;
-		DrateLio.TextManager.instance.SetFont (TextLabel);
-		DrateLio.TextManager.instance.SetFont (NextLabel);
-		DrateLio.TextManager.instance.SetFont (NoFunLabel);
-		DrateLio.TextManager.instance.SetFont (ObnoLixLabel);
+		HDText.TextManager.instance.SetFont (TextLabel);
+		HDText.TextManager.instance.SetFont (NextLabel);
+		HDText.TextManager.instance.SetFont (NoFunLabel);
+		HDText.TextManager.instance.SetFont (ObnoLixLabel);
 	}
 
 	protected override void StartPopup ()

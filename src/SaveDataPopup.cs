@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 using HDSocial;
 
 /// <summary>
@@ -24,14 +24,14 @@ public class SaveDataPopup : PopupBase
 
 		SetAppearAnimationType (DefineEnum.PopupAnimationType.Scale2);
 
-		TextLabel.text = DrateLio.TextManager.instance.GetText ("Popup_DataSaveText");
-		DrateLio.TextManager.instance.SetFont (TextLabel);
+		TextLabel.text = HDText.TextManager.instance.GetText ("Popup_DataSaveText");
+		HDText.TextManager.instance.SetFont (TextLabel);
 
-		OkLabel.text = DrateLio.TextManager.instance.GetText ("Common_Okay");
-		DrateLio.TextManager.instance.SetFont (OkLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText ("Common_Okay");
+		HDText.TextManager.instance.SetFont (OkLabel);
 
-		CancelLabel.text = DrateLio.TextManager.instance.GetText ("Common_Close");
-		DrateLio.TextManager.instance.SetFont (CancelLabel);
+		CancelLabel.text = HDText.TextManager.instance.GetText ("Common_Close");
+		HDText.TextManager.instance.SetFont (CancelLabel);
 	}
 
 	protected override void StartPopup ()

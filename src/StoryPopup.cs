@@ -1,5 +1,5 @@
 using UnityEngine;
-using DormeBex;
+using HDPopup;
 
 /// <summary>
 /// The story of the current ten waves (the one AddMonsterKill counts for): its wanted kills and the gold
@@ -22,11 +22,11 @@ public class StoryPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		CompleteLabel.text = DrateLio.TextManager.instance.GetText("StoryPopup_CompleteText");
-		DrateLio.TextManager.instance.SetFont(TitleLabel);
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(BonusLabel);
-		DrateLio.TextManager.instance.SetFont(CompleteLabel);
+		CompleteLabel.text = HDText.TextManager.instance.GetText("StoryPopup_CompleteText");
+		HDText.TextManager.instance.SetFont(TitleLabel);
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(BonusLabel);
+		HDText.TextManager.instance.SetFont(CompleteLabel);
 	}
 
 	public void StorySetting()
@@ -34,10 +34,10 @@ public class StoryPopup : PopupBase
 		DataManager DM = DataManager.instance;
 		m_nStoryIndex = (int)((DM.m_nNowWave - 1) / 10.0f);
 		DefineStruct.StoryInfo story = DM.m_vStoryData[m_nStoryIndex];
-		TitleLabel.text = DrateLio.TextManager.instance.GetText(story.strTitleText);
-		TextLabel.text = DrateLio.TextManager.instance.GetText(story.strQuestText);
+		TitleLabel.text = HDText.TextManager.instance.GetText(story.strTitleText);
+		TextLabel.text = HDText.TextManager.instance.GetText(story.strQuestText);
 		CountLabel.text = story.nWantedNowCount + "/" + story.nWantedMaxCount;
-		BonusLabel.text = string.Format(DrateLio.TextManager.instance.GetText("StoryPopup_BonusText"), DM.StoryGoldBonus());
+		BonusLabel.text = string.Format(HDText.TextManager.instance.GetText("StoryPopup_BonusText"), DM.StoryGoldBonus());
 		CompleteButton.SetActive(!story.bCompleteFlag && story.nWantedNowCount >= story.nWantedMaxCount);
 	}
 
@@ -65,8 +65,8 @@ public class StoryPopup : PopupBase
 		DefineStruct.StoryInfo story = DM.m_vStoryData.Find(s => s.nScenarioIndex == scenarioIndex + 1);
 		if (story != null)
 		{
-			TitleLabel.text = DrateLio.TextManager.instance.GetText(story.strTitleText);
-			TextLabel.text = DrateLio.TextManager.instance.GetText(story.strText);
+			TitleLabel.text = HDText.TextManager.instance.GetText(story.strTitleText);
+			TextLabel.text = HDText.TextManager.instance.GetText(story.strText);
 		}
 	}
 }

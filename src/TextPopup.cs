@@ -1,4 +1,4 @@
-using DormeBex;
+using HDPopup;
 
 /// <summary>
 /// A message with one close button; PopupManager.CreateTextPopup fills TextLabel.
@@ -12,9 +12,9 @@ public class TextPopup : PopupBase
 	{
 		m_MeObject = gameObject;
 		SetAppearAnimationType(DefineEnum.PopupAnimationType.Scale2);
-		OkLabel.text = DrateLio.TextManager.instance.GetText("Common_Okay");
-		DrateLio.TextManager.instance.SetFont(TextLabel);
-		DrateLio.TextManager.instance.SetFont(OkLabel);
+		OkLabel.text = HDText.TextManager.instance.GetText("Common_Okay");
+		HDText.TextManager.instance.SetFont(TextLabel);
+		HDText.TextManager.instance.SetFont(OkLabel);
 	}
 
 	public void OkButtonClick()

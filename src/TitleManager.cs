@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using HDNetwork;
 using HDSound;
-using DormeBex;
+using HDPopup;
 using HDSocial;
 
 public class TitleManager : MonoBehaviour {
@@ -27,8 +27,8 @@ public class TitleManager : MonoBehaviour {
 	void Start ()
 	{
 		// Fonts are set before any label text is assigned.
-		DrateLio.TextManager.instance.SetFont (WarningMessageLabel);
-		DrateLio.TextManager.instance.SetFont (BackupStartButtonLabel);
+		HDText.TextManager.instance.SetFont (WarningMessageLabel);
+		HDText.TextManager.instance.SetFont (BackupStartButtonLabel);
 
 		// The backup start label shows only for KR users with a backup file on disk.
 		if(DataManager.instance.m_eCountryCode != DefineEnum.HDCountryCode.KR || Util.instance.ExistsFileDataToDataPath("SuperSaveData.Back") == false)
@@ -38,7 +38,7 @@ public class TitleManager : MonoBehaviour {
 
 		if(WarningMessageLabel != null)
 		{
-			WarningMessageLabel.text = DrateLio.TextManager.instance.GetText("Popup_ExitTitle");
+			WarningMessageLabel.text = HDText.TextManager.instance.GetText("Popup_ExitTitle");
 		}
 
 		if(DataManager.instance.m_eCountryCode != DefineEnum.HDCountryCode.KR)
@@ -95,7 +95,7 @@ public class TitleManager : MonoBehaviour {
 		// Cancelling first keeps only one pending reminder, fired 86400 seconds (one day) after
 		// each title visit.
 		SA_Singleton<AndroidNotificationManager>.Instance.CancelAllLocalNotifications();
-		SA_Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(DrateLio.TextManager.instance.GetText("TitleText"), DrateLio.TextManager.instance.GetText(clipName), 86400);
+		SA_Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(HDText.TextManager.instance.GetText("TitleText"), HDText.TextManager.instance.GetText(clipName), 86400);
 		
 		BackupStartButtonLabel.text = "백업파일로 시작";
 	}

@@ -40,7 +40,7 @@ public class Web_Coupon : NetworkBase
 
         if (nResultCode == -1)
         {
-            DormeBex.PopupManager.instance.CreateTextPopup(DrateLio.TextManager.instance.GetText("Common_NetworkError"), DefineEnum.PopupAddType.Overlap);
+            HDPopup.PopupManager.instance.CreateTextPopup(HDText.TextManager.instance.GetText("Common_NetworkError"), DefineEnum.PopupAddType.Overlap);
             return;
         }
 
@@ -67,72 +67,72 @@ public class Web_Coupon : NetworkBase
             if (GoldCount > 0)
             {
                 DataManager.instance.StoreAndAchievAddGold(GoldCount);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_GoldText"), GoldCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_GoldText"), GoldCount));
 				sbGetText.Append("\n");
             }
 			if (GemCount > 0)
 			{
                 DataManager.instance.AddMagicStone(GemCount, false);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_GemText"), GemCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_GemText"), GemCount));
 				sbGetText.Append("\n");
 			}
 			if (WeaponMaterial > 0)
 			{
                 DataManager.instance.AddDropItem(0, WeaponMaterial);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_WeaponMaterialText"), WeaponMaterial));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_WeaponMaterialText"), WeaponMaterial));
 				sbGetText.Append("\n");
 			}
 			if ( ArmorMaterial > 0)
 			{
                 DataManager.instance.AddDropItem(1, ArmorMaterial);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_ArmorMaterialText"), ArmorMaterial));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_ArmorMaterialText"), ArmorMaterial));
 				sbGetText.Append("\n");
 			}
 			if (ShieldMaterial > 0)
 			{
                 DataManager.instance.AddDropItem(2, ShieldMaterial);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_ShieldMaterialText"), ShieldMaterial));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_ShieldMaterialText"), ShieldMaterial));
 				sbGetText.Append("\n");
 			}
 			if (HelmMaterial > 0)
 			{
                 DataManager.instance.AddDropItem(3, HelmMaterial);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_HelmetMaterialText"), HelmMaterial));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_HelmetMaterialText"), HelmMaterial));
 				sbGetText.Append("\n");
 			}
 			if (AutoSkillBuffCount > 0)
 			{
                 DataManager.instance.UseBuffItem(DefineEnum.StoreBuffType.AutoSkill, AutoSkillBuffCount, false);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_BuffText1"), AutoSkillBuffCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_BuffText1"), AutoSkillBuffCount));
 				sbGetText.Append("\n");
 			}
 			if (AutoAttackBuffCount > 0)
 			{
                 DataManager.instance.UseBuffItem(DefineEnum.StoreBuffType.AutoSword, AutoAttackBuffCount, false);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_BuffText2"), AutoAttackBuffCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_BuffText2"), AutoAttackBuffCount));
 				sbGetText.Append("\n");
 			}
 			if (AutoHealBuffCount > 0)
 			{
                 DataManager.instance.UseBuffItem(DefineEnum.StoreBuffType.AutoHeal, AutoHealBuffCount, false);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_BuffText3"), AutoHealBuffCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_BuffText3"), AutoHealBuffCount));
 				sbGetText.Append("\n");
 			}
 			if(GameSpeedBuffCount > 0)
 			{
                 DataManager.instance.UseBuffItem(DefineEnum.StoreBuffType.GameSpeed, GameSpeedBuffCount, false);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_BuffText4"), GameSpeedBuffCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_BuffText4"), GameSpeedBuffCount));
 				sbGetText.Append("\n");
 			}
 			if (GoldBuffCount > 0)	
 			{
                 DataManager.instance.UseBuffItem(DefineEnum.StoreBuffType.Gold, GoldBuffCount, false);
-				sbGetText.Append(string.Format(DrateLio.TextManager.instance.GetText("Coupon_BuffText5"), GoldBuffCount));
+				sbGetText.Append(string.Format(HDText.TextManager.instance.GetText("Coupon_BuffText5"), GoldBuffCount));
 				sbGetText.Append("\n");
 			}
 
 			sbGetText.Append("\n");
-			sbGetText.Append(DrateLio.TextManager.instance.GetText("Coupon_GetText"));
+			sbGetText.Append(HDText.TextManager.instance.GetText("Coupon_GetText"));
 
 			if (WaveRewardCount > 0)
 			{
@@ -146,16 +146,16 @@ public class Web_Coupon : NetworkBase
 				resetFlag = true;
 
 				sbGetText.Append("\n\n");
-				sbGetText.Append(DrateLio.TextManager.instance.GetText("Coupon_RebootText"));
+				sbGetText.Append(HDText.TextManager.instance.GetText("Coupon_RebootText"));
 			}
 
-            UnityEngine.GameObject popup = DormeBex.PopupManager.instance.CreatePopup(DefineEnum.PopupType.CouponTextPopup, DefineEnum.PopupAddType.Overlap);
+            UnityEngine.GameObject popup = HDPopup.PopupManager.instance.CreatePopup(DefineEnum.PopupType.CouponTextPopup, DefineEnum.PopupAddType.Overlap);
             popup.GetComponent<CouponTextPopup>().TextLabel.text = sbGetText.ToString();
 			popup.GetComponent<CouponTextPopup>().ResetFlag = resetFlag;
         }
         else if(_result == -2)//Notfount
         {
-            DormeBex.PopupManager.instance.CreateTextPopup(DrateLio.TextManager.instance.GetText("Coupon_NotCouponText"), DefineEnum.PopupAddType.Overlap);
+            HDPopup.PopupManager.instance.CreateTextPopup(HDText.TextManager.instance.GetText("Coupon_NotCouponText"), DefineEnum.PopupAddType.Overlap);
             HDLogger.Instance.Event(LogEventCategory.COUPON, LogEventItem.COUPON_FAILED, couponText, 0);
         }
     }

@@ -58,7 +58,7 @@ public class Web_RegistPushToken : NetworkBase
         if (_result == 1)
         {
             DataManager.instance.marketURL = jsonData["marketURL"].ToString();
-            DormeBex.PopupManager.instance.CreatePopup(DefineEnum.PopupType.AppUpdatePopup, DefineEnum.PopupAddType.Overlap);
+            HDPopup.PopupManager.instance.CreatePopup(DefineEnum.PopupType.AppUpdatePopup, DefineEnum.PopupAddType.Overlap);
         }
         else
         {

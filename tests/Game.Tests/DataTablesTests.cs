@@ -55,12 +55,12 @@ public class DataTablesTests : GameTest
 				keys.Add(m.Groups[1].Value);
 		foreach (DefineEnum.HDCountryCode code in new[] { DefineEnum.HDCountryCode.KR, DefineEnum.HDCountryCode.US, DefineEnum.HDCountryCode.ES, DefineEnum.HDCountryCode.JP, DefineEnum.HDCountryCode.FR, DefineEnum.HDCountryCode.CN, DefineEnum.HDCountryCode.TW })
 		{
-			DrateLio.TextManager.instance.Reset();
+			HDText.TextManager.instance.Reset();
 			dm.ReadTextData();
 			dm.m_eCountryCode = code;
-			DrateLio.TextManager.instance.TextInitialize();
+			HDText.TextManager.instance.TextInitialize();
 			foreach (string key in keys)
-				Assert.False(DrateLio.TextManager.instance.GetText(key) == "", code + " lacks " + key);
+				Assert.False(HDText.TextManager.instance.GetText(key) == "", code + " lacks " + key);
 		}
 	}
 }

@@ -84,17 +84,17 @@ public class NetworkTests : GameTest
 		Settle();
 
 		Redeem("NOSUCHCODE");
-		Assert.Equal(DrateLio.TextManager.instance.GetText("Coupon_NotCouponText"), Open<TextPopup>().TextLabel.text);
+		Assert.Equal(HDText.TextManager.instance.GetText("Coupon_NotCouponText"), Open<TextPopup>().TextLabel.text);
 		Assert.Contains("coupon/" + LogStringHelper.Get(LogEventItem.COUPON_FAILED) + "/NOSUCHCODE/0", LogManager.GetInstance().LogData.ToString());
 		PopupManager().CloseAllPopup();
 		Settle();
 
 		HDNetwork.NetworkManager.instance.DefaultURL = "http://127.0.0.1:9/";
 		Redeem("WELCOME");
-		Assert.Equal(DrateLio.TextManager.instance.GetText("Common_NetworkError"), Open<TextPopup>().TextLabel.text);
+		Assert.Equal(HDText.TextManager.instance.GetText("Common_NetworkError"), Open<TextPopup>().TextLabel.text);
 	}
 
-	static DormeBex.PopupManager PopupManager() { return DormeBex.PopupManager.instance; }
+	static HDPopup.PopupManager PopupManager() { return HDPopup.PopupManager.instance; }
 
 	static void Redeem(string code)
 	{

@@ -1,5 +1,5 @@
 using System.IO;
-using DormeBex;
+using HDPopup;
 using UnityEngine;
 using Xunit;
 using Type = DefineEnum.PopupType;
@@ -66,8 +66,8 @@ public class PopupTests : GameTest
 		Application.systemLanguage = SystemLanguage.French;
 		LoadScene("Logo");
 		Assert.Equal(DefineEnum.HDCountryCode.FR, DataManager.instance.m_eCountryCode);
-		Assert.Equal("FR Settings", DrateLio.TextManager.instance.GetText("Popup_Preferences_Title"));
-		Assert.Equal("", DrateLio.TextManager.instance.GetText("NoSuchKey"));
+		Assert.Equal("FR Settings", HDText.TextManager.instance.GetText("Popup_Preferences_Title"));
+		Assert.Equal("", HDText.TextManager.instance.GetText("NoSuchKey"));
 
 		StartMain();
 		GameMain gm = Find<GameMain>("GameMain");
@@ -85,7 +85,7 @@ public class PopupTests : GameTest
 		// Back to the device's own language, whose table the start read first.
 		Open<PreferencesPopup>().LanguageButtonClick();
 		Open<LanguagePopup>().FrenchButtonClick();
-		Assert.Equal("FR Settings", DrateLio.TextManager.instance.GetText("Popup_Preferences_Title"));
+		Assert.Equal("FR Settings", HDText.TextManager.instance.GetText("Popup_Preferences_Title"));
 	}
 
 	[Fact]

@@ -97,7 +97,7 @@ public class SceneSaveTests : GameTest
 		dm.SaveDataFile();
 		PreferencesPopup prefs = OpenPreferences();
 		prefs.SaveDataClick();
-		Assert.Equal(DrateLio.TextManager.instance.GetText("LoginPleaseText"), Open<TextPopup>().TextLabel.text);
+		Assert.Equal(HDText.TextManager.instance.GetText("LoginPleaseText"), Open<TextPopup>().TextLabel.text);
 		Open<TextPopup>().ClosePopup();
 		Settle();
 

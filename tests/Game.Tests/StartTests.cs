@@ -11,7 +11,7 @@ public class StartTests : GameTest
 		Assert.Equal(DefineEnum.HDCountryCode.US, DataManager.instance.m_eCountryCode);
 		Assert.Equal((int)DefineEnum.HDCountryCode.US, PlayerPrefs.GetInt("CountryCode"));
 		Assert.False(string.IsNullOrEmpty(DataManager.instance.m_strToken));
-		Assert.NotEqual("", DrateLio.TextManager.instance.GetText("TitleText"));
+		Assert.NotEqual("", HDText.TextManager.instance.GetText("TitleText"));
 
 		Player.RunSeconds(1f);
 		Assert.Equal(1f, Find<UISprite>("Logo").alpha);

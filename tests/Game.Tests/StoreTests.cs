@@ -21,7 +21,7 @@ public class StoreTests : GameTest
 
 		popup.BuyPackage();
 		Player.Step();
-		Assert.Equal(DrateLio.TextManager.instance.GetText("StoreCell_FailedText"), Open<TextPopup>().TextLabel.text);
+		Assert.Equal(HDText.TextManager.instance.GetText("StoreCell_FailedText"), Open<TextPopup>().TextLabel.text);
 		Assert.False(Indicator.instance.m_bIndicatorFlag);
 		Assert.False(dm.vPackageProductData[0].bPackageBuyFlag);
 		Assert.Equal(0, dm.m_nMagicStone);

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-namespace DormeBex
+namespace HDPopup
 {
 	/// <summary>
 	/// Scene-wide popup stack. PopupList holds open popups bottom to top; the last entry is the one

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-namespace DrateLio
+namespace HDText
 {
 	/// <summary>
 	/// Each language's table is filled through AddText, then one is copied into TextList and the

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-namespace DormeBex
+namespace HDPopup
 {
 	/// <summary>
 	/// Base of every popup PopupManager drives. The Unity messages call the *Popup hooks; appearing and
