@@ -610,8 +610,8 @@ public partial class DataManager : MonoBehaviour {
 			// Bonus tiers are whole multiples of FairyAttackAccDamageCount, and the cast
 			// truncates. With a count of 10, levels 20–29 give 2 tiers, so with a percent of 0.1
 			// the base is scaled by 1.2 and rounded up.
-			int nInstanceCount = (int)((float)instance.m_nHeroSwordLevel/(float)CommonHeader.GetInstance().FairyAttackAccDamageCount);
-			fAttackResultB = Mathf.CeilToInt(fAttackResultB + (fAttackResultB * (nInstanceCount*CommonHeader.GetInstance().FairyattackAccDamagePercent)));
+			int nBonusTierCount = (int)((float)instance.m_nHeroSwordLevel/(float)CommonHeader.GetInstance().FairyAttackAccDamageCount);
+			fAttackResultB = Mathf.CeilToInt(fAttackResultB + (fAttackResultB * (nBonusTierCount*CommonHeader.GetInstance().FairyattackAccDamagePercent)));
 			return (long)fAttackResultB;
 		case DefineEnum.HeroStatType.Hp:
 			return vHeroStat[0].nHp + (m_nHeroHpLevel - 1) * CH.HeroStatHPAcc;
@@ -623,8 +623,8 @@ public partial class DataManager : MonoBehaviour {
 			float fHealResultB = vHeroStat[0].nHeal + (m_nHeroRecoveryLevel - 1) * CH.HeroStatHealAcc;
 			// Same tier rule as sword attack, with FairyHealAccCount and FairyHealAccPercent in
 			// its place.
-			int nInstanceCountB = (int)((float)instance.m_nHeroRecoveryLevel/(float)CH.FairyHealAccCount);
-			fHealResultB = Mathf.CeilToInt(fHealResultB + (fHealResultB * (nInstanceCountB*CH.FairyHealAccPercent)));
+			int nHealBonusTierCount = (int)((float)instance.m_nHeroRecoveryLevel/(float)CH.FairyHealAccCount);
+			fHealResultB = Mathf.CeilToInt(fHealResultB + (fHealResultB * (nHealBonusTierCount*CH.FairyHealAccPercent)));
 			return (long)fHealResultB;
 		case DefineEnum.HeroStatType.CtPercent:
 			return vHeroStat[0].nCtPercent;
@@ -652,8 +652,8 @@ public partial class DataManager : MonoBehaviour {
 			// This previews the value after one more level. The base uses the level itself instead
 			// of level − 1, and the tier count uses level + 1, so it matches what
 			// GetHeroStatToLevel returns once the level has been raised.
-			int nInstanceCount = (int)((float)(instance.m_nHeroSwordLevel+1)/(float)CommonHeader.GetInstance().FairyAttackAccDamageCount);
-			fAttackResult = Mathf.CeilToInt(fAttackResult + (fAttackResult * (nInstanceCount*CommonHeader.GetInstance().FairyattackAccDamagePercent)));
+			int nBonusTierCount = (int)((float)(instance.m_nHeroSwordLevel+1)/(float)CommonHeader.GetInstance().FairyAttackAccDamageCount);
+			fAttackResult = Mathf.CeilToInt(fAttackResult + (fAttackResult * (nBonusTierCount*CommonHeader.GetInstance().FairyattackAccDamagePercent)));
 			return fAttackResult;
 		case DefineEnum.HeroStatType.Hp:
 			return vHeroStat[0].nHp + m_nHeroHpLevel * CH.HeroStatHPAcc;
@@ -663,8 +663,8 @@ public partial class DataManager : MonoBehaviour {
 			return vHeroStat[0].nCtPower + m_nHeroCriticalLevel * CH.HeroStatCriticalPowerAcc;
 		case DefineEnum.HeroStatType.Heal:
 			float fHealResult = vHeroStat[0].nHeal + m_nHeroRecoveryLevel * CH.HeroStatHealAcc;
-			int nInstanceCountB = (int)((float)(instance.m_nHeroRecoveryLevel+1)/(float)CH.FairyHealAccCount);
-			fHealResult = Mathf.CeilToInt(fHealResult + (fHealResult * (nInstanceCountB*CH.FairyHealAccPercent)));
+			int nHealBonusTierCount = (int)((float)(instance.m_nHeroRecoveryLevel+1)/(float)CH.FairyHealAccCount);
+			fHealResult = Mathf.CeilToInt(fHealResult + (fHealResult * (nHealBonusTierCount*CH.FairyHealAccPercent)));
 			return fHealResult;
 		}
 		

@@ -30,7 +30,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for(int i=0; i< DataCount;i++)
         {
@@ -64,26 +64,26 @@ public partial class DataManager : MonoBehaviour {
             // Each string is an Int16 byte count followed by that many UTF-8 bytes. A count of 0
             // gives an empty string, and a negative count makes ReadBytes throw. ReadBytes returns
             // fewer bytes without error at end of stream.
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strMonsterName = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strMonsterName = encoding.GetString(reader.ReadBytes(nStringLength) );
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strPrefabName  = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strPrefabName  = encoding.GetString(reader.ReadBytes(nStringLength) );
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strPrefabSkinName = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strPrefabSkinName = encoding.GetString(reader.ReadBytes(nStringLength) );
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strMissilePrefabName = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strMissilePrefabName = encoding.GetString(reader.ReadBytes(nStringLength) );
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strComment     = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strComment     = encoding.GetString(reader.ReadBytes(nStringLength) );
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strMonsterMent = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strMonsterMent = encoding.GetString(reader.ReadBytes(nStringLength) );
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strHeroMent    = encoding.GetString(reader.ReadBytes(UTF16Leng) );
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strHeroMent    = encoding.GetString(reader.ReadBytes(nStringLength) );
 
             temp.AttRevisionValue   = (float)reader.ReadInt32() * 0.001f;
             temp.HpRevisionValue    = (float)reader.ReadInt32() * 0.001f;
@@ -143,7 +143,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -151,8 +151,8 @@ public partial class DataManager : MonoBehaviour {
 
             temp.nIndex     = reader.ReadInt32();
 
-            UTF16Leng       = (int)reader.ReadInt16();
-            temp.strTextCode = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength   = (int)reader.ReadInt16();
+            temp.strTextCode = encoding.GetString(reader.ReadBytes(nStringLength));
 
             vFairyTipInfo.Add(temp);
         }
@@ -173,7 +173,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -185,16 +185,16 @@ public partial class DataManager : MonoBehaviour {
             temp.nGrade         = reader.ReadInt32();
             temp.nAbilityValue  = reader.ReadInt32();
 
-            UTF16Leng           = (int)reader.ReadInt16();
+            nStringLength       = (int)reader.ReadInt16();
             // This field is a length-prefixed string in the file, not an Int32.
-            temp.nImageIndex    = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            temp.nImageIndex    = encoding.GetString(reader.ReadBytes(nStringLength));
 
             temp.nMaterialsIndex            = reader.ReadInt32();
             temp.nMaterialNeedCount         = reader.ReadInt32();
             temp.nStrengthStep              = reader.ReadInt32();
 
-            UTF16Leng = (int)reader.ReadInt16();
-            temp.strName = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength = (int)reader.ReadInt16();
+            temp.strName = encoding.GetString(reader.ReadBytes(nStringLength));
 
             vEquipmentData.Add(temp);
         }
@@ -243,22 +243,22 @@ public partial class DataManager : MonoBehaviour {
         // nWaveIndex is that nIndex. Only adjacent runs merge, so an nIndex that shows up again
         // after a different one starts a separate group. With every entry at 100, this yields a
         // single group for wave 100 holding six rewards.
-        int Defaullloop = 0;
+        int nGroupIndex = 0;
         List<HudleRewardInfo> vTemp = new List<HudleRewardInfo>();
 
         for( int i=0;i < vHudleRewardInfo.Count;i++ )
         {
-            // The first entry never closes a group. This keeps the starting Defaullloop of 0 from
+            // The first entry never closes a group. This keeps the starting nGroupIndex of 0 from
             // flushing an empty group, or splitting off one whose first index is not 0.
             if ( i == 0 )
             {
             }
             else
             {
-                if (vHudleRewardInfo[i].nIndex != Defaullloop )
+                if (vHudleRewardInfo[i].nIndex != nGroupIndex )
                 {
                     HudleRewardData Data = new HudleRewardData();
-                    Data.nWaveIndex         = Defaullloop;
+                    Data.nWaveIndex         = nGroupIndex;
                     Data.bCompleteFlag      = false;
                     Data.RewardInfo         = new List<HudleRewardInfo>();
 
@@ -271,19 +271,19 @@ public partial class DataManager : MonoBehaviour {
 
                     vTemp.Clear();
                     vTemp.Add(vHudleRewardInfo[i]);
-                    Defaullloop = vHudleRewardInfo[i].nIndex;
+                    nGroupIndex = vHudleRewardInfo[i].nIndex;
                     continue;
                 }
             }
             vTemp.Add(vHudleRewardInfo[i]);
-            Defaullloop = vHudleRewardInfo[i].nIndex;
+            nGroupIndex = vHudleRewardInfo[i].nIndex;
         }
 
         // Flushes the final run, which the loop never closes since no later index differs.
         if (vTemp.Count != 0)
         {
             HudleRewardData Data = new HudleRewardData();
-            Data.nWaveIndex = Defaullloop;
+            Data.nWaveIndex = nGroupIndex;
             Data.bCompleteFlag = false;
             Data.RewardInfo = new List<HudleRewardInfo>();
             Data.RewardInfo = vTemp;
@@ -318,7 +318,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -329,8 +329,8 @@ public partial class DataManager : MonoBehaviour {
             reader.ReadInt32();
             temp.nScenarioIndex         = reader.ReadInt32();
 
-            UTF16Leng                   = (int)reader.ReadInt16();
-            temp.strImageName           = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength               = (int)reader.ReadInt16();
+            temp.strImageName           = encoding.GetString(reader.ReadBytes(nStringLength));
             temp.nPositionY             = reader.ReadInt32();
 
             m_vStoryStepList.Add(temp);
@@ -550,7 +550,7 @@ public partial class DataManager : MonoBehaviour {
 
 
 
-        int Defaullloop = 0;
+        int nGroupIndex = 0;
         List<PackageProductInfo> vTemp = new List<PackageProductInfo>();
 
         for( int i=0;i < vPackageProductInfo.Count;i++ )
@@ -563,10 +563,10 @@ public partial class DataManager : MonoBehaviour {
                 // Same run-grouping as the reward list: every adjacent run of equal nPackageIndex
                 // becomes one PackageProductData. The entries above produce seven groups, for
                 // indices 0 to 6 in order.
-                if (vPackageProductInfo[i].nPackageIndex != Defaullloop )
+                if (vPackageProductInfo[i].nPackageIndex != nGroupIndex )
                 {
                     PackageProductData Data = new PackageProductData();
-                    Data.nPackageIndex              = Defaullloop;
+                    Data.nPackageIndex              = nGroupIndex;
                     Data.bPackageBuyFlag            = false;
                     // A fresh list is filled with copies because vTemp is cleared and reused for
                     // the next group right after.
@@ -581,18 +581,18 @@ public partial class DataManager : MonoBehaviour {
 
                     vTemp.Clear();
                     vTemp.Add(vPackageProductInfo[i]);
-                    Defaullloop = vPackageProductInfo[i].nPackageIndex;
+                    nGroupIndex = vPackageProductInfo[i].nPackageIndex;
                     continue;
                 }
             }
             vTemp.Add(vPackageProductInfo[i]);
-            Defaullloop = vPackageProductInfo[i].nPackageIndex;
+            nGroupIndex = vPackageProductInfo[i].nPackageIndex;
         }
 
         if (vTemp.Count != 0)
         {
             PackageProductData Data = new PackageProductData();
-            Data.nPackageIndex      = Defaullloop;
+            Data.nPackageIndex      = nGroupIndex;
             Data.bPackageBuyFlag    = false;
             Data.PackageProductInfo = new List<PackageProductInfo>();
             // The last group takes vTemp itself rather than a copy; vTemp is not used again after
@@ -644,7 +644,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -652,8 +652,8 @@ public partial class DataManager : MonoBehaviour {
 
             temp.nIndex         = reader.ReadInt32();
             temp.eType          = (AchievementType)reader.ReadInt32();
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strCode        = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strCode        = encoding.GetString(reader.ReadBytes(nStringLength));
 
             temp.nRewardCondition = reader.ReadInt32();
 
@@ -681,7 +681,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -697,11 +697,11 @@ public partial class DataManager : MonoBehaviour {
             temp.nOrder         = reader.ReadInt32();
             temp.nRewardCount   = reader.ReadInt32();
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strName        = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strName        = encoding.GetString(reader.ReadBytes(nStringLength));
 
-            UTF16Leng           = (int)reader.ReadInt16();
-            temp.strText        = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength       = (int)reader.ReadInt16();
+            temp.strText        = encoding.GetString(reader.ReadBytes(nStringLength));
 
             if (temp.nIndex == 11)
             {
@@ -755,7 +755,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -763,8 +763,8 @@ public partial class DataManager : MonoBehaviour {
 
             temp.nIndex = reader.ReadInt32();
             temp.nNeedAchievementCount = reader.ReadInt32();
-            UTF16Leng = (int)reader.ReadInt16();
-            temp.strText = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength = (int)reader.ReadInt16();
+            temp.strText = encoding.GetString(reader.ReadBytes(nStringLength));
 
             vAchievementTitleInfo.Add(temp);
         }
@@ -787,7 +787,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -806,14 +806,14 @@ public partial class DataManager : MonoBehaviour {
             // Completion starts false for every stage; nothing here reads it from the file.
             temp.bCompleteFlag              = false;
 
-            UTF16Leng                       = (int)reader.ReadInt16();
-            temp.strTitleText               = encoding.GetString(reader.ReadBytes(UTF16Leng));
-            UTF16Leng                       = (int)reader.ReadInt16();
-            temp.strText                    = encoding.GetString(reader.ReadBytes(UTF16Leng));
-            UTF16Leng                       = (int)reader.ReadInt16();
-            temp.strQuestText               = encoding.GetString(reader.ReadBytes(UTF16Leng));
-            UTF16Leng                       = (int)reader.ReadInt16();
-            temp.strProgression             = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength                   = (int)reader.ReadInt16();
+            temp.strTitleText               = encoding.GetString(reader.ReadBytes(nStringLength));
+            nStringLength                   = (int)reader.ReadInt16();
+            temp.strText                    = encoding.GetString(reader.ReadBytes(nStringLength));
+            nStringLength                   = (int)reader.ReadInt16();
+            temp.strQuestText               = encoding.GetString(reader.ReadBytes(nStringLength));
+            nStringLength                   = (int)reader.ReadInt16();
+            temp.strProgression             = encoding.GetString(reader.ReadBytes(nStringLength));
 
             temp.nPortrait                  = reader.ReadInt32();
 
@@ -836,7 +836,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -844,19 +844,19 @@ public partial class DataManager : MonoBehaviour {
 
             temp.nSkillIndex        = reader.ReadInt32();
 
-            UTF16Leng               = (int)reader.ReadInt16();
-            temp.strSkillName       = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength           = (int)reader.ReadInt16();
+            temp.strSkillName       = encoding.GetString(reader.ReadBytes(nStringLength));
 
-            UTF16Leng               = (int)reader.ReadInt16();
-            temp.strSkillText       = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength           = (int)reader.ReadInt16();
+            temp.strSkillText       = encoding.GetString(reader.ReadBytes(nStringLength));
 
-            UTF16Leng               = (int)reader.ReadInt16();
-            temp.strSkillNextText   = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength           = (int)reader.ReadInt16();
+            temp.strSkillNextText   = encoding.GetString(reader.ReadBytes(nStringLength));
 
             temp.nSkillType         = reader.ReadInt32();
 
-            UTF16Leng               = (int)reader.ReadInt16();
-            temp.strSkillUnlockText = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength           = (int)reader.ReadInt16();
+            temp.strSkillUnlockText = encoding.GetString(reader.ReadBytes(nStringLength));
 
             temp.nSkillUnlockType       = reader.ReadInt32();
             temp.nSkillUnlockCondition  = reader.ReadInt32();
@@ -916,7 +916,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for (int i = 0; i < DataCount; i++)
         {
@@ -924,11 +924,11 @@ public partial class DataManager : MonoBehaviour {
 
             temp.nIndex     = reader.ReadInt32();
 
-            UTF16Leng       = (int)reader.ReadInt16();
-            temp.strItemName = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength   = (int)reader.ReadInt16();
+            temp.strItemName = encoding.GetString(reader.ReadBytes(nStringLength));
 
-            UTF16Leng       = (int)reader.ReadInt16();
-            temp.strItemText = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength   = (int)reader.ReadInt16();
+            temp.strItemText = encoding.GetString(reader.ReadBytes(nStringLength));
 
             vDropItemInfo.Add(temp);
             // The same record is added to both the drop-item list and the hero item list.
@@ -989,7 +989,7 @@ public partial class DataManager : MonoBehaviour {
 
         System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding(true);
 
-        int UTF16Leng;
+        int nStringLength;
 
         for(int i=0; i< DataCount;i++)
         {
@@ -1001,11 +1001,11 @@ public partial class DataManager : MonoBehaviour {
             temp.nPrice = reader.ReadInt32();
             temp.nTime = reader.ReadInt32();
 
-            UTF16Leng = (int)reader.ReadInt16();
-            temp.strBuffName = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength = (int)reader.ReadInt16();
+            temp.strBuffName = encoding.GetString(reader.ReadBytes(nStringLength));
 
-            UTF16Leng = (int)reader.ReadInt16();
-            temp.strBuffText = encoding.GetString(reader.ReadBytes(UTF16Leng));
+            nStringLength = (int)reader.ReadInt16();
+            temp.strBuffText = encoding.GetString(reader.ReadBytes(nStringLength));
 
             vStoreBuffInfo.Add(temp);
         }

@@ -10,7 +10,7 @@ public class ReviewPopup : PopupBase
 	public UILabel TextLabel;
 	public UILabel NextLabel;
 	public UILabel NoFunLabel;
-	public UILabel ObnoLixLabel;
+	public UILabel RateLabel;
 
 	private bool isBackgroundFlag;
 
@@ -23,7 +23,7 @@ public class ReviewPopup : PopupBase
 		HDText.TextManager.instance.SetFont (TextLabel);
 		HDText.TextManager.instance.SetFont (NextLabel);
 		HDText.TextManager.instance.SetFont (NoFunLabel);
-		HDText.TextManager.instance.SetFont (ObnoLixLabel);
+		HDText.TextManager.instance.SetFont (RateLabel);
 	}
 
 	protected override void StartPopup ()
@@ -73,7 +73,7 @@ public class ReviewPopup : PopupBase
 		PopupManager.instance.CreatePopup (DefineEnum.PopupType.EmailSendPopup, DefineEnum.PopupAddType.PrevDelete);
 	}
 
-	public void ObnoLixButtonClick ()
+	public void RateButtonClick ()
 	{
 		Application.OpenURL ("market://details?id=com.example.gowar");
 		DataManager.instance.bReviewPopupBackgroundFlag = true;

@@ -62,9 +62,9 @@ public class Util : MonoBehaviour
 		return new Vector3(v.x * PixelPerUnit, v.y * PixelPerUnit, v.z);
 	}
 
-	public double GetTimePercent(DateTime startTime, float endTime)
+	public double GetTimePercent(DateTime startTime, float duration)
 	{
-		return LHUtill.GetInstance().GetTimePercent(startTime, endTime);
+		return LHUtill.GetInstance().GetTimePercent(startTime, duration);
 	}
 
 	/// <summary>

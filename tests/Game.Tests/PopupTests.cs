@@ -232,7 +232,7 @@ public class PopupTests : GameTest
 
 		dm.bReviewPopupCompleteFlag = false;
 		gm.ReviewPopupOpen();
-		Open<ReviewPopup>().ObnoLixButtonClick();
+		Open<ReviewPopup>().RateButtonClick();
 		Assert.Equal("market://details?id=com.example.gowar", Application.OpenedURLs[1]);
 		Player.ApplicationPause(true);
 		Player.ApplicationPause(false);
