@@ -59,7 +59,7 @@ public class BonusMissile : MonoBehaviour
 		
 		while(percent < 1)
 		{
-			percent = (float)Util.instance.GetTimePercent(StartTime, (float)CompleteTime);
+			percent = (float)Util.instance.GetTimePercent(StartTime, CompleteTime);
 			
 			if(percent > 1)
 				m_dMovingTime = 60;
@@ -75,11 +75,11 @@ public class BonusMissile : MonoBehaviour
 			acc.y = Gap.y > 0 ? acc.y : acc.y * -1;
             double wobble = System.Math.Sin(100 * percent / 100 * System.Math.PI) * (fRand * m_dMovingTime);
 
-            float xx = (float)wobble * -1;
+            float wobbleX = (float)wobble * -1;
             if (rand == 0)
                 wobble *= -1;
 
-			transform.localPosition = Util.instance.UserToUnityPosition(new Vector3(StartLocation.x + acc.x + xx , StartLocation.y + acc.y + (float)wobble , StartLocation.z));
+			transform.localPosition = Util.instance.UserToUnityPosition(new Vector3(StartLocation.x + acc.x + wobbleX , StartLocation.y + acc.y + (float)wobble , StartLocation.z));
 			
 			yield return null;
 		}		
@@ -105,7 +105,7 @@ public class BonusMissile : MonoBehaviour
 
 		Vector3 Gap = ArrivalLocation - StartLocation;
 		
-		float StartTime = 0;
+		float ElapsedTime = 0;
 		float percent = 0;
 		
 		Vector3 acc = Vector3.zero;	//가속도
@@ -116,9 +116,9 @@ public class BonusMissile : MonoBehaviour
 		
 		while(percent < 1)
 		{
-			StartTime += Time.deltaTime * DataManager.instance.GameSpeed;
+			ElapsedTime += Time.deltaTime * DataManager.instance.GameSpeed;
 			
-			percent = StartTime / CompleteTime;
+			percent = ElapsedTime / CompleteTime;
 			
 			if(percent > 1)
 				m_dMovingTime = 60;
@@ -144,12 +144,12 @@ public class BonusMissile : MonoBehaviour
 			accelRate.y = Util.instance.getAccelRate(Mathf.Abs(Gap.y), 1 );
 			acc.y = Gap.y > 0 ? acc.y : acc.y * -1;
             double wobble = System.Math.Sin(100 * percent / 100 * System.Math.PI) * (fRand * m_dMovingTime);
-            float xx = (float)wobble * -1;
+            float wobbleX = (float)wobble * -1;
             if (rand == 0)
                 wobble *= -1;
 			 
 
-			transform.localPosition = Util.instance.UserToUnityPosition(new Vector3(StartLocation.x + acc.x + xx , StartLocation.y + acc.y + (float)wobble , StartLocation.z));
+			transform.localPosition = Util.instance.UserToUnityPosition(new Vector3(StartLocation.x + acc.x + wobbleX , StartLocation.y + acc.y + (float)wobble , StartLocation.z));
 			
 			yield return null;
 		}

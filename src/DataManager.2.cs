@@ -558,9 +558,7 @@ public partial class DataManager : MonoBehaviour {
                 }
             }
         }
-        int rand = UnityEngine.Random.Range(0, index.Count);
-
-        return index[rand];
+        return index[UnityEngine.Random.Range(0, index.Count)];
     }
 
     //아이템 매칭

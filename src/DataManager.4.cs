@@ -244,7 +244,7 @@ public partial class DataManager : MonoBehaviour
                         // Percent-type values are stored as ints and scaled here, so 25 becomes
                         // 0.25. Skill types in neither case list keep their previous
                         // fSkillAbility.
-                        m_vHeroSkillData[i].fSkillAbility = (float)sInfo.nSkillAbility * 0.01f;
+                        m_vHeroSkillData[i].fSkillAbility = sInfo.nSkillAbility * 0.01f;
                     }
                     break;
                 case DefineEnum.SkillType.AttackUp:
@@ -256,7 +256,7 @@ public partial class DataManager : MonoBehaviour
                 case DefineEnum.SkillType.AreaOfEffectFreeze:
                 case DefineEnum.SkillType.SwordisAngry:
                     {
-                        m_vHeroSkillData[i].fSkillAbility = (float)sInfo.nSkillAbility;
+                        m_vHeroSkillData[i].fSkillAbility = sInfo.nSkillAbility;
                     }
                     break;
             }
@@ -705,7 +705,7 @@ public partial class DataManager : MonoBehaviour
             m_vStoreBuffData[index].fTime -= Time.deltaTime;
 
             System.TimeSpan time = System.TimeSpan.FromSeconds(m_vStoreBuffData[index].fTime);
-            if (GM.BuffButtonTimeLabel[(int)index] == null)
+            if (GM.BuffButtonTimeLabel[index] == null)
             {
                 // This exit skips the teardown below, leaving bUseFlag and fTime as they are.
                 yield break;
@@ -713,11 +713,11 @@ public partial class DataManager : MonoBehaviour
             // Hours are shown only from one hour up: 3725 s passes 1, 2, 5 to HourTimeFormat.
             if (time.Hours != 0)
             {
-                GM.BuffButtonTimeLabel[(int)index].text = string.Format(CommonHeader.GetInstance().HourTimeFormat, time.Hours, time.Minutes, time.Seconds);
+                GM.BuffButtonTimeLabel[index].text = string.Format(CommonHeader.GetInstance().HourTimeFormat, time.Hours, time.Minutes, time.Seconds);
             }
             else
             {
-                GM.BuffButtonTimeLabel[(int)index].text = string.Format(CommonHeader.GetInstance().TimeFormat, time.Minutes, time.Seconds);
+                GM.BuffButtonTimeLabel[index].text = string.Format(CommonHeader.GetInstance().TimeFormat, time.Minutes, time.Seconds);
             }
 
             if (m_eCountryCode == DefineEnum.HDCountryCode.KR)
@@ -750,7 +750,7 @@ public partial class DataManager : MonoBehaviour
         m_vStoreBuffActiveFlag[index] = false;
         m_vStoreBuffData[index].bUseFlag = false;
         m_vStoreBuffData[index].fTime = 0;
-        GM.BuffButtonTimeLabel[(int)index].text = "OFF";
+        GM.BuffButtonTimeLabel[index].text = "OFF";
         // Resets the ad counter so the next run's first ad adds only the base time again.
         m_vStoreBuffAddData[index] = 0;
 

@@ -589,7 +589,7 @@ public partial class DataManager : MonoBehaviour {
 					int nAdUnitTimeDateCount = Reader.ReadInt32();
 					for(int i = 0; i < nAdUnitTimeDateCount; ++i)
 					{
-						long x = Reader.ReadInt64();
+						Reader.ReadInt64();
 					}
 
 					bool _isCouponDataMD5 = Reader.ReadBoolean();

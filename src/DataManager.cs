@@ -18,7 +18,7 @@ public partial class DataManager : MonoBehaviour
 		{
 			if(_instance == null) // if there is no instance already
 			{
-				_instance = FindObjectOfType<DataManager>() as DataManager; // check again
+				_instance = FindObjectOfType<DataManager>(); // check again
 				if( _instance == null ) // if (still) there is no instance already
 				{
 					GameObject go = new GameObject("DataManager"); // create a game object
@@ -832,9 +832,7 @@ public partial class DataManager : MonoBehaviour
 	        {
                 	if (vWaveData[i].nWave - 1 == (m_nNowWave - 1) % 1000)
 			{
-                        	DefineStruct.WaveData temp;
-                        	temp = new DefineStruct.WaveData();
-                        	temp = vWaveData[i];
+                        	DefineStruct.WaveData temp = vWaveData[i];
                         	vGameWaveData.Add(temp);
 	                        m_nWaveInMaxGoldCount += vMonsterStat[temp.nMonsterIndex].nGoldMax;
 				m_nWaveInMaxMonsterCount++;
@@ -859,8 +857,7 @@ public partial class DataManager : MonoBehaviour
 		SetNewButtonActive(DefineEnum.GameNewButtonUIType.CHARACTER, isUpgradePossible());
 		SetNewButtonActive(DefineEnum.GameNewButtonUIType.SKILL, isSkillUpgradePossible());
 		SetNewButtonActive(DefineEnum.GameNewButtonUIType.EQUIPMENT, isEquipUpgradePossible());
-		bool PossibleFlag = isStoryPossible();
-		SetNewButtonActive(DefineEnum.GameNewButtonUIType.STORY, PossibleFlag);
+		SetNewButtonActive(DefineEnum.GameNewButtonUIType.STORY, isStoryPossible());
 		
 		m_vSwordObjectList.Clear();
 		MonsterZlayer[0] = -0.2f;

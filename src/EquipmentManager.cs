@@ -38,10 +38,10 @@ public class EquipmentManager
 	public void HeroEquipmentInitailize(SkeletonAnimation SK)
 	{
 		HeroSR = SK.GetComponent<SkeletonRenderer> ();
-		EquipmentSlot [(int)0] = HeroSR.skeleton.FindSlot ("weapon");
-		EquipmentSlot [(int)1] = HeroSR.skeleton.FindSlot ("body");
-		EquipmentSlot [(int)2] = HeroSR.skeleton.FindSlot ("shield");
-		EquipmentSlot [(int)3] = HeroSR.skeleton.FindSlot ("head1");
+		EquipmentSlot [(int)DefineEnum.EquipmentType.Weapon] = HeroSR.skeleton.FindSlot ("weapon");
+		EquipmentSlot [(int)DefineEnum.EquipmentType.Armor] = HeroSR.skeleton.FindSlot ("body");
+		EquipmentSlot [(int)DefineEnum.EquipmentType.Shield] = HeroSR.skeleton.FindSlot ("shield");
+		EquipmentSlot [(int)DefineEnum.EquipmentType.Helmet] = HeroSR.skeleton.FindSlot ("head1");
 		EyeSlot = HeroSR.skeleton.FindSlot ("eye");
 	}
 	public void SetSekeletonRenderer(SkeletonRenderer SR)
@@ -51,10 +51,10 @@ public class EquipmentManager
 	public void EquipmentChangeEx(DefineEnum.EquipmentType eType, string EquipmentName, int index=0, float fScale=1f,Color color=new Color())
 	{
 		AtlasAttachmentLoader atlasLoader=null;
-		AtlasAsset TestAtlasAsset = ((AtlasAsset)Resources.Load ("Spine/weapon/" + EquipmentName + "_atlas")) as AtlasAsset;
+		AtlasAsset atlasAsset = (AtlasAsset)Resources.Load ("Spine/weapon/" + EquipmentName + "_atlas");
 		// A missing atlas falls back to a default item of the same type. The name is then used
 		// again as the region name, so it must match that atlas's region.
-		if( TestAtlasAsset == null )
+		if( atlasAsset == null )
 		{
 			switch( eType )
 			{
@@ -71,16 +71,15 @@ public class EquipmentManager
 				EquipmentName = "helmet17";
 				break;
 			}
-			TestAtlasAsset = ((AtlasAsset)Resources.Load ("Spine/weapon/" + EquipmentName + "_atlas")) as AtlasAsset;
+			atlasAsset = (AtlasAsset)Resources.Load ("Spine/weapon/" + EquipmentName + "_atlas");
 		}
-		Spine.Atlas tempAtlas = TestAtlasAsset.GetAtlas ();	
-		atlasLoader = new AtlasAttachmentLoader (new Spine.Atlas[]{tempAtlas});
+		atlasLoader = new AtlasAttachmentLoader (new Spine.Atlas[]{atlasAsset.GetAtlas ()});
 		if (atlasLoader != null) {
-			RegionAttachment TestRegion = atlasLoader.NewRegionAttachment (null, EquipmentName, EquipmentName);
+			RegionAttachment region = atlasLoader.NewRegionAttachment (null, EquipmentName, EquipmentName);
 			// Size is the region's original pixels times the skeleton scale times fScale. For
 			// example, 100 px * 0.01 * 2 gives 2 units.
-			TestRegion.Width = TestRegion.RegionOriginalWidth * HeroSR.skeletonDataAsset.scale * fScale;
-			TestRegion.Height = TestRegion.RegionOriginalHeight * HeroSR.skeletonDataAsset.scale * fScale;
+			region.Width = region.RegionOriginalWidth * HeroSR.skeletonDataAsset.scale * fScale;
+			region.Height = region.RegionOriginalHeight * HeroSR.skeletonDataAsset.scale * fScale;
 
 			switch( eType )
 			{
@@ -88,13 +87,13 @@ public class EquipmentManager
 					
 				break;
 			case DefineEnum.EquipmentType.Armor:
-				TestRegion.Rotation = 90.0f;
+				region.Rotation = 90.0f;
 				break;
 			case DefineEnum.EquipmentType.Shield:
-				TestRegion.Rotation = -90.0f;
+				region.Rotation = -90.0f;
 				break;
 			case DefineEnum.EquipmentType.Helmet:
-				TestRegion.Rotation = -90.0f;
+				region.Rotation = -90.0f;
 				// These helmet indices hide the eye slot by setting its alpha to zero. Every other
 				// helmet shows it again.
 				if( index == 2  || index == 5 ||  index == 13 || index == 17 )
@@ -107,12 +106,12 @@ public class EquipmentManager
 				}
 				break;
 			}
-			TestRegion.SetColor( new Color( 1f, 1f, 1f, 1f ) );
+			region.SetColor( new Color( 1f, 1f, 1f, 1f ) );
 			// Must come after the Width, Height and Rotation changes so the vertex offsets use
 			// them.
-			TestRegion.UpdateOffset ();
+			region.UpdateOffset ();
 				
-			EquipmentSlot [(int)eType].Attachment = TestRegion;
+			EquipmentSlot [(int)eType].Attachment = region;
 		}
 	}
 }

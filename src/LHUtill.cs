@@ -34,13 +34,13 @@ public class BezierData
         m_vBezierDataList = new List<BezierData>();
     }
 	//-------------- time calc
-	public double GetTimePercent( DateTime startTime, double endTime)
+	public double GetTimePercent( DateTime startTime, double duration)
     {
-        return (DateTime.UtcNow - startTime).TotalSeconds / endTime;
+        return (DateTime.UtcNow - startTime).TotalSeconds / duration;
     }
-	public double GetTimePercent( float startTime, double endTime)
+	public double GetTimePercent( float startTime, double duration)
 	{
-		return (Time.realtimeSinceStartup - startTime) / endTime;
+		return (Time.realtimeSinceStartup - startTime) / duration;
 	}
 	public void SpineChangeSkin( SkeletonAnimation SAni, string SlotName, string attachName )
 	{
@@ -54,15 +54,13 @@ public class BezierData
 	}
 
 	/// <summary>
-	/// Advances fHeightDegree degrees every CycleTime seconds, scaled by fHeightRandSeed. With 360
+	/// Advances fHeightDegree degrees every CycleTime seconds, scaled by fHeightAmplitude. With 360
 	/// and 2, one full wave takes 2 s.
 	/// </summary>
-	public double GetSin(float fHeightDegree, float fStartTime, float fHeightRandSeed, float CycleTime)
+	public double GetSin(float fHeightDegree, float fStartTime, float fHeightAmplitude, float CycleTime)
 	{
 		double rad = (fHeightDegree * ((Time.realtimeSinceStartup - fStartTime) / CycleTime)) / 180.0 * Math.PI;
-		double getsin = Math.Sin (rad) * fHeightRandSeed;
-
-		return getsin;
+		return Math.Sin (rad) * fHeightAmplitude;
 	}
 	/// <summary>
 	/// BezierPositionGet looks curves up by list position, not by the stored Index.

@@ -90,12 +90,12 @@ public class TitleManager : MonoBehaviour {
 		
 		// Random.Range with ints excludes the upper bound, so the key is LocalNotification_0, _1
 		// or _2.
-		string clipName = "LocalNotification_"+Random.Range(0,3);
+		string notificationTextKey = "LocalNotification_"+Random.Range(0,3);
 		
 		// Cancelling first keeps only one pending reminder, fired 86400 seconds (one day) after
 		// each title visit.
 		SA_Singleton<AndroidNotificationManager>.Instance.CancelAllLocalNotifications();
-		SA_Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(HDText.TextManager.instance.GetText("TitleText"), HDText.TextManager.instance.GetText(clipName), 86400);
+		SA_Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(HDText.TextManager.instance.GetText("TitleText"), HDText.TextManager.instance.GetText(notificationTextKey), 86400);
 		
 		BackupStartButtonLabel.text = "백업파일로 시작";
 	}
@@ -179,8 +179,7 @@ public class TitleManager : MonoBehaviour {
 				if(Indicator.instance.m_bIndicatorFlag)
 					return;
 				
-				bool temp = PopupManager.instance.AndroidBackKeyPopupCheck();
-				if(temp == false)
+				if(PopupManager.instance.AndroidBackKeyPopupCheck() == false)
 				{
 					// 뒤로갈수 있는 것들 없으면
 					// 게임 종료 팝업 출력
