@@ -318,9 +318,8 @@ public partial class DataManager : MonoBehaviour {
         m_nHeroCriticalLevel = 1;
         m_nHeroRecoveryLevel = 1;
 
-        // Only equipment types 0 to 3 are reset to index 0. This assumes those are all the keys
-        // m_vEquipStorage uses.
-        for (int i = 0; i < 4; i++) {
+        // Every equipment type is reset to index 0.
+        for (int i = 0; i < (int)DefineEnum.EquipmentType.MAX; i++) {
             m_vEquipStorage[(DefineEnum.EquipmentType)i] = 0;
         }
 
@@ -405,7 +404,7 @@ public partial class DataManager : MonoBehaviour {
         // Bonuses stack in order: the skill in slot 9 (if it is in use), then the story bonus,
         // then the store gold buff doubles the total. Example: 100 gold with a skill ability of
         // 0.5, a story bonus of 0.1 and the buff gives 150 → 165 → 330.
-        gold = m_vHeroSkillData[9].bSkillUseFlag?  gold + (int)(gold * m_vHeroSkillData[9].fSkillAbility)  : gold;
+        gold = m_vHeroSkillData[(int)DefineEnum.SkillType.GoldUp].bSkillUseFlag?  gold + (int)(gold * m_vHeroSkillData[(int)DefineEnum.SkillType.GoldUp].fSkillAbility)  : gold;
         int AddGold = gold + (int)(gold * m_fStoryGoldBonus);
         AddGold = m_vStoreBuffData[(int)DefineEnum.StoreBuffPackageType.UseGoldBuff].bUseFlag ? AddGold * 2 : AddGold;
         m_nGold += AddGold;

@@ -276,8 +276,8 @@ public partial class DataManager : MonoBehaviour {
 	public void AttackMonster(MonsterObject mObject)
 	{
 		//만약에 스킬 사용 플래그가 올라가있는 상태면.
-		float fDamage = m_vHeroSkillData[8].bSkillUseFlag ? 
-			HeroManager[0].Stat.SwordEnergyAtt + m_vHeroSkillData[8].fSkillAbility : HeroManager[0].Stat.SwordEnergyAtt;
+		float fDamage = m_vHeroSkillData[(int)DefineEnum.SkillType.SwordisAngry].bSkillUseFlag ? 
+			HeroManager[0].Stat.SwordEnergyAtt + m_vHeroSkillData[(int)DefineEnum.SkillType.SwordisAngry].fSkillAbility : HeroManager[0].Stat.SwordEnergyAtt;
 
 		bool isCritical = false;
 		//요정 혜택
@@ -299,8 +299,8 @@ public partial class DataManager : MonoBehaviour {
 	public void AttackBonusMissileMonster(MonsterObject mObject)
 	{
 		//만약에 스킬 사용 플래그가 올라가있는 상태면.
-		float fDamage = m_vHeroSkillData[8].bSkillUseFlag ? 
-			HeroManager[0].Stat.SwordEnergyAtt + m_vHeroSkillData[8].fSkillAbility : HeroManager[0].Stat.SwordEnergyAtt;
+		float fDamage = m_vHeroSkillData[(int)DefineEnum.SkillType.SwordisAngry].bSkillUseFlag ? 
+			HeroManager[0].Stat.SwordEnergyAtt + m_vHeroSkillData[(int)DefineEnum.SkillType.SwordisAngry].fSkillAbility : HeroManager[0].Stat.SwordEnergyAtt;
 
 		bool isCritical = false;
 		//요정 혜택
@@ -340,7 +340,7 @@ public partial class DataManager : MonoBehaviour {
 	{
 		// Screen-wide damage scales the hero's normal attack by skill 6's ability, not the sword
 		// energy attack.
-		float fAttack = HeroManager[0].Stat.Att * m_vHeroSkillData[6].fSkillAbility;
+		float fAttack = HeroManager[0].Stat.Att * m_vHeroSkillData[(int)DefineEnum.SkillType.AreaOfEffectAttack].fSkillAbility;
 
 		for(int i=0;i<MonsterManager.Count;++i)
 		{
@@ -414,7 +414,7 @@ public partial class DataManager : MonoBehaviour {
 		float fResult = 0;
 		//방어도가 몹의 공격보다 작으면.
 		float fHeroDef = HeroManager[0].Stat.Def;
-		if( m_vHeroSkillData[3].bSkillUseFlag )
+		if( m_vHeroSkillData[(int)DefineEnum.SkillType.HeroDefUp].bSkillUseFlag )
 		{//방어 스킬 발동중
 			fHeroDef *= CommonHeader.GetInstance().SkillHeroDefUp;
 		}
@@ -475,7 +475,7 @@ public partial class DataManager : MonoBehaviour {
 		float fResult = 0;
 		//방어도가 몹의 공격보다 작으면.
 		float fHeroDef = HeroManager[0].Stat.Def;
-		if( m_vHeroSkillData[3].bSkillUseFlag )
+		if( m_vHeroSkillData[(int)DefineEnum.SkillType.HeroDefUp].bSkillUseFlag )
 		{//방어 스킬 발동중
 			fHeroDef *= CommonHeader.GetInstance().SkillHeroDefUp;
 		}

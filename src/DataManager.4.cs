@@ -831,7 +831,7 @@ public partial class DataManager : MonoBehaviour
     {
         // Indexes 0–3 pair each material item with the equipment type of the same number. Each
         // type is upgraded at most once per call.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DefineEnum.EquipmentType.MAX; i++)
         {
             int nNeedCount = GetEquipToIndex(i).nMaterialNeedCount;
             if (GetDroptItemCount(i) >= nNeedCount)
@@ -847,7 +847,7 @@ public partial class DataManager : MonoBehaviour
 
     public bool isEquipUpgradePossible()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DefineEnum.EquipmentType.MAX; i++)
         {
             if (GetDroptItemCount(i) >= GetEquipToIndex(i).nMaterialNeedCount)
             {

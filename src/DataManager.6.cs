@@ -299,7 +299,7 @@ public partial class DataManager : MonoBehaviour {
 			m_vStoreBuffActiveFlag[i] = Reader.ReadBoolean();
 		}
 
-		for(int i = 0; i < 10; ++i)
+		for(int i = 0; i < (int)DefineEnum.HeroSkillType.MAX; ++i)
 		{
 			vSkillUsedInfo[i].eNowUsedState = (DefineEnum.SkillUseDataSaveState)Reader.ReadInt32();
 			vSkillUsedInfo[i].nWaitTime = Reader.ReadInt32();
@@ -553,7 +553,7 @@ public partial class DataManager : MonoBehaviour {
 						m_vStoreBuffActiveFlag[i] = Reader.ReadBoolean();
 					}
 					
-					for(int i = 0; i < 10; ++i)
+					for(int i = 0; i < (int)DefineEnum.HeroSkillType.MAX; ++i)
 					{
 						vSkillUsedInfo[i].eNowUsedState = (DefineEnum.SkillUseDataSaveState)Reader.ReadInt32();
 						vSkillUsedInfo[i].nWaitTime = Reader.ReadInt32();
@@ -808,7 +808,7 @@ public partial class DataManager : MonoBehaviour {
 						m_vStoreBuffActiveFlag[i] = Reader.ReadBoolean();
 					}
 				
-					for(int i = 0; i < 10; ++i)
+					for(int i = 0; i < (int)DefineEnum.HeroSkillType.MAX; ++i)
 					{
 						vSkillUsedInfo[i].eNowUsedState = (DefineEnum.SkillUseDataSaveState)Reader.ReadInt32();
 						vSkillUsedInfo[i].nWaitTime = Reader.ReadInt32();

@@ -703,7 +703,7 @@ public partial class DataManager : MonoBehaviour {
             nStringLength       = (int)reader.ReadInt16();
             temp.strText        = encoding.GetString(reader.ReadBytes(nStringLength));
 
-            if (temp.nIndex == 11)
+            if (temp.nIndex == (int)AchievementConditionType.GetTotalGold)
             {
                 // Index 11's condition is stored in the file divided by 10000. A stored 5 becomes
                 // 50000.

@@ -137,7 +137,7 @@ public partial class DataManager : MonoBehaviour
 			Writer.Write(m_vStoreBuffActiveFlag[i]);
 		}
 
-		for(int i = 0; i < 10; ++i)
+		for(int i = 0; i < (int)DefineEnum.HeroSkillType.MAX; ++i)
 		{
 			Writer.Write((int)vSkillUsedInfo[i].eNowUsedState);
 			Writer.Write(vSkillUsedInfo[i].nWaitTime);

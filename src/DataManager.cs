@@ -509,8 +509,8 @@ public partial class DataManager : MonoBehaviour
 	#region StoreBuff
 	public DefineStruct.StoreBuffData[] m_vStoreBuffData;
 	public DefineEnum.StoreBuffType m_eNowBuffType;
-	public int[] m_vStoreBuffAddData = new int[5];
-	public bool[] m_vStoreBuffActiveFlag = new bool[5];
+	public int[] m_vStoreBuffAddData = new int[(int)DefineEnum.StoreBuffType.MAX];
+	public bool[] m_vStoreBuffActiveFlag = new bool[(int)DefineEnum.StoreBuffType.MAX];
 	#endregion
 
 	public CommonHeader CH;
@@ -529,7 +529,7 @@ public partial class DataManager : MonoBehaviour
 	public bool AchievementPopFlag;
 	public float fStoryNewButtonTime;
 	
-	public int[] SkillUpgradeMax = new int[10];
+	public int[] SkillUpgradeMax = new int[(int)DefineEnum.HeroSkillType.MAX];
 	
 	//팝업 대기 시점 변수 세팅
 	public int nReviewPopupActiveCount;
@@ -603,7 +603,7 @@ public partial class DataManager : MonoBehaviour
 	public bool m_bPushNotificationFlag = true;
 	public bool m_bFirstPlayFlag = true;
 	public int BuffPopupDepth = 7;
-	public System.DateTime[] AdLimitTimeDate = new System.DateTime[5];
+	public System.DateTime[] AdLimitTimeDate = new System.DateTime[(int)DefineEnum.StoreBuffType.MAX];
 
 	public event SkillButtonDelegate SkillButtonRefreshCallback;
 	public event WaveButtonDelegate WaveButtonCallback;

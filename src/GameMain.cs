@@ -21,9 +21,9 @@ public class GameMain : MonoBehaviour
 	public UISprite AttackButtonSprite;
 	public UIButton HealButton;
 	public UISprite HealButtonSprite;
-	public GameObject[] BuffAddPopup = new GameObject[5];
-	public UILabel[] BuffAddPopupLabel = new UILabel[5];
-	public UILabel[] BuffButtonTimeLabel = new UILabel[5];
+	public GameObject[] BuffAddPopup = new GameObject[(int)StoreBuffType.MAX];
+	public UILabel[] BuffAddPopupLabel = new UILabel[(int)StoreBuffType.MAX];
+	public UILabel[] BuffButtonTimeLabel = new UILabel[(int)StoreBuffType.MAX];
 	public GameObject CharacterParent;
 	public Collider2D[] GroundCollider2D;
 	public Transform NGUICoinParent;
